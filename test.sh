@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Builds the whole solution and runs every test under Mono with a virtual display.
+# Prints "N passed, N failed" as its last line; exits non-zero if the build or a test fails.
+set -u
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build ADUX1020Tool.slnx -nologo -v q || exit 1
+log=$(mktemp)
+xvfb-run -a dotnet test ADUX1020Tool.slnx --no-build -nologo 2>&1 | tee "$log"
+rc=${PIPESTATUS[0]}
+line=$(grep -E "(Passed|Failed)!? +- +Failed: " "$log" | tail -1)
+failed=$(echo "$line" | sed -nE 's/.*Failed: +([0-9]+).*/\1/p')
+passed=$(echo "$line" | sed -nE 's/.*Passed: +([0-9]+).*/\1/p')
+rm -f "$log"
+echo "${passed:-0} passed, ${failed:-0} failed"
+[ "$rc" = 0 ] && [ -n "$line" ]
