@@ -5,6 +5,9 @@ set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build ADUX1020Tool.slnx -nologo -v q || exit 1
+# The board stand-in's serial port is a pty: Mono opens it only with this ioctl shim preloaded.
+mkdir -p stubs/board/bin && gcc -shared -fPIC -O2 -o stubs/board/bin/libptyioctl.so stubs/board/ptyioctl.c -ldl || exit 1
+export LD_PRELOAD="$PWD/stubs/board/bin/libptyioctl.so"
 log=$(mktemp)
 xvfb-run -a dotnet test ADUX1020Tool.slnx --no-build -nologo 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}

@@ -8,13 +8,8 @@ using System.ComponentModel.Composition;
 using System.IO;
 using Analog.ADUX1020Driver;
 using Analog.Register;
-using Analog.Register.Interface;
-using Analog.RegConfigParser;
-using DataInterface;
 using Analog.Generic;
-using Analog.FileConverter;
 using Analog.ASICBridge;
-using Analog.Generic.TransferClass;
 using ZedGraph;
 
 
@@ -137,7 +132,7 @@ namespace Analog.Views
             DataXYPane.YAxis.MajorGrid.IsVisible = true;
             DataXYPane.XAxis.MinorGrid.IsVisible = true;
 
-            x1Line.Symbol.Fill = new Fill(Color.Bisque, false);
+            x1Line.Symbol.Fill = new Fill(Color.Bisque) { IsVisible = false };
 
             DataXYPane.Chart.Fill = new Fill(Color.FromName(listboxSelect), Color.FromName(listboxSelect), 50.0F);
             DataXYPane.Fill = new Fill(Color.White, Color.White, 45.0F);

@@ -11,12 +11,8 @@ using System.Threading;
 using Analog.NetworkTransferClass;
 using Analog.ADUX1020Driver;
 using Analog.CfgSupport;
-using Analog.FileSupport;
 using System.Reflection;
 using System.ComponentModel.Composition;
-using Analog.PortSupport;
-using Analog.ModuleSupport;
-using Analog.BridgesImporter;
 
 namespace Analog.Views
 {
@@ -35,7 +31,7 @@ namespace Analog.Views
         private static readonly GestureXYIViewClass m_instance = new GestureXYIViewClass();
 
         delegate void UpdateGraphViewX1X2Y1Y2_Callback(uint dataX1, uint dataX2, uint dataY1, uint dataY2);
-        delegate void UpdateGraphViewX1X2Y1Y2_X2X3Y3Y4_Callback(uint dataX1, uint dataX2, uint dataY1, uint dataY2, uint dataX3, uint dataX4, uint dataY3, uint dataY4);
+        delegate void UpdateGraphViewX1X2Y1Y2_X3X4Y3Y4_Callback(uint dataX1, uint dataX2, uint dataY1, uint dataY2, uint dataX3, uint dataX4, uint dataY3, uint dataY4);
         delegate void UpdateGraphViewX1X2Y1Y2_X2X3Y3Y4_X5X6Y5Y6_Callback(int dataX1, int dataX2, int dataY1, int dataY2, int dataX3, int dataX4, int dataY3, int dataY4, int dataX5, int dataX6, int dataY5, int dataY6 );
         private delegate void channel_checkBox_Callback();
         private delegate void ChangeFFTCmbSampleSelectCallback(int CurrMode);
@@ -74,14 +70,14 @@ namespace Analog.Views
             // below.
             if (String.Equals(this.tabXYIGraphControl.TabPages[this.tabXYIGraphControl.SelectedIndex].Text, "Time View"))
             {
-                ZedGraphControl.PaneName = "TimeGraph";
+                zedgraphDataXY_timeGraph.GraphPane.Tag = "TimeGraph";
                 m_CurrentTabName = "Time View";
                 toolStripProgressBar1.Visible = false;
                 toolStripStatusLabel1.Visible = false;
             }            
             else if (String.Equals(this.tabXYIGraphControl.TabPages[this.tabXYIGraphControl.SelectedIndex].Text, "Frequency View"))
             {
-                ZedGraphControl.PaneName = "FrequencyView";
+                zedgraphDataXY_freqGraph.GraphPane.Tag = "FrequencyView";
                 m_CurrentTabName = "Frequency View";
                 //if fft frame update pending, resume back by making it visible
                 if((toolStripProgressBar1.Value > 0) && (toolStripProgressBar1.Value < m_FrameUpdateRate))

@@ -5,8 +5,6 @@ using Analog.NetworkDataTransfer;
 using Analog.NetworkTransferClass;
 using Analog.Register;
 using DotNETRoutines;
-using Graph_NV;
-using ManagedIrisDeviceDriver;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,15 +20,12 @@ using System.Reflection.Emit;
 using System.Threading;
 using System.Windows.Forms;
 using ZedGraph;
-using Analog.Registers;
-using Analog.CfgDataStructures;
 
 namespace Analog.Views
 {
     /// <summary>
     /// MEF plug in for gesture
     /// </summary>
-    [Export(typeof(IViewsInterface))]
     public partial class GestureXYIViewClass : TemplateViewClass, IViewsInterface
     {
         // view name for drop down window, and option list
@@ -385,6 +380,16 @@ namespace Analog.Views
         }
 
         /// <summary>
+        /// MEF export of the single instance, so the view the handler opens is the one Instance
+        /// gives.
+        /// </summary>
+        [Export(typeof(IViewsInterface))]
+        private static IViewsInterface ExportedView
+        {
+            get { return m_instance; }
+        }
+
+        /// <summary>
         /// returns the name of the view
         /// </summary>
         public string GetName
@@ -419,6 +424,9 @@ namespace Analog.Views
             }
 
             m_rc = rc;
+            // A view reopened after a final destroy (CleanUp) is hidden again, not disposed, when
+            // the user closes it.
+            m_finalDestroy = false;
 
             // If the stats panel is currently shown, it is hidden and the window narrowed by the
             // panel width. Recreating the view therefore always starts with the panel hidden.
@@ -576,6 +584,7 @@ namespace Analog.Views
             // The device is shut down and the view hidden before the transfers are stopped, so no
             // new samples should reach a view that is being closed.
             ShutDownDevice();
+            Thread_Stop();
             this.Hide();
             // Set after Hide, so any handler that runs during hiding still sees the previous value
             // of this flag.
@@ -651,7 +660,7 @@ namespace Analog.Views
             // The curve starts with no points, and symbols are off, so the symbol fill and size
             // only matter if the symbol type is changed later.
             FFT_Line = FFT_Pane.AddCurve("", null, Color.Blue, SymbolType.None);
-            FFT_Line.Symbol.Fill = new Fill(Color.White, true);
+            FFT_Line.Symbol.Fill = new Fill(Color.White);
             FFT_Line.Symbol.Size = 9;
             FFT_Pane.YAxisList[0].MajorTic.IsOpposite = false;
             FFT_Pane.YAxisList[0].MinorTic.IsOpposite = false;

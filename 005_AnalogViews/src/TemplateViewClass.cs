@@ -1279,13 +1279,13 @@ namespace Analog.Views
                             reg_value = (ushort)m_rc.I2CGetRegisterValue("INT_AVG_MODE", false);
                             m_rc.I2CSetRegisterValue("INT_AVG_MODE", reg_value);
 
-                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.CLIENT_CLOCK_CALIB_STATUS_SUCCESS;
+                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.Success;
                             MessageBox.Show(" **** Clock Calibration Success **** ");
                         }
                         else
                         {
-                            m_udp.resultStatus = UDPTransferClass.StatusByte.STATUS_GENERAL_FAILURE;
-                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.CLIENT_CLOCK_CALIB_STATUS_FAILED;
+                            m_udp.resultStatus = UDPTransferClass.StatusByte.FAIL_CLOCK_CALIB;
+                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.Failure;
                             MessageBox.Show(" **** Clock Calibration Failed **** ");
                             toolStripCal32KHzClock.Enabled = true;
                         }
@@ -1297,7 +1297,7 @@ namespace Analog.Views
                         bool status = DriverClass.ADUX1020_ClockCalibration();
                         if (status)
                         {
-                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.CLIENT_CLOCK_CALIB_STATUS_SUCCESS;
+                            m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.Success;
                             ssTemplateView.Text = "Calibrated Successfully..";
                         }
                     }
@@ -1306,8 +1306,8 @@ namespace Analog.Views
                 {
                     // InvokePlay disables this button, so a remote clock calibration during PLAY
                     // reports an invalid-path status.
-                    m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.CLIENT_CLOCK_CALIB_STATUS_FAILED;
-                    m_udp.resultStatus = UDPTransferClass.StatusByte.STATUS_INVALID_COMMAND_OP_PATH;
+                    m_udp.clockcalibStatus = UDPTransferClass.ClockCalibStatus.Failure;
+                    m_udp.resultStatus = UDPTransferClass.StatusByte.FAIL_NOT_IN_STOP_STATE;
                 }
             }
             Cursor.Current = Cursors.Default;
@@ -1324,7 +1324,7 @@ namespace Analog.Views
             if (Stop())
             {
                 m_state = STATE.STOP;
-                m_udp.state = UDPTransferClass.State.CLIENT_APP_STATE_STOP_SUCCESS;
+                m_udp.state = UDPTransferClass.State.Stop;
                 m_udp.UDPClientEnabled = false;
                 toolStripPlay.Enabled = true;
                 toolStripStop.Enabled = false;
@@ -1414,7 +1414,7 @@ namespace Analog.Views
             }
 
             m_state = STATE.PLAY;
-            m_udp.state = UDPTransferClass.State.CLIENT_APP_STATE_PLAY_SUCCESS;
+            m_udp.state = UDPTransferClass.State.Play;
             toolStripPlay.Enabled = false;
             toolStripStop.Enabled = true;
             toolStripCal32KHzClock.Enabled = false;
@@ -1752,7 +1752,7 @@ namespace Analog.Views
                             ssTemplateViewText.Text = "Device Channel auto calibration failed";
                             ssTemplateView.Refresh();
                             mtbCalibrationTarget.Text = m_CalibrationTarget.ToString();
-                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                             return;
                         }
                     }
@@ -1763,7 +1763,7 @@ namespace Analog.Views
                         ssTemplateViewText.Text = "Device Channel auto calibration failed";
                         ssTemplateView.Refresh();
                         mtbCalibrationTarget.Text = m_CalibrationTarget.ToString();
-                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                         return;
                     }
 
@@ -1778,14 +1778,14 @@ namespace Analog.Views
                     {
                         ssTemplateViewText.Text = "Device Channel auto calibration completed successfully";
                         ssTemplateView.Refresh();
-                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_SUCCESS;
+                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Success;
                         MessageBox.Show("Device Channel auto calibration completed successfully");
                     }
                     else
                     {
                         ssTemplateViewText.Text = "Device Channel auto calibration failed";
                         ssTemplateView.Refresh();
-                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                         MessageBox.Show("Device Channel auto calibration failed");
                     }
                     lbSD_X1.Text = "SD_X1 : " + Math.Round(DriverClass.GetSD_X1, 0);
@@ -1849,7 +1849,7 @@ namespace Analog.Views
                     CalibrationSuccess = uarttransferclass.ChannelCalibration((mtbCalibrationTarget.Text));
                     if (CalibrationSuccess)
                     {
-                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_SUCCESS;
+                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Success;
 
                         int reg_value;
                         // After success, the offsets for all four channels of both slots are read
@@ -1885,8 +1885,8 @@ namespace Analog.Views
                     }
                     else
                     {
-                        m_udp.resultStatus = UDPTransferClass.StatusByte.STATUS_INVALID_FILE_FORMAT_ERROR;
-                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                        m_udp.resultStatus = UDPTransferClass.StatusByte.FAIL_OFFSET_CALIB;
+                        m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                         MessageBox.Show("Device Channel Auto Calibration Failed..Try Again");
                         Cursor.Current = Cursors.Default;
                     }
@@ -1906,7 +1906,7 @@ namespace Analog.Views
                                 MessageBox.Show("Allowed Calibration target is between 0 to 8192 only " + "\n Device Channel auto calibration failed");
                                 ssTemplateViewText.Text = "Device Channel auto calibration failed";
                                 ssTemplateView.Refresh();
-                                m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                                m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                                 return;
                             }
 
@@ -1918,7 +1918,7 @@ namespace Analog.Views
 
                             ssTemplateViewText.Text = "Device Channel auto calibration failed";
                             ssTemplateView.Refresh();
-                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                             return;
                         }
 
@@ -1953,7 +1953,7 @@ namespace Analog.Views
                             CalibrationSuccessMessage = " Device Channel auto calibration completed successfully ";
                             ssTemplateViewText.Text = CalibrationSuccessMessage;
                             ssTemplateView.Refresh();
-                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_SUCCESS;
+                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Success;
                             MessageBox.Show(CalibrationSuccessMessage);
                         }
                         else
@@ -1961,7 +1961,7 @@ namespace Analog.Views
                             CalibrationSuccessMessage = " Device Channel auto calibration failed";
                             ssTemplateViewText.Text = CalibrationSuccessMessage;
                             ssTemplateView.Refresh();
-                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.CLIENT_OFFSET_CALIB_STATUS_FAILED;
+                            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
                             MessageBox.Show(CalibrationSuccessMessage);
                         }
 
@@ -3019,11 +3019,11 @@ namespace Analog.Views
                     //UART_LedCalibration
                     string status = uarttransferclass.LedCalibration();
                     if(status.Contains("Led Calibration SuccessFul"))
-                        m_udp.ledcalibStatus = UDPTransferClass.LedCalibStatus.CLIENT_LED_CALIB_STATUS_SUCCESS; 
+                        m_udp.ledcalibStatus = UDPTransferClass.LedCalibStatus.Success; 
                     else
                     {
-                        m_udp.resultStatus = UDPTransferClass.StatusByte.STATUS_CALIB_FAILED;
-                        m_udp.ledcalibStatus = UDPTransferClass.LedCalibStatus.CLIENT_LED_CALIB_STATUS_FAILED;
+                        m_udp.resultStatus = UDPTransferClass.StatusByte.FAIL_LED_CALIB;
+                        m_udp.ledcalibStatus = UDPTransferClass.LedCalibStatus.Failure;
                     }
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show(status);

@@ -137,7 +137,7 @@ namespace Analog.ASICBridge.UartDebug
 
             bool lvEventDataStatus;
             data = null;
-            lvEventDataStatus = uarttransferclass.ReadEventData(width, ref data);
+            lvEventDataStatus = uarttransferclass.ReadEventData(width, out data);
             if (lvEventDataStatus == true)
             {
                 return (1);
@@ -193,19 +193,19 @@ namespace Analog.ASICBridge.UartDebug
             if (!mf.is_uartconnected)
             {
                 System.Windows.Forms.MessageBox.Show("No UART port(s) found\nCheck the port connection");
-                // When no UART port is found, the shared connection type falls back to COMPort for
+                // When no UART port is found, the shared connection type falls back to NONE for
                 // later attempts, and the method returns false.
-                uarttransferclass.m_ConnectType = UARTTransferClass.ConnectionType.COMPort;
+                uarttransferclass.m_ConnectType = UARTTransferClass.ConnectionType.NONE;
             }
             else 
             {
-                if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.UART_COMPort)
+                if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.AUTO_CONNECT)
                 {
 
                     mf.Connect_UartCOMPort();
 
                 }
-                else if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.TCP)
+                else if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.SELECT_PORT)
                 {
 
                     // The dialog is modal and blocks until the user closes it.

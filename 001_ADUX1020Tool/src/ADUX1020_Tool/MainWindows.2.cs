@@ -215,6 +215,10 @@ namespace ADUX1020_Tool
             // it. EventType 3 in Win32_DeviceChangeEvent is device removal.
             if (os_ver >= 6 && os_ver_Minor >= 2)
             {
+                // Without WMI (Mono) there is no removal watcher; the keep-alive thread still
+                // notices a lost port.
+                try
+                {
                 WqlEventQuery watchForRemovalQuery = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 3");
                 scope = new ManagementScope(@"root\CIMV2");
                 scope.Options.EnablePrivileges = true;
@@ -222,6 +226,8 @@ namespace ADUX1020_Tool
                 watcherRemove.EventArrived
                     += new EventArrivedEventHandler(watcher_EventRemoved);
                 watcherRemove.Start();
+                }
+                catch (NotImplementedException) { }
             }
             
             m_configPathToolTip.ToolTipTitle = "Full Path";
@@ -550,7 +556,7 @@ namespace ADUX1020_Tool
                     m_configPathToolTip.SetToolTip(lblConfigFile, fullPath);
                     // By default start with gesture view.
                     ToolStripMenuItem item = new ToolStripMenuItem();
-                    item.Name = "Off-Chip Gesture View";
+                    item.Name = "Graph View";
                     ViewSelectHandler(item, new EventArgs());
                 }
                 else

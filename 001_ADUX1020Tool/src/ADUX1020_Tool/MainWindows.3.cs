@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using System.Management;
 using System.Globalization;
 using System.Drawing;
-using ADPD103_Driver;
 using ADPD103_Tool.Properties;
 using System.Threading;
-using Analog.ADPD103.CfgFile;
-using Analog.GraphView;
 using Analog.Register;
-using language_pack;
 using Analog.Generic;
-using Analog.Usability;
 
 
 namespace ADUX1020_Tool
@@ -189,13 +184,13 @@ namespace ADUX1020_Tool
              if (conn_menu_name == "Auto Connect" || UDP_Connect)
              {
                  conn_menu_name = "UART Bridge";
-                 uarttransferclass.m_ConnectType =Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.AUTO;
+                 uarttransferclass.m_ConnectType =Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.AUTO_CONNECT;
              }
 
              else if (conn_menu_name == "Select Port")
              {
                  conn_menu_name = "UART Bridge";
-                  uarttransferclass.m_ConnectType =Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.PORT;
+                  uarttransferclass.m_ConnectType =Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.SELECT_PORT;
               }
              // These values are the same literals used in UartBridgeConnect.
              int dev_addr = 47;
@@ -213,13 +208,13 @@ namespace ADUX1020_Tool
                                            false);
                  // The failure message depends on the connection type. Only the auto path clears
                  // m_udp.is_TargetConnected.
-                 if (uarttransferclass.m_ConnectType == Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.AUTO)
+                 if (uarttransferclass.m_ConnectType == Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.AUTO_CONNECT)
                  {
                      m_udp.is_TargetConnected = false;
                      m_udp.is_connecting = false;
                      MessageBox.Show("Target not found\nCheck connections or Reset target");
                  }
-                 else if (uarttransferclass.m_ConnectType == Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.PORT)
+                 else if (uarttransferclass.m_ConnectType == Analog.NetworkTransferClass.UARTTransferClass.ConnectionType.SELECT_PORT)
                  { MessageBox.Show("Select the Proper COM Port and Click Connect"); }
                  Cursor.Current = Cursors.Default;
                  m_udp.is_connecting = false;
@@ -397,7 +392,9 @@ namespace ADUX1020_Tool
         private void MainWindows_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The flag is set before cleanup so the keep-alive thread does not call Disconnect on
-            // a closing form.
+            // a closing form. Application.Exit raises FormClosing again, and under Mono it has no
+            // guard against that re-entry: the second pass returns here.
+            if (is_MainFormClosed) return;
             is_MainFormClosed = true;
             ExitApplication();
         }
@@ -913,6 +910,10 @@ namespace ADUX1020_Tool
 
         private void MainWindows_Load(object sender, EventArgs e)
         {
+            // Under Mono a NumericUpDown takes a Text set by code into Value only once its handle
+            // exists, so the hidden high-level panel is created here (shown and hidden again).
+            pan_HighLevel.Visible = true;
+            pan_HighLevel.Visible = false;
             this.Activate();
             is_MainFormClosed = false;
         }

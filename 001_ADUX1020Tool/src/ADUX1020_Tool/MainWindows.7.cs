@@ -1,6 +1,4 @@
 using Analog.Generic;
-using CfgFileClass;
-using RegisterClass;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;

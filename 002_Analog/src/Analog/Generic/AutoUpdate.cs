@@ -350,6 +350,7 @@ namespace Analog.Generic
         }
         private void bw_CheckForUpdateCompleted(object sender, RunWorkerCompletedEventArgs e)  // start download files comparison
         {
+            CheckforUpdateCompleted = true;
             if (is_cancelclicked)
             {
                 updatestatus.lblUpadateInfo.Text = "Update Cancelled!";
@@ -529,13 +530,12 @@ namespace Analog.Generic
 
                 notifyOnNewVersionOnly = newVerNotify;
 
-                bw.RunWorkerAsync();
-
                 updatestatus = new UpdateStatus();
                 updatestatus.lblUpadateInfo.Text = "Checking for update...";
                 updatestatus.BtnCancel.Visible = true;
                 updatestatus.pictureBox1.Image = Properties.Resources.Animation;
                 updatestatus.BtnCancel.Click += Event_Cancel;
+                bw.RunWorkerAsync();
                 if (checkforupdateclicked == true)
                 {
                     updatestatus.BtnCancel.Location = new System.Drawing.Point(122, 103);

@@ -1,0 +1,262 @@
+// Graph View jobs through the program's chain: ViewsMEFHandler.OpenView -> GestureXYIViewClass ->
+// ADUX1022 driver -> UART bridge -> board stand-in. The view lives on its own UI thread (Ui) with
+// a message loop, as under the main window; the test plays the main window's part.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Analog.ADUX1020Driver;
+using Analog.Generic;
+using Analog.NetworkDataTransfer;
+using Analog.NetworkTransferClass;
+using Analog.Register;
+using Analog.Views;
+using Xunit;
+using ZedGraph;
+
+namespace Tests
+{
+    [Collection("Board")]
+    public class ViewTests : IDisposable
+    {
+        static Form s_owner;
+        readonly BoardFixture m_board;
+        readonly ViewsMEFHandler m_views = ViewsMEFHandler.Instance;
+        readonly UDPTransferClass m_udp = UDPTransferClass.Instance;
+        string m_closed;
+
+        public ViewTests(BoardFixture board)
+        {
+            m_board = board;
+            if (s_owner == null)
+            {
+                ManualResetEvent ready = new ManualResetEvent(false);
+                Thread ui = new Thread(() =>
+                {
+                    s_owner = new Form();
+                    IntPtr handle = s_owner.Handle;
+                    ready.Set();
+                    Application.Run();
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+                ready.WaitOne();
+            }
+        }
+
+        static T Ui<T>(Func<T> f)
+        {
+            return (T)s_owner.Invoke(f);
+        }
+
+        static void Ui(Action a)
+        {
+            s_owner.Invoke(a);
+        }
+
+        static GestureXYIViewClass View
+        {
+            get { return GestureXYIViewClass.Instance; }
+        }
+
+        static object Field(string name)
+        {
+            Type t = typeof(GestureXYIViewClass);
+            while (t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
+                t = t.BaseType;
+            }
+            return t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(View);
+        }
+
+        static IPointList Points(string line)
+        {
+            return Ui(() => (IPointList)((LineItem)Field(line)).Points.Clone());
+        }
+
+        /// <summary>Connects as the main window does and opens "Graph View" by name.</summary>
+        void Open()
+        {
+            m_board.Restart();
+            RegisterClass rc = RegisterClass.Instance;
+            UARTTransferClass.Instance.m_ConnectType = UARTTransferClass.ConnectionType.AUTO_CONNECT;
+            Assert.True(rc.ConnectBridge("UART Bridge", 47, 400, 6946082451443094626, false));
+            Assert.Equal(ADUX1020DriverClass.ASICREVISION.ADPD103_REV0, ADUX1020DriverClass.Instance.checkASICRevision());
+            Assert.True(rc.Initialize("ADPD103_R0.xml"));
+            ADUX1022DriverClass.Instance.SAMP_FREQUENCY = 100;
+            Assert.True(Ui(() => m_views.OpenView("Graph View", s_owner, rc, d => { m_closed = (string)d; m_views.CloseView((string)d, false); }, 0, 0)));
+        }
+
+        static void WaitFor(Func<bool> done, int ms = 10000)
+        {
+            for (int t = 0; t < ms && !done(); t += 100)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(done());
+        }
+
+        public void Dispose()
+        {
+            if (s_owner != null)
+            {
+                Ui(() => m_views.CleanUp());
+                RegisterClass.Instance.DisconnectBridge();
+                if (UARTTransferClass.Instance.serialPort.IsOpen)
+                {
+                    UARTTransferClass.Instance.serialPort.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void OpenByNameAndCloseTellsOwner()
+        {
+            Assert.Contains("Graph View", m_views.ViewModeNames);
+            Open();
+            Assert.True(Ui(() => View.Visible));
+            Ui(() => View.Close());
+            Assert.Equal("Graph View", m_closed);
+            Assert.False(Ui(() => View.Visible || View.IsDisposed));
+        }
+
+        [Fact]
+        public void PlayStreamsIntoTimeGraphPauseAndStopEndIt()
+        {
+            Open();
+            Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
+            WaitFor(() => Points("y2Line").Count >= 20);
+            IPointList x1 = Points("x1Line"), x2 = Points("x2Line"), y1 = Points("y1Line"), y2 = Points("y2Line");
+            for (int i = 0; i < 20; i++)
+            {
+                // The stand-in weighs its four channels 1, 0.85, 0.7, 0.55 over a dark code of 16384.
+                Assert.True(x1[i].Y > x2[i].Y && x2[i].Y > y1[i].Y && y1[i].Y > y2[i].Y && y2[i].Y > 8192);
+            }
+
+            Ui(() => View.toolStripButtonPause_Click(null, EventArgs.Empty));
+            int paused = Points("x1Line").Count;
+            Thread.Sleep(500);
+            Assert.Equal(paused, Points("x1Line").Count);
+
+            Ui(() => View.toolStripButtonPause_Click(null, EventArgs.Empty));
+            WaitFor(() => Points("x1Line").Count > paused);
+            Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
+            int stopped = Points("x1Line").Count;
+            Thread.Sleep(500);
+            Assert.Equal(stopped, Points("x1Line").Count);
+            Assert.Equal(TemplateViewClass.STATE.STOP, View.m_state);
+        }
+
+        [Fact]
+        public void FrequencyViewShowsPeakOfStandInPulse()
+        {
+            Open();
+            Ui(() =>
+            {
+                ((NumericUpDown)Field("num_FFTSamples")).Value = 400;
+                ((TabControl)Field("tabXYIGraphControl")).SelectedIndex = 1;
+                m_udp.PlayDelValue(null, EventArgs.Empty);
+            });
+            WaitFor(() => Points("FFT_Line").Count > 0, 15000);
+            IPointList fft = Points("FFT_Line");
+            Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
+
+            Assert.Equal(200, fft.Count);
+            PointPair peak = Enumerable.Range(0, fft.Count).Select(i => fft[i]).OrderByDescending(p => p.Y).First();
+            // The stand-in pulses its light at 1.25 Hz; 400 points at 100 Hz are 0.25 Hz apart.
+            Assert.Equal(1.25, peak.X, 2);
+        }
+
+        /// <summary>Clicks the Save button of the modal save dialog the view opened, keeping its file name.</summary>
+        static void AcceptSaveDialog()
+        {
+            Button save = null;
+            WaitFor(() => (save = Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.Modal).SelectMany(Buttons)
+                .FirstOrDefault(b => b.Text.Replace("&", "") == "Save"))) != null);
+            Ui(() => save.PerformClick());
+        }
+
+        static IEnumerable<Button> Buttons(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(Buttons).Concat(c.Controls.OfType<Button>());
+        }
+
+        [Fact]
+        public void SaveRawDataWritesSamplesAfterRegisterHeader()
+        {
+            Open();
+            s_owner.BeginInvoke((Action)(() => ((CheckBox)Field("cbSaveRawData")).Checked = true));
+            AcceptSaveDialog();
+            string file = Ui(() => (string)Field("currentRawfilePath"));
+            try
+            {
+                Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
+                WaitFor(() => Points("x1Line").Count >= 20);
+                Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
+                IPointList x1 = Points("x1Line"), y2 = Points("y2Line");
+
+                List<string> lines = File.ReadAllLines(file).ToList();
+                int header = lines.IndexOf("[RAW DATA]");
+                Assert.True(header > 0);
+                Assert.StartsWith("CH1_A\tCH2_A", lines[header + 1]);
+                string[] last = lines.Last().Split(new[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(lines.Count - header - 3, int.Parse(last[8]));
+                Assert.Equal(x1[x1.Count - 1].Y, double.Parse(last[0]));
+                Assert.Equal(y2[y2.Count - 1].Y, double.Parse(last[3]));
+
+                typeof(TemplateViewClass).GetField("playFileLocation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(View, file);
+                MethodInfo check = typeof(GestureXYIViewClass).GetMethod("checkFileValidity", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.True(Ui(() => (bool)check.Invoke(View, null)));
+                ((TextReader)Field("rawdataFile")).Close();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void UdpTransferSendsEachSampleAsRawDataPacket()
+        {
+            UDPTransferTool.UDPTransferClass rx = UDPTransferTool.UDPTransferClass.Instance;
+            TextReader stdin = Console.In;
+            Console.SetIn(new StringReader("127.0.0.1\n"));
+            rx.getIP_Address();
+            Console.SetIn(stdin);
+            Assert.True(rx.Enable());
+            List<int[]> received = new List<int[]>();
+            try
+            {
+                Open();
+                // Options, Remote Mode: the remote address is this machine.
+                typeof(OptionsWindowClass).GetField("remoteIP", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(OptionsWindowClass.Instance, IPAddress.Loopback);
+                Ui(() => m_udp.StreamDelValue(1));
+                Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
+                FieldInfo samples = rx.GetType().GetField("samples", BindingFlags.NonPublic | BindingFlags.Instance);
+                while (received.Count < 10)
+                {
+                    WaitFor(() => rx.RawDataClientIsAvailable() > 0);
+                    rx.ReceiveRawData();
+                    received.Add((int[])samples.GetValue(rx));
+                }
+                Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
+            }
+            finally
+            {
+                rx.Disable();
+            }
+            IPointList x1 = Points("x1Line"), x2 = Points("x2Line"), y1 = Points("y1Line"), y2 = Points("y2Line");
+            List<string> plotted = Enumerable.Range(0, x1.Count).Select(i => x1[i].Y + " " + x2[i].Y + " " + y1[i].Y + " " + y2[i].Y).ToList();
+            foreach (int[] sample in received)
+            {
+                Assert.Equal(4, sample.Length);
+                Assert.Contains(string.Join(" ", sample), plotted);
+            }
+        }
+    }
+}
