@@ -243,9 +243,9 @@ namespace Tests
             {
                 try
                 {
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     Control ui = new Control();
                     ui.CreateControl();
+                    SynchronizationContext.SetSynchronizationContext(new UiContext(ui));
                     MethodInvoker tick = () => Application.OpenForms.Cast<Form>().ToList().ForEach(user);
                     using (new System.Threading.Timer(_ => BeginInvoke(ui, tick), null, 100, 100))   // Mono ticks WinForms timers on the first GUI thread only
                     {
@@ -266,6 +266,22 @@ namespace Tests
             t.Start();
             Assert.True(t.Join(60000), "the dialog did not finish");
             Assert.Null(error);
+        }
+
+        /// <summary>Posts to this test's GUI thread (Mono's WindowsFormsSynchronizationContext posts to the process's first one).</summary>
+        class UiContext : SynchronizationContext
+        {
+            readonly Control ui;
+
+            public UiContext(Control ui)
+            {
+                this.ui = ui;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                ui.BeginInvoke(d, state);
+            }
         }
 
         static void BeginInvoke(Control ui, MethodInvoker tick)

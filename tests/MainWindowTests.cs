@@ -43,6 +43,19 @@ namespace Tests
             m_board = board;
             if (s_program == null)
             {
+                // The tool appends folder names to the base directory, which under the test host
+                // has no trailing separator: the folders it then names are made here.
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                if (!bin.EndsWith("/"))
+                {
+                    Directory.CreateDirectory(bin + "SampleCfgs");
+                    foreach (string cfg in Directory.GetFiles(Path.Combine(bin, "SampleCfgs")))
+                    {
+                        File.Copy(cfg, bin + "SampleCfgs/" + Path.GetFileName(cfg), true);
+                    }
+                }
+                // Mono's GDI+ fonts are set up here, before the program's two UI threads start.
+                TextRenderer.MeasureText("ADUX1020", Control.DefaultFont);
                 // The start-up update check would ask a server; the option turns it off.
                 ADPD103_Tool.Properties.Options.Default.AutoUpdate = false;
                 s_program = new Thread(() => typeof(MainWindows).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
@@ -141,8 +154,9 @@ namespace Tests
 
             string tip = Ui(() =>
             {
+                // Mono's constructor: (text, row, column).
                 DataGridViewCellToolTipTextNeededEventArgs e = (DataGridViewCellToolTipTextNeededEventArgs)Activator.CreateInstance(
-                    typeof(DataGridViewCellToolTipTextNeededEventArgs), Any, null, new object[] { 0, row }, null);
+                    typeof(DataGridViewCellToolTipTextNeededEventArgs), Any, null, new object[] { "", row, 1 }, null);
                 Call("dgRegisters_CellToolTipTextNeeded", grid, e);
                 return e.ToolTipText;
             });
@@ -243,7 +257,7 @@ namespace Tests
             Assert.Equal(50001, options.PortCommand);
             Assert.NotNull(options.GetRemoteIP);
 
-            string hexDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "M360Firmware");
+            string hexDir = AppDomain.CurrentDomain.BaseDirectory + "M360Firmware";
             Directory.CreateDirectory(hexDir);
             File.WriteAllText(Path.Combine(hexDir, "ADPD103.hex"), ":0400000001020304F2\n:00000001FF\n");
             string flashLog = Path.Combine(Path.GetTempPath(), "h6flash.log");
@@ -334,7 +348,7 @@ namespace Tests
 
         /// <summary>
         /// Runs action on the UI thread; each modal box it opens is passed to answer, then closed
-        /// if it is still open. Returns the texts of the boxes in order.
+        /// if it is still open. Returns the texts of the message boxes in order.
         /// </summary>
         static List<string> Modal(Action action, Action<Form> answer = null)
         {
@@ -347,8 +361,11 @@ namespace Tests
                 if (box != null)
                 {
                     FieldInfo text = box.GetType().GetField("msgbox_text", Any);
-                    texts.Add(text != null ? (string)text.GetValue(box) : box.Text);
-                    if (text == null && answer != null)
+                    if (text != null)
+                    {
+                        texts.Add((string)text.GetValue(box));
+                    }
+                    else if (answer != null)
                     {
                         answer(box);
                     }

@@ -35,7 +35,7 @@ namespace ADUX1020_Tool
         public bool LaunchFlashingTool()
         {
             string tool = ConfigurationManager.AppSettings["FLASHING_TOOL"];
-            string hexFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "M360Firmware", "ADPD103.hex");
+            string hexFile = (AppDomain.CurrentDomain.BaseDirectory + "M360Firmware\\ADPD103.hex").Replace('\\', Path.DirectorySeparatorChar);
             try
             {
                 ProcessStartInfo psi = new ProcessStartInfo();

@@ -910,10 +910,6 @@ namespace ADUX1020_Tool
 
         private void MainWindows_Load(object sender, EventArgs e)
         {
-            // Under Mono a NumericUpDown takes a Text set by code into Value only once its handle
-            // exists, so the hidden high-level panel is created here (shown and hidden again).
-            pan_HighLevel.Visible = true;
-            pan_HighLevel.Visible = false;
             this.Activate();
             is_MainFormClosed = false;
         }

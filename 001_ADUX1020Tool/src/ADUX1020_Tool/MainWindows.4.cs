@@ -257,12 +257,14 @@ namespace ADUX1020_Tool
                 // register value of 8 gives 32000 / 32 = 1000. A register value of 0 throws
                 // DivideByZeroException, which the catch turns into a shown rate of 0.
                 num_sampc = (int)(32000 / (cal_ModeValue * 4));
-                num_sampfrequency.Text = num_sampc.ToString();
+                // Value, not Text, on the NumericUpDowns: Mono's control does not always take a
+                // Text set by code into Value.
+                num_sampfrequency.Value = num_sampc;
                 Samp_Frequency = num_sampc;
             }
             catch (Exception)
             {
-                num_sampfrequency.Text = "0";
+                num_sampfrequency.Value = 0;
                 Samp_Frequency = 0;
             }
 
@@ -304,15 +306,15 @@ namespace ADUX1020_Tool
             // 8..12. The upper three bits are ignored.
             Pulse_OffsetA = m_bvc.getBitValues(operation_ModeValue, 0, 7);
             Pulse_WidthA = m_bvc.getBitValues(operation_ModeValue, 8, 12);
-            num_pulseOffsetA.Text = Pulse_OffsetA.ToString();
-            numpulsewidth_A.Text = Pulse_WidthA.ToString();
+            num_pulseOffsetA.Value = Pulse_OffsetA;
+            numpulsewidth_A.Value = Pulse_WidthA;
 
             //------------slot-B----Pulse
             operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_B", false);
             Pulse_OffsetB = m_bvc.getBitValues(operation_ModeValue, 0, 7);
             Pulse_WidthB = m_bvc.getBitValues(operation_ModeValue, 8, 12);
-            num_pulseOffsetB.Text = Pulse_OffsetB.ToString();
-            num_PulsewidthB.Text = Pulse_WidthB.ToString();
+            num_pulseOffsetB.Value = Pulse_OffsetB;
+            num_PulsewidthB.Value = Pulse_WidthB;
 
             //------------slot-A----AFE
             operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
@@ -323,9 +325,9 @@ namespace ADUX1020_Tool
             AFE_WidthA = m_bvc.getBitValues(operation_ModeValue, 11, 15);
             // Each fine-offset step is worth 31.25. For example, a field value of 3 displays as
             // 93.75.
-            num_AFEfineOffsetA.Text = ((Fineoffset_A )* 31.25).ToString();
-            num_AFEoffsetA.Text = AFE_OffsetA.ToString();
-            numAFEwidth_A.Text = AFE_WidthA.ToString();
+            num_AFEfineOffsetA.Value = (decimal)(Fineoffset_A * 31.25);
+            num_AFEoffsetA.Value = AFE_OffsetA;
+            numAFEwidth_A.Value = AFE_WidthA;
             // The cast to int drops the fraction. The field value of 3 from the example above is
             // stored as 93, while 93.75 is displayed.
             AFE_FineOffsetA = (int)(Fineoffset_A*31.25);
@@ -335,9 +337,9 @@ namespace ADUX1020_Tool
             int Fineoffset_B = m_bvc.getBitValues(operation_ModeValue, 0, 4);
             AFE_OffsetB = m_bvc.getBitValues(operation_ModeValue, 5, 10);
             AFE_WidthB = m_bvc.getBitValues(operation_ModeValue, 11, 15);
-            num_AFEfineOffsetB.Text = ((Fineoffset_B) * 31.25).ToString();
-            num_AFEoffsetB.Text = AFE_OffsetB.ToString();
-            num_AFEwidthB.Text = AFE_WidthB.ToString();
+            num_AFEfineOffsetB.Value = (decimal)(Fineoffset_B * 31.25);
+            num_AFEoffsetB.Value = AFE_OffsetB;
+            num_AFEwidthB.Value = AFE_WidthB;
             // On the B side the value is stored as a decimal, so the fraction is kept here, unlike
             // on the A side.
             AFE_FineOffsetB = (decimal)(Fineoffset_B*31.25);
@@ -397,12 +399,12 @@ namespace ADUX1020_Tool
             operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_A", false);
             // Only the high byte of the pulse period register, bits 8..15, is read.
             Pulse_PeriodA = m_bvc.getBitValues(operation_ModeValue, 8, 15);
-            num_pulseA.Text = Pulse_PeriodA.ToString();
+            num_pulseA.Value = Pulse_PeriodA;
 
             //-----Slot B Pulse Period
             operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_B", false);
             Pulse_PeriodB = m_bvc.getBitValues(operation_ModeValue, 8, 15);
-            num_pulseB.Text = Pulse_PeriodB.ToString();
+            num_pulseB.Value = Pulse_PeriodB;
 
             //-----Slot A TIA Gain
             operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_A", false);

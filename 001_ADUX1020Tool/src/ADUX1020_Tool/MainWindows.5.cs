@@ -236,12 +236,12 @@ namespace ADUX1020_Tool
                                 // A register value of 0 divides by zero. The catch then shows and
                                 // stores 0.
                                 freq = 32000 / (freq * 4);
-                                num_sampfrequency.Text = freq.ToString();
+                                num_sampfrequency.Value = freq;
                                 Samp_Frequency = freq;
                             }
                             catch (Exception)
                             {
-                                num_sampfrequency.Text = "0";
+                                num_sampfrequency.Value = 0;
                                 Samp_Frequency = 0;
                             }
                             // Returning here skips the LED current summary at the end of the

@@ -14,6 +14,8 @@ namespace ADUX1020_Tool
     {
         private static volatile bool ms_closeRequested;
         private static volatile string ms_status = "";
+        private static readonly System.Threading.ManualResetEvent ms_shown = new System.Threading.ManualResetEvent(false);
+        private static bool ms_waited;
 
         /// <summary>
         /// Progress from 0 to 1, advanced by IncrementPerDll for each loaded assembly.
@@ -71,11 +73,18 @@ namespace ADUX1020_Tool
         }
 
         /// <summary>
-        /// Text shown under the title, e.g. the name of the assembly being loaded.
+        /// Text shown under the title, e.g. the name of the assembly being loaded. The first call
+        /// waits (at most 5 s) until the splash has been drawn: the fonts of Mono's GDI+ must not
+        /// be set up by two threads at once.
         /// </summary>
         public static void SetStatus(string status)
         {
             ms_status = status;
+            if (!ms_waited)
+            {
+                ms_waited = true;
+                ms_shown.WaitOne(5000);
+            }
         }
 
         /// <summary>
@@ -88,6 +97,7 @@ namespace ADUX1020_Tool
 
         private void timerUpdate_Tick(object sender, EventArgs e)
         {
+            ms_shown.Set();
             if (ms_closeRequested)
             {
                 timerUpdate.Stop();
