@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
+using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -204,13 +204,13 @@ namespace Tests
                 NumericUpDown width = Get<NumericUpDown>("numAFEwidth_A");
                 width.Value = (width.Value + 1) % 32;
                 Get<ComboBox>("cmb_TIAgain_B").SelectedIndex = (Get<ComboBox>("cmb_TIAgain_B").SelectedIndex + 1) % 4;
-                Get<NumericUpDown>("num_sampfrequency").Value = 100;
+                Get<NumericUpDown>("num_sampfrequency").Value = 200;
                 Get<ComboBox>("cmb_decrate").SelectedIndex = (Get<ComboBox>("cmb_decrate").SelectedIndex + 1) % 8;
                 apply.PerformClick();
             });
             Assert.Equal(Addresses("LED1_DRV", "PULSE_PERIOD_A", "AFE_CTRL_A", "AFE_TRIM_B", "SAMPLING_FREQ", "INT_AVG_MODE"), Written(m_board.Log().Substring(mark)));
             Assert.Equal((int)Ui(() => pulses.Value), (RegValue("PULSE_PERIOD_A") >> 8) & 0xFF);
-            Assert.Equal(80, RegValue("SAMPLING_FREQ"));
+            Assert.Equal(40, RegValue("SAMPLING_FREQ"));
             Ui(() => Get<Button>("btn_toggleRegView").PerformClick());
         }
 
@@ -273,10 +273,11 @@ namespace Tests
             Assert.True(Item("connectToolStripMenuItem").Enabled);
 
             CheckBox udp = Get<CheckBox>("cb_enableUDP");
+            Func<bool> listening = () => IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners().Any(l => l.Port == options.PortCommand);
             Ui(() => udp.Checked = true);
-            Assert.Throws<SocketException>(() => new UdpClient(options.PortCommand).Close());
+            Assert.True(listening());
             Ui(() => udp.Checked = false);
-            new UdpClient(options.PortCommand).Close();
+            Assert.False(listening());
         }
 
         [Fact]

@@ -49,14 +49,17 @@ namespace Tests
             }
         }
 
+        /// <summary>Runs f on the UI thread; fails instead of waiting for ever on a blocked one.</summary>
         static T Ui<T>(Func<T> f)
         {
-            return (T)s_owner.Invoke(f);
+            IAsyncResult r = s_owner.BeginInvoke(f);
+            Assert.True(r.AsyncWaitHandle.WaitOne(60000), "UI thread blocked");
+            return (T)s_owner.EndInvoke(r);
         }
 
         static void Ui(Action a)
         {
-            s_owner.Invoke(a);
+            Ui(() => { a(); return 0; });
         }
 
         static GestureXYIViewClass View
@@ -82,6 +85,9 @@ namespace Tests
         /// <summary>Connects as the main window does and opens "Graph View" by name.</summary>
         void Open()
         {
+            // The view's window must belong to this UI thread (it does unless another test's
+            // program thread, now ended, created the shared instance first).
+            Assert.False(Ui(() => View.InvokeRequired), "Graph View belongs to another UI thread");
             m_board.Restart();
             RegisterClass rc = RegisterClass.Instance;
             UARTTransferClass.Instance.m_ConnectType = UARTTransferClass.ConnectionType.AUTO_CONNECT;
@@ -163,6 +169,9 @@ namespace Tests
                 m_udp.PlayDelValue(null, EventArgs.Empty);
             });
             WaitFor(() => Points("FFT_Line").Count > 0, 15000);
+            // The first average of the Frequency View's moving average is 0; a second later the
+            // frame no longer holds it.
+            Thread.Sleep(1000);
             IPointList fft = Points("FFT_Line");
             Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
 

@@ -148,8 +148,8 @@ namespace Analog.Views
 
         /// <summary>
         /// Draws the amplitude spectrum of the FFT frame: the mean is removed, the window from
-        /// Signal applied, and the N/2 bins from 0 Hz up to just below SAMPLING_FREQUENCY / 2 are
-        /// plotted. Example: 500 samples at 100 Hz give 250 points, 0.2 Hz apart.
+        /// Signal applied, and the N/2 bins from 0 Hz up to just below half the driver's current
+        /// output rate are plotted. Example: 500 samples at 100 Hz give 250 points, 0.2 Hz apart.
         /// </summary>
         private void UpdateFFTGraph()
         {
@@ -192,7 +192,7 @@ namespace Analog.Views
                     im -= x[i] * sin[index];
                 }
                 FFTOutData[k] = 2 * Math.Sqrt(re * re + im * im) / windowSum;
-                positiveFreq[k] = k * SAMPLING_FREQUENCY / n;
+                positiveFreq[k] = k * (double)DriverClass_22.SAMP_FREQUENCY / n;
                 pFFTList.Add(positiveFreq[k], FFTOutData[k]);
             }
             zedgraphDataXY_freqGraph.AxisChange();

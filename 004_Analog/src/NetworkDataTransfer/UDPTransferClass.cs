@@ -860,7 +860,9 @@ namespace Analog.NetworkDataTransfer
                                                 statusThread.Start();
                                                 is_connectionthread_enabled = true;
                                                 Connect();
-                                                statusThread.Abort();
+                                                // The status thread sends the reply once is_connecting drops: let it finish first.
+                                                if (!statusThread.Join(1000))
+                                                    statusThread.Abort();
                                             }
                                             else
                                             {
