@@ -1,6 +1,7 @@
 // AutoUpdate (002) through the entry points the tool calls: Tools > Check for Updates (checkforupdateclicked,
 // checkForUpdate(false)) and the start-up check (checkForUpdate(true)), against the update server stand-in
-// (stubs/updateserver) on the port tests/App.config names. The dialogs run on a WinForms thread of their own;
+// (stubs/updateserver) on the port tests/App.config names. test.sh runs each test in a test process of its own (Mono gives
+// queued WinForms work only to a process's first UI thread). The dialogs run on a WinForms thread of their own;
 // a timer on it plays the user. The collection runs alone: the update ends in Application.Exit().
 using System;
 using System.Diagnostics;
@@ -24,16 +25,13 @@ namespace Tests
     [Collection("AutoUpdate")]
     public class AutoUpdateTests : IDisposable
     {
-        // Under Mono only the process's first GUI thread gets its queued work (WindowsFormsSynchronizationContext,
-        // WinForms timers): these pass one at a time when they own that thread; in the shared test host they do not yet.
-        const string MonoGuiThreads = "needs the first GUI thread of the test process (Mono); see H7 report";
         const int Port = 8766;
         static readonly string ServerDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/updateserver"));
         readonly string site = Path.Combine(Path.GetTempPath(), "autoupdate-site-" + Guid.NewGuid().ToString("N"));
         readonly AutoUpdate au = AutoUpdate.Instance;
         Process server;
 
-        [Fact(Skip = MonoGuiThreads)]
+        [Fact]
         public void NewerVersion_IsOffered_AndUpdateDownloadsDecryptsThenTheShellUnzipFails()
         {
             string zip = Serve("1.4.6");
@@ -61,7 +59,7 @@ namespace Tests
             Assert.True(au.waitUntilFinished);   // the installer start failed silently; the tool was told to exit
         }
 
-        [Fact(Skip = MonoGuiThreads)]
+        [Fact]
         public void SameVersion_SaysUpToDate()
         {
             Serve("1.4.5");
@@ -70,7 +68,7 @@ namespace Tests
             Assert.Contains("is up to date", said);
         }
 
-        [Fact(Skip = MonoGuiThreads)]
+        [Fact]
         public void ServerDown_ShowsDownloadFailed_AndCountsIt()
         {
             DataClass.Properties.Settings.Default.DownloadFailed = 0;
@@ -80,7 +78,7 @@ namespace Tests
             Assert.Equal(1, DataClass.Properties.Settings.Default.DownloadFailed);
         }
 
-        [Fact(Skip = MonoGuiThreads)]
+        [Fact]
         public void ServerDownTenthTime_OffersUpdateRequest_AndResetsCount()
         {
             DataClass.Properties.Settings.Default.DownloadFailed = 9;
@@ -105,7 +103,7 @@ namespace Tests
             Assert.Equal(0, DataClass.Properties.Settings.Default.DownloadFailed);
         }
 
-        [Fact(Skip = MonoGuiThreads)]
+        [Fact]
         public void PackageMissing_UpdateShowsDownloadFailed()
         {
             Serve("1.4.6");
@@ -124,11 +122,16 @@ namespace Tests
             Assert.False(au.waitUntilFinished);
         }
 
-        [Fact(Skip = MonoGuiThreads)]
-        public void StartupCheck_ShowsTheDialogOnlyForANewerVersion()
+        [Fact]
+        public void StartupCheck_SameVersion_ShowsNoDialog()
         {
             Serve("1.4.5");
             Assert.Null(StartupCheck("1.4.5"));
+        }
+
+        [Fact]
+        public void StartupCheck_NewerVersion_ShowsTheDialog()
+        {
             Serve("1.4.6");
             string shown = StartupCheck("1.4.6");
             Assert.Contains("A new version is available", shown);

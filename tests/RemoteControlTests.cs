@@ -81,15 +81,18 @@ namespace Tests
                 ToolStripMenuItem item = (ToolStripMenuItem)typeof(MainWindows).GetField("optionsToolStripMenuItem", Any).GetValue(main);
                 IAsyncResult dialog = main.BeginInvoke(new Action(() => item.PerformClick()));
                 OptionsWindowClass options = OptionsWindowClass.Instance;
-                for (int t = 0; !options.Visible && t < 500; t++)
+                for (int t = 0; !dialog.IsCompleted && t < 500; t++)
                 {
                     Thread.Sleep(20);
+                    if (options.Visible)
+                    {
+                        options.Invoke(new Action(() =>
+                        {
+                            options.Controls.Find("tb_IpAddress", true)[0].Text = "127.0.0.1";
+                            ((Button)options.Controls.Find("btnOk", true)[0]).PerformClick();
+                        }));
+                    }
                 }
-                options.Invoke(new Action(() =>
-                {
-                    options.Controls.Find("tb_IpAddress", true)[0].Text = "127.0.0.1";
-                    ((Button)options.Controls.Find("btnOk", true)[0]).PerformClick();
-                }));
                 main.EndInvoke(dialog);
                 main.Invoke(new Action(() => ((CheckBox)typeof(MainWindows).GetField("cb_enableUDP", Any).GetValue(main)).Checked = true));
                 Assert.Equal(new byte[] { 0x99, 0x00, 0x00 }, Send(control, 0x0A, 0x00));
@@ -120,9 +123,9 @@ namespace Tests
                 Assert.Equal(new byte[] { 0x86, 0x00, 0x00 }, Send(control, 0x06, 0x01, 0x00));
                 Assert.Equal(new byte[] { 0x83, 0x00, 0x00 }, Send(control, 0x03, 0x00));
                 Assert.Equal(new byte[] { 0x91, 0x00, 0x00 }, Send(control, 0x0B, 0x00));
-                // Finger_PPG_default.dcfg (loaded on connect) samples both slots: 8 channel values a packet.
+                // Finger_PPG_default.dcfg (loaded on connect) samples one slot: 4 channel values a packet.
                 Assert.Equal(5, packets.Count);
-                Assert.All(packets, p => Assert.True(p.Length == 8 && p.All(v => v > 0), string.Join(" ", p)));
+                Assert.All(packets, p => Assert.True(p.Length == 4 && p.All(v => v > 0), string.Join(" ", p)));
             }
             finally
             {
