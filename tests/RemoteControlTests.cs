@@ -2,7 +2,8 @@
 // starts it) with its UDP checkbox on and the UDP Transfer Tool address set to 127.0.0.1 in
 // Options, driven with UDPControl's datagrams against the board stand-in; the raw data it streams
 // is decoded by UDPTransferTool's class. The tool's default ports (50001, 50002, 50007) are used,
-// so this collection runs alone, after the parallel ones ("UDP ports" binds them too).
+// so this collection runs alone, after the parallel ones ("UDP ports" binds them too); test.sh
+// runs it in a test process of its own (the tool starts once per process).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,7 +16,6 @@ using System.Threading;
 using System.Windows.Forms;
 using ADUX1020_Tool;
 using Analog.Generic;
-using Analog.NetworkDataTransfer;
 using Xunit;
 
 namespace Tests
@@ -39,10 +39,6 @@ namespace Tests
         [Fact]
         public void UdpCommandsDriveTheToolAndItsRawDataIsDecodedByTheTransferTool()
         {
-            // A new process starts disconnected; an earlier run of the tool in this test process
-            // (MainWindowTests exits it while connected) leaves the shared server marked connected.
-            UDPTransferClass.Instance.isconnected = false;
-            UDPTransferClass.Instance.CurrentViewName = "No View";
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             if (!bin.EndsWith("/"))
             {
