@@ -47,8 +47,9 @@ namespace Analog.ADUX1020Driver
                 {
                     continue;
                 }
-                int pulses = bvc.getBitValues(rc.I2CGetRegisterValue("PULSE_PERIOD_" + s, false), 8, 15);
-                int periodUs = bvc.getBitValues(rc.I2CGetRegisterValue("PULSE_PERIOD_" + s, false), 0, 7);
+                int pulsePeriod = rc.I2CGetRegisterValue("PULSE_PERIOD_" + s, false);
+                int pulses = bvc.getBitValues(pulsePeriod, 8, 15);
+                int periodUs = bvc.getBitValues(pulsePeriod, 0, 7);
                 int widthUs = bvc.getBitValues(rc.I2CGetRegisterValue("PULSE_OFFSET_" + s, false), 8, 12);
                 afeDuty += pulses * periodUs * 1e-6 * fs;
 
