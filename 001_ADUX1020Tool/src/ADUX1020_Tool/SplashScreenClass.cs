@@ -1,21 +1,25 @@
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace ADUX1020_Tool
 {
     /// <summary>
     /// Start-up splash: runs on its own STA thread (ShowForm), shows the loading progress and the
-    /// name of the assembly last loaded, and closes itself once CloseForm has been called from
-    /// the UI thread. The static members may be set from any thread; a timer on the splash thread
-    /// picks them up.
+    /// name of the assembly last loaded, and closes once CloseForm has been called from the UI
+    /// thread. Under Mono, GDI+ text must not be measured or drawn by two threads at once, so the
+    /// splash thread works only in step with the main thread: each SetStatus from the main thread
+    /// lets it show the new status and waits (at most 5 s) until it has drawn it; between steps,
+    /// and after CloseForm, it does nothing.
     /// </summary>
     public class SplashScreenClass : Form
     {
+        private static readonly Thread ms_mainThread = Thread.CurrentThread;
+        private static readonly AutoResetEvent ms_step = new AutoResetEvent(false);
+        private static readonly AutoResetEvent ms_done = new AutoResetEvent(false);
         private static volatile bool ms_closeRequested;
         private static volatile string ms_status = "";
-        private static readonly System.Threading.ManualResetEvent ms_shown = new System.Threading.ManualResetEvent(false);
-        private static bool ms_waited;
 
         /// <summary>
         /// Progress from 0 to 1, advanced by IncrementPerDll for each loaded assembly.
@@ -30,14 +34,23 @@ namespace ADUX1020_Tool
         private Label lblTitle;
         private Label lblStatus;
         private ProgressBar progressBar;
-        private Timer timerUpdate;
+
+        /// <summary>
+        /// Runs on the main thread, as Program.Main sets IncrementPerDll before it starts the
+        /// splash thread. Mono's WindowsFormsSynchronizationContext posts every completion to one
+        /// control, made by the first thread that makes a control: here the main thread, whose
+        /// message loop outlives the splash.
+        /// </summary>
+        static SplashScreenClass()
+        {
+            new WindowsFormsSynchronizationContext();
+        }
 
         public SplashScreenClass()
         {
             this.lblTitle = new Label();
             this.lblStatus = new Label();
             this.progressBar = new ProgressBar();
-            this.timerUpdate = new Timer();
 
             this.lblTitle.Font = new Font(FontFamily.GenericSansSerif, 14F, FontStyle.Bold);
             this.lblTitle.Location = new Point(12, 20);
@@ -47,8 +60,6 @@ namespace ADUX1020_Tool
             this.lblStatus.Size = new Size(336, 20);
             this.progressBar.Location = new Point(12, 95);
             this.progressBar.Size = new Size(336, 18);
-            this.timerUpdate.Interval = 50;
-            this.timerUpdate.Tick += new EventHandler(timerUpdate_Tick);
 
             this.ClientSize = new Size(360, 130);
             this.Controls.Add(this.lblTitle);
@@ -58,54 +69,64 @@ namespace ADUX1020_Tool
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "ADUX1020 Tool";
-            this.timerUpdate.Start();
         }
 
         /// <summary>
-        /// Thread entry: shows the splash and runs its message loop until it closes.
+        /// Thread entry: makes, updates and draws the splash at each step SetStatus gives, and
+        /// closes it at CloseForm.
         /// </summary>
         public static void ShowForm()
         {
-            // Styles are set here before the first form, so the main thread's own call cannot
-            // switch them while the splash draws (that race breaks the fonts under Mono).
             Application.EnableVisualStyles();
-            Application.Run(new SplashScreenClass());
+            SplashScreenClass splash = null;
+            while (true)
+            {
+                ms_step.WaitOne();
+                if (ms_closeRequested)
+                {
+                    break;
+                }
+                if (splash == null)
+                {
+                    splash = new SplashScreenClass();
+                    splash.Show();
+                }
+                splash.lblStatus.Text = ms_status;
+                splash.progressBar.Value = (int)(Math.Min(Math.Max(CompletionFraction, 0), 1) * 100);
+                Application.DoEvents();
+                splash.Refresh();
+                ms_done.Set();
+            }
+            if (splash != null)
+            {
+                splash.Close();
+            }
+            ms_done.Set();
         }
 
         /// <summary>
-        /// Text shown under the title, e.g. the name of the assembly being loaded. The first call
-        /// waits (at most 5 s) until the splash has been drawn: the fonts of Mono's GDI+ must not
-        /// be set up by two threads at once.
+        /// Text shown under the title, e.g. the name of the assembly being loaded. Called on the
+        /// main thread, it waits (at most 5 s) until the splash has drawn it; on any other thread
+        /// it only keeps the text for the next step.
         /// </summary>
         public static void SetStatus(string status)
         {
             ms_status = status;
-            if (!ms_waited)
+            if (Thread.CurrentThread == ms_mainThread && !ms_closeRequested)
             {
-                ms_waited = true;
-                ms_shown.WaitOne(5000);
+                ms_step.Set();
+                ms_done.WaitOne(5000);
             }
         }
 
         /// <summary>
-        /// Asks the splash to close; returns at once, the splash thread closes the form.
+        /// Closes the splash; returns once the splash thread has closed it (at most 5 s).
         /// </summary>
         public static void CloseForm()
         {
             ms_closeRequested = true;
-        }
-
-        private void timerUpdate_Tick(object sender, EventArgs e)
-        {
-            ms_shown.Set();
-            if (ms_closeRequested)
-            {
-                timerUpdate.Stop();
-                Close();
-                return;
-            }
-            lblStatus.Text = ms_status;
-            progressBar.Value = (int)(Math.Min(Math.Max(CompletionFraction, 0), 1) * 100);
+            ms_step.Set();
+            ms_done.WaitOne(5000);
         }
     }
 }
