@@ -143,6 +143,12 @@ namespace Tests
                 // The stand-in weighs its four channels 1, 0.85, 0.7, 0.55 over a dark code of 16384.
                 Assert.True(x1[i].Y > x2[i].Y && x2[i].Y > y1[i].Y && y1[i].Y > y2[i].Y && y2[i].Y > 8192);
             }
+            // The statistics panel: slot A's Avg_Ch1 shows CH1's mean (the stand-in's pulse is 2 % deep).
+            Control avg = (Control)Field("lbl_AvgX1_A");
+            WaitFor(() => !Ui(() => avg.Text).EndsWith("NC"));
+            x1 = Points("x1Line");
+            double mean = Enumerable.Range(0, x1.Count).Average(i => x1[i].Y);
+            Assert.InRange(double.Parse(Ui(() => avg.Text).Split(':')[1]), mean * 0.97, mean * 1.03);
 
             Ui(() => View.toolStripButtonPause_Click(null, EventArgs.Empty));
             int paused = Points("x1Line").Count;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Analog.NetworkDataTransfer;
 using DotNETRoutines;
 using ZedGraph;
 
@@ -207,6 +208,50 @@ namespace Analog.Views
         {
             int val = (int)Math.Ceiling(SAMPLING_FREQUENCY / m_FrameUpdateRate);
             return Math.Max(1, val);
+        }
+
+        /// <summary>
+        /// Shows the statistics of the template's data thread (calculateSD) in the labels of the
+        /// slots the current slot mode has: slot A's from sc_A, slot B's from sc_B. Called from
+        /// the data thread; the labels are set on the UI thread.
+        /// </summary>
+        protected override void setStatisticsData(StatsClass sc_A, StatsClass sc_B)
+        {
+            if (gb_SlotA.InvokeRequired)
+            {
+                SetStatDataCallback d = new SetStatDataCallback(setStatisticsData);
+                this.BeginInvoke(d, new object[] { sc_A, sc_B });
+                return;
+            }
+            string mode = uarttransferclass.current_mode;
+            if (mode.Contains("Slot A"))
+            {
+                ShowStatistics(sc_A, lbl_AvgX1_A, lbl_AvgX2_A, lbl_AvgY1_A, lbl_AvgY2_A, lbl_SDX1_A, lbl_SDX2_A, lbl_SDY1_A, lbl_SDY2_A, lbl_AvgSum_A, lbl_SD_SumA);
+                SlotA_SD_Mean_Updated = true;
+            }
+            if (mode.Contains("Slot B") || mode.Contains("Slot AB"))
+            {
+                ShowStatistics(sc_B, lbl_AvgX1_B, lbl_AvgX2_B, lbl_AvgY1_B, lbl_AvgY2_B, lbl_SDX1_B, lbl_SDX2_B, lbl_SDY1_B, lbl_SDY2_B, lbl_AvgSum_B, lbl_SD_SumB);
+                SlotB_SD_Mean_Updated = true;
+            }
+        }
+
+        /// <summary>
+        /// One slot's labels in the order Avg_Ch1..4, SD_Ch1..4, Avg_SUM, SD_SUM. The sum is the
+        /// intensity: its average is the sum of the channel averages, its SD is SD_I.
+        /// </summary>
+        private static void ShowStatistics(StatsClass sc, params System.Windows.Forms.Label[] labels)
+        {
+            labels[0].Text = "Avg_Ch1 : " + sc.Avg_X1.ToString("F0");
+            labels[1].Text = "Avg_Ch2 : " + sc.Avg_X2.ToString("F0");
+            labels[2].Text = "Avg_Ch3 : " + sc.Avg_Y1.ToString("F0");
+            labels[3].Text = "Avg_Ch4 : " + sc.Avg_Y2.ToString("F0");
+            labels[4].Text = "SD_Ch1 : " + sc.SD_X1.ToString("F1");
+            labels[5].Text = "SD_Ch2 : " + sc.SD_X2.ToString("F1");
+            labels[6].Text = "SD_Ch3 : " + sc.SD_Y1.ToString("F1");
+            labels[7].Text = "SD_Ch4 : " + sc.SD_Y2.ToString("F1");
+            labels[8].Text = "Avg_SUM : " + (sc.Avg_X1 + sc.Avg_X2 + sc.Avg_Y1 + sc.Avg_Y2).ToString("F0");
+            labels[9].Text = "SD_SUM : " + sc.SD_I.ToString("F1");
         }
 
         /// <summary>
