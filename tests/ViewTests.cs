@@ -253,12 +253,21 @@ namespace Tests
                 Ui(() => m_udp.StreamDelValue(1));
                 Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
                 FieldInfo samples = rx.GetType().GetField("samples", BindingFlags.NonPublic | BindingFlags.Instance);
-                while (received.Count < 10)
+                Action<int> receive = n =>
                 {
-                    WaitFor(() => rx.RawDataClientIsAvailable() > 0);
-                    rx.ReceiveRawData();
-                    received.Add((int[])samples.GetValue(rx));
-                }
+                    for (int end = received.Count + n; received.Count < end; received.Add((int[])samples.GetValue(rx)))
+                    {
+                        WaitFor(() => rx.RawDataClientIsAvailable() > 0);
+                        rx.ReceiveRawData();
+                    }
+                };
+                receive(10);
+                // The recording ends (its socket closes), so the tool's next sends fail; a new
+                // recording receives packets again.
+                rx.Disable();
+                Thread.Sleep(500);
+                Assert.True(rx.Enable());
+                receive(5);
                 Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
             }
             finally

@@ -397,9 +397,9 @@ namespace Analog.NetworkDataTransfer
                     PacketNumber++;
                     if (PacketNumber >= UDP_PACKETS_MAX_CNT)
                     {
-
-                        udpclient.Send(sendBytesToCR, sendBytesToCR.Length);
+                        // Reset before the send, so a failed send also starts the next packet afresh.
                         PacketNumber = 0;
+                        udpclient.Send(sendBytesToCR, sendBytesToCR.Length);
                     }
                 }
                 catch (Exception e)
