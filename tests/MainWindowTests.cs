@@ -252,10 +252,25 @@ namespace Tests
             Assert.Contains(OpenForms(), f => f.GetType().Name == "GestureXYIViewClass" && f.Visible);
 
             Analog.Generic.OptionsWindowClass options = null;
-            Modal(() => Item("optionsToolStripMenuItem").PerformClick(), f => options = (Analog.Generic.OptionsWindowClass)f);
+            Modal(() => Item("optionsToolStripMenuItem").PerformClick(), f =>
+            {
+                options = (Analog.Generic.OptionsWindowClass)f;
+                f.Invoke(new Action(() => ((Button)f.Controls.Find("btnCancel", true)[0]).PerformClick()));
+            });
             Assert.Equal("1.2.0", options.tb_FWversion.Text);
             Assert.Equal(50001, options.PortCommand);
             Assert.NotNull(options.GetRemoteIP);
+            // The main window answers again once a dialog ends (its menus open only while it is enabled).
+            Assert.True(Ui(() => Item("fileToolStripMenuItem").Enabled), "main window left disabled by Options");
+            DataClass.Properties.Settings.Default.DownloadFailed = 0;
+            Modal(() => Item("checkForUpdatesToolStripMenuItem").PerformClick(), f =>
+            {
+                // No update server here: "Download failed", then OK.
+                Analog.Generic.UpdateStatus u = (Analog.Generic.UpdateStatus)f;
+                WaitFor(() => u.okButton.Visible ? u : null, 30000);
+                u.Invoke(new Action(() => u.okButton.PerformClick()));
+            });
+            Assert.True(Ui(() => Item("fileToolStripMenuItem").Enabled), "main window left disabled by the update dialog");
 
             string hexDir = AppDomain.CurrentDomain.BaseDirectory + "M360Firmware";
             Directory.CreateDirectory(hexDir);

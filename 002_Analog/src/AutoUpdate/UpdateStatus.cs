@@ -51,6 +51,7 @@ namespace Analog.Generic
 
         private void okButton_Click(object sender, EventArgs e)
         {
+            this.DialogResult = DialogResult.OK;   // ends a modal ShowDialog, enabling its owner again
             this.Hide();
         }
 

@@ -558,6 +558,7 @@ namespace Analog.Generic
         void Event_Cancel(Object sender, EventArgs e)
         {
             is_cancelclicked = true;
+            updatestatus.DialogResult = DialogResult.Cancel;   // ends Check for Updates' ShowDialog
             updatestatus.Hide();
             AbortBW();
         }
@@ -579,6 +580,7 @@ namespace Analog.Generic
             updatestatus.pictureBox1.Image = Properties.Resources.Error;
             updatestatus.BtnUpdate.Visible = false;
             updatestatus.BtnCancel.Visible = false;
+            updatestatus.DialogResult = DialogResult.Cancel;   // ends Check for Updates' ShowDialog
             updatestatus.Hide();
         }
         
@@ -587,6 +589,7 @@ namespace Analog.Generic
         {
             EmailWindow file = new EmailWindow();
 
+            updatestatus.DialogResult = DialogResult.OK;   // ends Check for Updates' ShowDialog
             updatestatus.Hide();
             file.ShowDialog();
         }
@@ -594,6 +597,7 @@ namespace Analog.Generic
         void OK_Click(Object sender, EventArgs e)
         {
             updatestatus.lblUpadateInfo.Text = "";
+            updatestatus.DialogResult = DialogResult.OK;   // ends Check for Updates' ShowDialog
             updatestatus.Hide();
         }
        #endregion

@@ -159,8 +159,9 @@ namespace Analog.Generic
                 this.remoteIP = this.GetIPAddress();
                 this.tb_IpAddress.Text = this.remoteIP.ToString();
             }
-            // Hide, not Close, so the shared instance stays usable.
-            base.Hide();
+            // Ends the modal Open; a modal dialog is hidden, not disposed, so the shared instance
+            // stays usable.
+            base.DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -481,8 +482,9 @@ namespace Analog.Generic
         }
 
         /// <summary>
-        /// A user close is turned into Hide to keep the instance alive. Other close reasons, such
-        /// as application shutdown, go ahead.
+        /// A user close of the modeless form is turned into Hide to keep the instance alive; the
+        /// modal Open closes as a dialog does, hidden and not disposed, and enables its owner
+        /// again. Other close reasons, such as application shutdown, go ahead.
         /// </summary>
         private void OptionsWindowClass_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -491,7 +493,7 @@ namespace Analog.Generic
                 e.Cancel = true;
                 this.FormCloseClick = -1;
             }
-            else if (e.CloseReason == CloseReason.UserClosing)
+            else if (e.CloseReason == CloseReason.UserClosing && !base.Modal)
             {
                 e.Cancel = true;
                 base.Hide();
@@ -522,7 +524,7 @@ namespace Analog.Generic
         }
 
         /// <summary>
-        /// Modal; returns once the form hides itself.
+        /// Modal; returns once OK, Cancel or the close box ends it.
         /// </summary>
         public void Open(Form owner)
         {
