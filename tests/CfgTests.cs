@@ -86,6 +86,8 @@ namespace Tests
                 {
                     Assert.Contains(string.Format("> w {0:x} {1:x4} < PASS", addr[reg.Key], reg.Value), log);
                 }
+                // The register grids follow the write.
+                Assert.Equal(string.Format("0x{0:X4}", Settings(file)["LED1_DRV"]), m_rc.m_regBindingListAll.Single(i => i.Name.StartsWith("LED1_DRV ")).Value);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using Analog.ASICBridge;
 using Analog.Generic;
@@ -31,6 +32,11 @@ namespace Analog.Register
         private bool m_trace;
         private bool m_readBack = true;
         private int m_selectedReg = -1;
+        /// <summary>
+        /// The WinForms context of the thread where UpdateRegisterView ran, the grids' UI thread;
+        /// null without one.
+        /// </summary>
+        private SynchronizationContext m_gridContext;
 
         /// <summary>Registers of the view chosen by UpdateRegisterView.</summary>
         public readonly RegisterBindingList m_regBindingList = new RegisterBindingList();
@@ -480,7 +486,33 @@ namespace Analog.Register
             {
                 ReadDevice(reg);
             }
+            ShowWritten(reg);
             return true;
+        }
+
+        /// <summary>
+        /// Shows a written register's value in its grid rows and, when the field grid shows it,
+        /// in the field grid. A write from another thread (the UDP server's, a driver's) is handed
+        /// to the grids' thread.
+        /// </summary>
+        private void ShowWritten(RegisterInfo reg)
+        {
+            SendOrPostCallback show = delegate
+            {
+                ShowValue(reg);
+                if (reg == m_fieldRegister)
+                {
+                    UpdateFieldView(reg.Name);
+                }
+            };
+            if (m_gridContext == null || m_gridContext == SynchronizationContext.Current)
+            {
+                show(null);
+            }
+            else
+            {
+                m_gridContext.Post(show, null);
+            }
         }
 
         #endregion
@@ -489,10 +521,12 @@ namespace Analog.Register
 
         /// <summary>
         /// Fills m_regBindingList with the registers of view, read from the device first when
-        /// readFromDevice is true. An unknown view (or null) leaves the list empty.
+        /// readFromDevice is true. An unknown view (or null) leaves the list empty. Called on the
+        /// thread of the grids the lists are bound to.
         /// </summary>
         public void UpdateRegisterView(string view, bool readFromDevice)
         {
+            m_gridContext = SynchronizationContext.Current as System.Windows.Forms.WindowsFormsSynchronizationContext;
             List<RegisterBindingItem> items = new List<RegisterBindingItem>();
             lock (m_lock)
             {
