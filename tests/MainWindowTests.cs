@@ -36,6 +36,7 @@ namespace Tests
         static MainWindows s_main;
         static Thread s_program;
         static bool s_sawSplash;
+        static TextWriter s_console;
         readonly BoardFixture m_board;
 
         public MainWindowTests(BoardFixture board)
@@ -54,10 +55,10 @@ namespace Tests
                         File.Copy(cfg, bin + "SampleCfgs/" + Path.GetFileName(cfg), true);
                     }
                 }
-                // Mono's GDI+ fonts are set up here, before the program's two UI threads start.
-                TextRenderer.MeasureText("ADUX1020", Control.DefaultFont);
                 // The start-up update check would ask a server; the option turns it off.
                 ADPD103_Tool.Properties.Options.Default.AutoUpdate = false;
+                // The program's console, which J8 closes as Mono does at exit.
+                Console.SetOut(s_console = new StreamWriter(new MemoryStream()) { AutoFlush = true });
                 s_program = new Thread(() => typeof(MainWindows).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
                 s_program.SetApartmentState(ApartmentState.STA);
                 s_program.Start();
@@ -304,6 +305,17 @@ namespace Tests
             Assert.True(s_program.Join(30000));
             Assert.True(alive.Join(5000));
             Assert.Empty(OpenForms());
+
+            // Mono's exit goes on: ProcessExit, then the finalizers of what is left, the console's
+            // stream among them, in no set order. The Graph View's finalizer stops it again, which
+            // logs (TemplateViewClass.Stop); that must not write to the closed console.
+            EventHandler exit = (EventHandler)typeof(AppDomain).GetField("ProcessExit", Any).GetValue(AppDomain.CurrentDomain);
+            foreach (Delegate d in exit.GetInvocationList().Where(d => d.Method.DeclaringType.Assembly == typeof(Analog.Generic.ExceptionPrint).Assembly))
+            {
+                d.DynamicInvoke(null, EventArgs.Empty);
+            }
+            s_console.Close();
+            typeof(Analog.Views.TemplateViewClass).GetMethod("Stop", Any).Invoke(Analog.Views.GestureXYIViewClass.Instance, null);
         }
 
         // ---- helpers: the program's own controls and handlers, reached on its UI thread

@@ -14,7 +14,9 @@ namespace Analog.Generic
         private static bool m_initialized;
 
         /// <summary>
-        /// Sends Trace output to the console as well, once; later calls do nothing.
+        /// Sends Trace output to the console as well, once; later calls do nothing. At exit the
+        /// log and Console stop writing to the console: Mono may close it before the finalizers
+        /// run, and one that logs then (a view's, which stops the view again) would throw.
         /// </summary>
         public static void Initialize()
         {
@@ -24,8 +26,14 @@ namespace Analog.Generic
                 {
                     return;
                 }
-                Trace.Listeners.Add(new ConsoleTraceListener());
+                ConsoleTraceListener console = new ConsoleTraceListener();
+                Trace.Listeners.Add(console);
                 Trace.AutoFlush = true;
+                AppDomain.CurrentDomain.ProcessExit += delegate
+                {
+                    Trace.Listeners.Remove(console);
+                    Console.SetOut(System.IO.TextWriter.Null);
+                };
                 m_initialized = true;
             }
         }
