@@ -115,7 +115,12 @@ namespace ADUX1020_Tool
             if (Thread.CurrentThread == ms_mainThread && !ms_closeRequested)
             {
                 ms_step.Set();
-                ms_done.WaitOne(5000);
+                if (!ms_done.WaitOne(5000))
+                {
+                    // A splash that has not answered is given no more steps, so that the two
+                    // threads do not get out of step and draw at once.
+                    ms_closeRequested = true;
+                }
             }
         }
 
