@@ -255,10 +255,11 @@ namespace Tests
                 FieldInfo samples = rx.GetType().GetField("samples", BindingFlags.NonPublic | BindingFlags.Instance);
                 Action<int> receive = n =>
                 {
-                    for (int end = received.Count + n; received.Count < end; received.Add((int[])samples.GetValue(rx)))
+                    for (int end = received.Count + n; received.Count < end; )
                     {
                         WaitFor(() => rx.RawDataClientIsAvailable() > 0);
                         rx.ReceiveRawData();
+                        received.Add((int[])samples.GetValue(rx));
                     }
                 };
                 receive(10);
