@@ -12,15 +12,9 @@ mkdir -p stubs/board/bin && gcc -shared -fPIC -O2 -o stubs/board/bin/libptyioctl
 export LD_PRELOAD="$PWD/stubs/board/bin/libptyioctl.so"
 passed=0; failed=0; ok=1
 run() {
-  local log line p f rc retry
+  local log line p f rc
   log=$(mktemp)
   xvfb-run -a timeout 300 dotnet test tests/Tests.csproj --no-build -nologo --filter "$1" 2>&1 | tee "$log"; rc=${PIPESTATUS[0]}
-  # Mono's libgdiplus measures text through pango, which is not safe from two threads at once; when
-  # the test host itself crashes or hangs there (not a failed test), that run is made again, twice at most.
-  for retry in 1 2; do
-    grep -q "Test host process crashed" "$log" || [ "$rc" = 124 ] || break
-    xvfb-run -a timeout 300 dotnet test tests/Tests.csproj --no-build -nologo --filter "$1" 2>&1 | tee "$log"; rc=${PIPESTATUS[0]}
-  done
   [ "$rc" = 0 ] || ok=0
   line=$(grep -E "(Passed|Failed)!? +- +Failed: " "$log" | tail -1)
   f=$(echo "$line" | sed -nE 's/.*Failed: +([0-9]+).*/\1/p'); p=$(echo "$line" | sed -nE 's/.*Passed: +([0-9]+).*/\1/p')
