@@ -129,6 +129,11 @@ namespace Tests
             Assert.Equal((ledDrv & ~0xF) | 9, m_rc.I2CGetRegisterValue("LED1_DRV"));
             Assert.Equal(9, m_rc.I2CGetRegisterFieldValue("LED1_DRV", "ILED1_COARSE", true));
             Assert.Matches("> w [0-9a-f]+ 2a5c < PASS", m_board.Log());
+
+            // A write the board never gets is reported, and the cache keeps the written value before it.
+            m_uart.serialPort.Close();
+            Assert.False(m_rc.I2CSetRegisterValue("PULSE_OFFSET_A", 0x4321));
+            Assert.Equal(0x1234, m_rc.I2CGetRegisterValue("PULSE_OFFSET_A", false));
         }
 
         [Fact]

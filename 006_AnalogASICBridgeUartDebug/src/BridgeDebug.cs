@@ -161,11 +161,17 @@ namespace Analog.ASICBridge.UartDebug
                 {
                     Trace(MethodBase.GetCurrentMethod().Name, regaddr, regvalue);
                 }
+                else
+                {
+                    throw new System.IO.IOException("Operation Failed");
+                }
 
             }
             catch
             {
                 ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Operation Failed"), false);
+                // The caller learns of the failure from the exception, as the interface has no result.
+                throw;
             }
             finally
             {
@@ -212,6 +218,7 @@ namespace Analog.ASICBridge.UartDebug
                     mf.ShowDialog();
                 }
             }
+            mf.Dispose();
             // Success depends only on the form's connection flag after the port attempt or the
             // dialog, not on which branch ran.
             if (mf.is_uartconnected)
@@ -229,6 +236,7 @@ namespace Analog.ASICBridge.UartDebug
             uarttransferclass = UARTTransferClass.Instance;
             Connect mf = new Connect();
             mf.ShowDialog();
+            mf.Dispose();
 
         }
 

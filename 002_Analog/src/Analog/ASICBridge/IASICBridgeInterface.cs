@@ -56,6 +56,9 @@ namespace Analog.ASICBridge
         /// </summary>
         int I2CReadBufferReg(int device, byte[] regaddr, int width, out uint[] data);
 
+        /// <summary>
+        /// Writes regvalue to regaddr; throws when the write failed.
+        /// </summary>
         void I2CWriteReg(int device, byte[] regaddr, byte[] regvalue);
 
         ushort GPIOReadReg(int device);
