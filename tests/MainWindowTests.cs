@@ -174,6 +174,10 @@ namespace Tests
             Assert.Contains("> w " + addr + " 0a05", m_board.Log());
             Ui(() => { value.Text = ""; Get<Button>("btn_ReadRegister").PerformClick(); });
             Assert.Equal("0A05", value.Text);
+            // Text that is not hex (pasted: the key filter below lets only hex digits through) is refused.
+            int mark = m_board.Log().Length;
+            Assert.Equal(new[] { "Invalid Register Value" }, Modal(() => { value.Text = "0G"; Get<Button>("btn_WriteRegister").PerformClick(); }));
+            Assert.DoesNotContain("> w ", m_board.Log().Substring(mark));
             KeyPressEventArgs g = new KeyPressEventArgs('g'), b = new KeyPressEventArgs('b');
             Ui(() => { Call("tb_RegAddress_KeyPress", address, g); Call("tb_RegValue_KeyPress", value, b); });
             Assert.True(g.Handled);

@@ -106,7 +106,7 @@ namespace ADUX1020_Tool
             AFE_OffsetA = (int)num_AFEoffsetA.Value;
             AFE_OffsetB = (int)num_AFEoffsetB.Value;
             AFE_FineOffsetA = (Decimal)(int)num_AFEfineOffsetA.Value;
-            AFE_FineOffsetB = (Decimal)(int)num_AFEfineOffsetA.Value;
+            AFE_FineOffsetB = (Decimal)(int)num_AFEfineOffsetB.Value;
             Pulse_WidthA = (int)numpulsewidth_A.Value;
             Pulse_WidthB = (int)num_PulsewidthB.Value;
             Pulse_OffsetA = (int)num_pulseOffsetA.Value;
@@ -210,10 +210,9 @@ namespace ADUX1020_Tool
             int os_ver = Environment.OSVersion.Version.Major;
             int os_ver_Minor = Environment.OSVersion.Version.Minor;
 
-            // The removal watcher is started only when the major version is 6 or more and the
-            // minor version is 2 or more, so a version with major 10 and minor 0 does not start
-            // it. EventType 3 in Win32_DeviceChangeEvent is device removal.
-            if (os_ver >= 6 && os_ver_Minor >= 2)
+            // The removal watcher is started from version 6.2 on, 10.0 included. EventType 3 in
+            // Win32_DeviceChangeEvent is device removal.
+            if (os_ver > 6 || (os_ver == 6 && os_ver_Minor >= 2))
             {
                 // Without WMI (Mono) there is no removal watcher; the keep-alive thread still
                 // notices a lost port.
@@ -310,14 +309,14 @@ namespace ADUX1020_Tool
 
                     #region Validate File Integrity
                     {
-                        // A file that fails validation shows a message but does not return here,
-                        // so LoadDevCfg is still attempted and its result decides the final
-                        // IsConfigFileAvailable value.
+                        // A file that fails validation shows a message and is not loaded.
                         if (!m_cfgsupport.IsValidFile(fullPath))
                         {
                             MessageBox.Show("Invalid Configuration File");
                             lblConfigFile.Text = "None";
                             IsConfigFileAvailable = false;
+                            Cursor.Current = Cursors.Default;
+                            return IsConfigFileAvailable;
                         }
                     }
                     #endregion
@@ -968,7 +967,7 @@ namespace ADUX1020_Tool
             }
             else
             {
-                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Err (2): {0} {1}", m_rc), false);
+                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Err (2): {0} {1}", m_rc, regName), false);
             }
 
             // Apply uses this name, so it is set after the field view has been rebuilt.

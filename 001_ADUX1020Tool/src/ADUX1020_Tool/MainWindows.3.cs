@@ -235,12 +235,13 @@ namespace ADUX1020_Tool
                  return;
              }
              // The keep-alive thread starts before register data is loaded. The failure path below
-             // disconnects the bridge but does not stop this thread.
+             // stops it and disconnects the bridge.
              UART_IsAlive_ThreadStart();
              ApplyToolConfig();
              //Initial Register DataBinding
              if (initXMLRegData() == false)
              {
+                 UART_IsAlive_ThreadStop();
                  m_rc.DisconnectBridge();
                  m_connectedBridgeName = null;
                  m_connected = false;
@@ -1042,8 +1043,16 @@ namespace ADUX1020_Tool
                     RegAddress = RegName.Split(new char[] { ' ' });
                     Console.WriteLine("Address = " + RegAddress[1] + " RegName = " + RegAddress[0]);
                     // The value is parsed as hex without a prefix, so "1F" is 31. Text that is not
-                    // hex makes Convert throw, and nothing in this method catches that.
-                    value = Convert.ToInt32(tb_RegValue.Text, 16);
+                    // hex is refused with a message.
+                    try
+                    {
+                        value = Convert.ToInt32(tb_RegValue.Text, 16);
+                    }
+                    catch (FormatException)
+                    {
+                        MessageBox.Show("Invalid Register Value");
+                        return;
+                    }
                     m_rc.I2CSetRegisterValue(RegAddress[0], value);
                     found = true;
 

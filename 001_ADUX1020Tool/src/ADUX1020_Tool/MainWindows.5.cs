@@ -643,6 +643,7 @@ namespace ADUX1020_Tool
         {
             // Each time the control gains focus, another subscription to the same handler is
             // added.
+            num_pulseA.MouseLeave -= new EventHandler(num_pulseA_MouseLeave);
             num_pulseA.MouseLeave += new EventHandler(num_pulseA_MouseLeave);
         }
 
@@ -693,6 +694,7 @@ namespace ADUX1020_Tool
 
         private void num_pulseB_Enter(object sender, EventArgs e)
         {
+            num_pulseB.MouseLeave -= new EventHandler(num_pulseB_MouseLeave);
             num_pulseB.MouseLeave += new EventHandler(num_pulseB_MouseLeave);
         }
 
@@ -729,6 +731,7 @@ namespace ADUX1020_Tool
 
         private void numAFEwidth_A_Enter(object sender, EventArgs e)
         {
+            numAFEwidth_A.MouseLeave -= new EventHandler(numAFEwidth_A_MouseLeave);
             numAFEwidth_A.MouseLeave += new EventHandler(numAFEwidth_A_MouseLeave);
         }
 
@@ -772,6 +775,7 @@ namespace ADUX1020_Tool
 
         private void num_AFEwidthB_Enter(object sender, EventArgs e)
         {
+            num_AFEwidthB.MouseLeave -= new EventHandler(num_AFEwidthB_MouseLeave);
             num_AFEwidthB.MouseLeave += new EventHandler(num_AFEwidthB_MouseLeave);
         }
 
@@ -810,6 +814,7 @@ namespace ADUX1020_Tool
 
         private void numpulsewidth_A_Enter(object sender, EventArgs e)
         {
+            numpulsewidth_A.MouseLeave -= new EventHandler(numpulsewidth_A_MouseLeave);
             numpulsewidth_A.MouseLeave += new EventHandler(numpulsewidth_A_MouseLeave);
         }
 
@@ -851,6 +856,7 @@ namespace ADUX1020_Tool
 
         private void num_PulsewidthB_Enter(object sender, EventArgs e)
         {
+            num_PulsewidthB.MouseLeave -= new EventHandler(num_PulsewidthB_MouseLeave);
             num_PulsewidthB.MouseLeave += new EventHandler(num_PulsewidthB_MouseLeave);
         }
 
@@ -889,6 +895,7 @@ namespace ADUX1020_Tool
 
         private void num_pulseOffsetA_Enter(object sender, EventArgs e)
         {
+            num_pulseOffsetA.MouseLeave -= new EventHandler(num_pulseOffsetA_MouseLeave);
             num_pulseOffsetA.MouseLeave += new EventHandler(num_pulseOffsetA_MouseLeave);
         }
 
@@ -929,6 +936,7 @@ namespace ADUX1020_Tool
 
         private void num_pulseOffsetB_Enter(object sender, EventArgs e)
         {
+            num_pulseOffsetB.MouseLeave -= new EventHandler(num_pulseOffsetB_MouseLeave);
             num_pulseOffsetB.MouseLeave += new EventHandler(num_pulseOffsetB_MouseLeave);
         }
 

@@ -52,6 +52,7 @@ namespace ADUX1020_Tool
         }
         private void num_AFEoffsetA_Enter(System.Object sender, System.EventArgs e)
         {
+            num_AFEoffsetA.MouseLeave -= new System.EventHandler(num_AFEoffsetA_MouseLeave);
             num_AFEoffsetA.MouseLeave += new System.EventHandler(num_AFEoffsetA_MouseLeave);
         }
         private void num_AFEoffsetA_MouseLeave(System.Object sender, System.EventArgs e)
@@ -90,6 +91,7 @@ namespace ADUX1020_Tool
         }
         private void num_AFEoffsetB_Enter(System.Object sender, System.EventArgs e)
         {
+            num_AFEoffsetB.MouseLeave -= new System.EventHandler(num_AFEoffsetB_MouseLeave);
             num_AFEoffsetB.MouseLeave += new System.EventHandler(num_AFEoffsetB_MouseLeave);
         }
         private void num_AFEoffsetB_MouseLeave(System.Object sender, System.EventArgs e)
@@ -127,6 +129,7 @@ namespace ADUX1020_Tool
         }
         private void num_AFEfineOffsetA_Enter(System.Object sender, System.EventArgs e)
         {
+            num_AFEfineOffsetA.MouseLeave -= new System.EventHandler(num_AFEfineOffsetA_MouseLeave);
             num_AFEfineOffsetA.MouseLeave += new System.EventHandler(num_AFEfineOffsetA_MouseLeave);
         }
         private void num_AFEfineOffsetA_MouseLeave(System.Object sender, System.EventArgs e)
@@ -141,7 +144,7 @@ namespace ADUX1020_Tool
         {
             int Res = 0;
 
-            if (AFE_FineOffsetA != (int)num_AFEfineOffsetA.Value)
+            if (AFE_FineOffsetA != (int)(num_AFEfineOffsetA.Value / (decimal)(0.03125)))
             {
                 Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
 
@@ -171,6 +174,7 @@ namespace ADUX1020_Tool
         }
         private void num_AFEfineOffsetB_Enter(System.Object sender, System.EventArgs e)
         {
+            num_AFEfineOffsetB.MouseLeave -= new System.EventHandler(num_AFEfineOffsetB_MouseLeave);
             num_AFEfineOffsetB.MouseLeave += new System.EventHandler(num_AFEfineOffsetB_MouseLeave);
         }
         private void num_AFEfineOffsetB_MouseLeave(System.Object sender, System.EventArgs e)
@@ -183,9 +187,8 @@ namespace ADUX1020_Tool
         private void Write_AFE_FineOffsetB()
         {
             int Res = 0;
-            // The cached step count is compared with the control value, not with the value divided
-            // into steps.
-            if (AFE_FineOffsetB != num_AFEfineOffsetB.Value)
+            // The cached step count is compared with the control value divided into steps.
+            if (AFE_FineOffsetB != (int)(num_AFEfineOffsetB.Value / (decimal)(0.03125)))
             {
                 Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
 
@@ -214,6 +217,7 @@ namespace ADUX1020_Tool
         }
         private void num_sampfrequency_Enter(System.Object sender, System.EventArgs e)
         {
+            num_sampfrequency.MouseLeave -= new System.EventHandler(num_sampfrequency_MouseLeave);
             num_sampfrequency.MouseLeave += new System.EventHandler(num_sampfrequency_MouseLeave);
         }
         private void num_sampfrequency_MouseLeave(System.Object sender, System.EventArgs e)

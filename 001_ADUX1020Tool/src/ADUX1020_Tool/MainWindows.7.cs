@@ -307,11 +307,11 @@ namespace ADUX1020_Tool
             Trace.TraceInformation(this.GetType().Name);
             try
             {
-                // Runs the full apply on a worker thread. UpdateDeviceRegisters reads controls and
-                // sets the cursor without marshalling to the UI thread.
+                // Runs the full apply from a worker thread. UpdateDeviceRegisters reads controls and
+                // sets the cursor, so it is marshalled onto the UI thread.
                 m_threadDelegate = new ThreadStart(() =>
                 {
-                    UpdateDeviceRegisters();
+                    this.Invoke(new MethodInvoker(UpdateDeviceRegisters));
                 });
 
                 m_workerThread = new Thread(m_threadDelegate);

@@ -58,6 +58,7 @@ namespace ADUX1020_Tool
                             {
                                 MessageBox.Show("Device Communication failed.\nPlease Check the USB Connectivity and try again");
                             }
+                            searcher.Dispose();
                         }
                         else if (m_connectedBridgeName == "Aardvark ASIC Bridge")
                         {
@@ -69,6 +70,7 @@ namespace ADUX1020_Tool
                             {
                                 MessageBox.Show("Device Communication failed.\nPlease Check the USB Connectivity and try again");
                             }
+                            searcher.Dispose();
                         }
 
                         // The searcher result holds WMI objects and is disposed here. An exception
