@@ -641,8 +641,7 @@ namespace ADUX1020_Tool
 
         private void num_pulseA_Enter(object sender, EventArgs e)
         {
-            // Each time the control gains focus, another subscription to the same handler is
-            // added.
+            // The handler is removed before it is added, so focusing again does not subscribe it twice.
             num_pulseA.MouseLeave -= new EventHandler(num_pulseA_MouseLeave);
             num_pulseA.MouseLeave += new EventHandler(num_pulseA_MouseLeave);
         }
