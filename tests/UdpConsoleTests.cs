@@ -27,7 +27,7 @@ namespace Tests
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
             var output = new StringWriter();
-            Console.SetIn(new StringReader("1.2.3\n127.0.0.1\n00 01 40\n0A 00\n01 03 41 00 01\n00 01 41\n0D 00\n0A\n0A 00\n"));
+            Console.SetIn(new StringReader("1.2.3\n1.2.3.x\n127.0.0.1\n00 01 40\n0A 00\n01 03 41 00 01\n00 01 41\n0D 00\n0A\n0G 00\n02 00\n0A 00\n"));
             Console.SetOut(output);
             try
             {
@@ -38,7 +38,8 @@ namespace Tests
                     catch (Exception) { }
                 }) { IsBackground = true };
                 main.Start();
-                if (!main.Join(15000))
+                // The reply to 02 00 is lost: the program waits for it 30 s.
+                if (!main.Join(60000))
                 {
                     UDPControl.UDPClass.Instance.Disable();
                     main.Join(5000);
@@ -52,11 +53,11 @@ namespace Tests
                 peer.Close();
             }
             string text = output.ToString();
-            Assert.Equal(new[] { "00 01 40", "0A 00", "01 03 41 00 01", "00 01 41", "0D 00", "0A 00" }, sent.ToArray());
-            AssertInOrder(text, "Enter valid Host IP Address: ",
+            Assert.Equal(new[] { "00 01 40", "0A 00", "01 03 41 00 01", "00 01 41", "0D 00", "02 00", "0A 00" }, sent.ToArray());
+            AssertInOrder(text, "Enter valid Host IP Address: ", "Enter valid Host IP Address: ",
                 "Failed..Connect device to Write/Read Register", "Success", "Success", "Success",
                 "Response Data      : 95 D0 0E", "1 )a.dcfg", "2 )b.dcfg", "Enter load config command",
-                "Invalid command", "Already Connected");
+                "Invalid command", "Invalid command", "response not received", "Already Connected");
         }
 
         [Fact]
@@ -80,6 +81,8 @@ namespace Tests
                 WaitFor(server, "Press ESCAPE KEY", 1);
                 using (var host = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
                 {
+                    // First the raw bytes the tool streams when it does not encode as text: dropped.
+                    host.Send(new byte[] { 0xF0, 0x1A, 0, 0, 0, 0, 0, 0x01, 0x2C }, 9, new IPEndPoint(IPAddress.Loopback, 50007));
                     foreach (string p in new[] { Packet(300), Packet(1, 0xFFFFFFFF), Packet(1, 2, 3, 4), Packet(8, 7, 6, 5, 4, 3, 2, 0x7FFFFFFF) })
                     {
                         byte[] b = System.Text.Encoding.ASCII.GetBytes(p);
@@ -119,6 +122,8 @@ namespace Tests
                     var from = new IPEndPoint(IPAddress.Any, 0);
                     byte[] c = peer.Receive(ref from);
                     lock (sent) sent.Add(BitConverter.ToString(c).Replace("-", " "));
+                    if (c[0] == 0x02)
+                        continue;   // a reply lost on the way
                     byte[] reply = { (byte)(c[0] | 0x80), 0xF0, 0x00 };   // FAIL_READ_WRITE
                     if (c[0] == 0x0A)
                     {

@@ -20,7 +20,7 @@ namespace UDPControl
         /// </summary>
         public void Get_IpAddress()
         {
-            // Set before any socket exists so that Disable will close them later.
+            // Set at each prompt so that Disable will close the sockets Enable makes next.
             UDPClientEnabled = true;
             string[] ipstring;
             // Only the first prompt asks plainly; any earlier rejection switches to the "valid"
@@ -49,6 +49,9 @@ namespace UDPControl
                 // Binding here throws if the response port is taken, which leaves is_connected
                 // false.
                 udpReceiver = new UdpClient(m_receivePort);
+                // The tool answers a calibration command after up to 20 seconds; a reply that takes
+                // longer than this counts as not received.
+                udpReceiver.Client.ReceiveTimeout = 30000;
                 IPAddress ip = IPAddress.Any;
                 bool valid_ip = IPAddress.TryParse(clientIPString, out ip);
                 if (valid_ip)
@@ -64,6 +67,7 @@ namespace UDPControl
                 else
                 {
                     ipstatus = false;
+                    Get_IpAddress();
                     // Must run before the retry so the bound response port is released and can be
                     // bound again.
                     Disable();
@@ -140,43 +144,51 @@ namespace UDPControl
                 if (commandbyte != "")
                 {
                     // Only the length is checked, so any separator character is accepted between
-                    // byte pairs; non-hex digits make Convert.ToByte throw out of the loop.
-                    switch (commandbyte.Length)
+                    // byte pairs; non-hex digits make Convert.ToByte throw, and the command is
+                    // rejected.
+                    try
                     {
-                        case (int)StringLength.Five:
-                            Command = new byte[2];
-                            Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
-                            Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
-                            break;
-                        case (int)StringLength.Eight:
-                            Command = new byte[3];
-                            Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
-                            Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
-                            Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
-                            break;
-                        case (int)StringLength.Eleven:
-                            Command = new byte[4];
-                            Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
-                            Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
-                            Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
-                            Command[3] = Convert.ToByte(commandbyte.Substring(9, 2),16);
-                            break;
-                        case (int)StringLength.Fourteen:
-                            Command = new byte[5];
-                            Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
-                            Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
-                            Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
-                            Command[3] = Convert.ToByte(commandbyte.Substring(9, 2),16);
-                            Command[4] = Convert.ToByte(commandbyte.Substring(12, 2),16);
-                            break;
-                        default:
-                            Console.WriteLine("Invalid command");
-                            continue;
+                        switch (commandbyte.Length)
+                        {
+                            case (int)StringLength.Five:
+                                Command = new byte[2];
+                                Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
+                                Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
+                                break;
+                            case (int)StringLength.Eight:
+                                Command = new byte[3];
+                                Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
+                                Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
+                                Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
+                                break;
+                            case (int)StringLength.Eleven:
+                                Command = new byte[4];
+                                Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
+                                Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
+                                Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
+                                Command[3] = Convert.ToByte(commandbyte.Substring(9, 2),16);
+                                break;
+                            case (int)StringLength.Fourteen:
+                                Command = new byte[5];
+                                Command[0] = Convert.ToByte(commandbyte.Substring(0, 2),16);
+                                Command[1] = Convert.ToByte(commandbyte.Substring(3, 2),16);
+                                Command[2] = Convert.ToByte(commandbyte.Substring(6, 2),16);
+                                Command[3] = Convert.ToByte(commandbyte.Substring(9, 2),16);
+                                Command[4] = Convert.ToByte(commandbyte.Substring(12, 2),16);
+                                break;
+                            default:
+                                Console.WriteLine("Invalid command");
+                                continue;
+                        }
+                    }
+                    catch (Exception e) when (e is FormatException || e is ArgumentException)
+                    {
+                        // A pair that is not two hex digits, such as "0G" or "-1".
+                        Console.WriteLine("Invalid command");
+                        continue;
                     }
                     // No retry is made; exactly one reply datagram is expected for each command.
                     udpSender.Send(Command, Command.Length);
-                    // If Receive throws, this zero-filled 5-byte buffer is decoded, giving "00 00
-                    // 00 00 00" and a printed "Success".
                     byte[] Reponse = new byte[5];
                     try
                     {
@@ -185,6 +197,7 @@ namespace UDPControl
                     catch
                     {
                         Console.WriteLine("response not received");
+                        continue;
                     }
                     // Yields text such as "95 00 41" from bytes 0x95 0x00 0x41; each byte takes
                     // three characters.

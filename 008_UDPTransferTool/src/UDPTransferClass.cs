@@ -77,6 +77,7 @@ namespace UDPTransferTool
         {
             // Set before the try so that a later Disable call will close the client created below.
             UDPClientEnabled = true;
+            status = true;
             try
             {
 
@@ -109,8 +110,6 @@ namespace UDPTransferTool
             catch (Exception e)
             {
                 Console.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().Name + "Exception Msg:" + e.ToString());
-                // status is never set back to true, so after one failure every later call returns
-                // false.
                 status = false;
             }
             return status;
@@ -180,9 +179,14 @@ namespace UDPTransferTool
 
                 // Each session ends with Disable, so the socket has to be rebound before the next
                 // session starts.
-                if (UDPClientEnabled == false)
+                if (UDPClientEnabled == false && Enable() == false)
                 {
-                    Enable();
+                    // The port could not be bound again, for example because another program holds
+                    // it: this session ends with an empty file and the next one tries again.
+                    Disable();
+                    System.Console.WriteLine("Unable to connect");
+                    writer.Close();
+                    continue;
                 }
 
                 while (!(Console.KeyAvailable && Console.ReadKey(true).Key == ConsoleKey.Escape))
@@ -196,12 +200,14 @@ namespace UDPTransferTool
                     // Receive call inside ReceiveRawData returns without waiting.
                     if (val > 0)
                     {
-                        cnt++;
                         ReceiveRawData();
+                        // A packet that did not decode is neither counted nor written.
+                        if (samples == null)
+                            continue;
+                        cnt++;
 
-                        // samples holds whatever the most recently decoded packet set. Its length
-                        // (1, 2, 4 or 8) selects the column layout. For any other length record
-                        // stays null, and WriteLine(null) writes an empty line.
+                        // samples holds this packet's values. Its length (1, 2, 4 or 8) selects the
+                        // column layout.
                         if (samples.Length == 1)
                         {
                              record = samples[0]+"\t"+ DateTime.Now.ToString("HH:mm:ss tt");
@@ -263,6 +269,7 @@ namespace UDPTransferTool
             public void ReceiveRawData()
         {       
             byte[] hexvalue=null;
+            samples = null;
             try
             {
                 // Receive overwrites clientIP with the endpoint of the actual sender.
@@ -278,7 +285,7 @@ namespace UDPTransferTool
                     {
                     // The packet length encodes the sample count. There is a 10-character header,
                     // then 8 hex characters per sample, so 10 + 8n gives 18, 26, 42 and 74 for n =
-                    // 1, 2, 4 and 8. Any other length leaves samples unchanged.
+                    // 1, 2, 4 and 8. Any other length leaves samples null.
                     if (receivedBytes.Length == 18)
                     {
                         hexvalue = new byte[4];
@@ -391,6 +398,7 @@ namespace UDPTransferTool
                 // Any decode or socket error is printed and the packet is dropped. The receive
                 // loop keeps running.
                 Console.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().Name + "Exception Msg:" + e.ToString());
+                samples = null;
             }
         }
 
