@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Analog.ADUX1020Driver;
+using Analog.ASICBridge;
 using Analog.Generic;
 using Analog.NetworkDataTransfer;
 using Analog.NetworkTransferClass;
@@ -149,6 +150,8 @@ namespace Tests
             x1 = Points("x1Line");
             double mean = Enumerable.Range(0, x1.Count).Average(i => x1[i].Y);
             Assert.InRange(double.Parse(Ui(() => avg.Text).Split(':')[1]), mean * 0.97, mean * 1.03);
+            // The pulse changes the intensity from one sample to the next.
+            Assert.True(m_udp.p_sc.SD_DI > 0);
 
             Ui(() => View.toolStripButtonPause_Click(null, EventArgs.Empty));
             int paused = Points("x1Line").Count;
@@ -175,9 +178,6 @@ namespace Tests
                 m_udp.PlayDelValue(null, EventArgs.Empty);
             });
             WaitFor(() => Points("FFT_Line").Count > 0, 15000);
-            // The first average of the Frequency View's moving average is 0; a second later the
-            // frame no longer holds it.
-            Thread.Sleep(1000);
             IPointList fft = Points("FFT_Line");
             Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
 
@@ -187,13 +187,13 @@ namespace Tests
             Assert.Equal(1.25, peak.X, 2);
         }
 
-        /// <summary>Clicks the Save button of the modal save dialog the view opened, keeping its file name.</summary>
-        static void AcceptSaveDialog()
+        /// <summary>Clicks the button named text of the modal dialog the view opened (Save keeps the file name).</summary>
+        static void ClickDialogButton(string text)
         {
-            Button save = null;
-            WaitFor(() => (save = Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.Modal).SelectMany(Buttons)
-                .FirstOrDefault(b => b.Text.Replace("&", "") == "Save"))) != null);
-            Ui(() => save.PerformClick());
+            Button button = null;
+            WaitFor(() => (button = Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.Modal).SelectMany(Buttons)
+                .FirstOrDefault(b => b.Text.Replace("&", "") == text))) != null);
+            Ui(() => button.PerformClick());
         }
 
         static IEnumerable<Button> Buttons(Control c)
@@ -206,7 +206,7 @@ namespace Tests
         {
             Open();
             s_owner.BeginInvoke((Action)(() => ((CheckBox)Field("cbSaveRawData")).Checked = true));
-            AcceptSaveDialog();
+            ClickDialogButton("Save");
             string file = Ui(() => (string)Field("currentRawfilePath"));
             try
             {
@@ -233,6 +233,69 @@ namespace Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void SlotModeChangeWhilePlayingResetsChannelSelectOnUiThread()
+        {
+            Open();
+            ComboBox channel = (ComboBox)Field("cmb_ChannelSelect");
+            Thread ui = Ui(() => Thread.CurrentThread);
+            bool? offUi = null;
+            EventHandler changed = (s, e) => offUi = Thread.CurrentThread != ui;
+            Ui(() => { channel.SelectedIndex = 1; channel.SelectedIndexChanged += changed; });
+            Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
+            WaitFor(() => Points("x1Line").Count > 0);
+            // The main window's slot mode box sets the mode while the board streams.
+            UARTTransferClass.Instance.current_mode = "Slot A 32-Bits";
+            try
+            {
+                WaitFor(() => offUi != null);
+                Assert.False(offUi);
+                Assert.Equal(0, Ui(() => channel.SelectedIndex));
+            }
+            finally
+            {
+                UARTTransferClass.Instance.current_mode = "Slot A 16-Bits";
+                WaitFor(() => Ui(() => (string)Field("slotmodechanged")) == "Slot A 16-Bits");
+                Ui(() => { m_udp.StopDelValue(null, EventArgs.Empty); channel.SelectedIndexChanged -= changed; });
+            }
+        }
+
+        [Fact]
+        public void PlayOnAnotherBridgeWaitsForSamples()
+        {
+            Open();
+            Assert.True(BridgeMEFHandler.Instance.SelectBridge(MemoryBridge.Name));
+            try
+            {
+                Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
+                Thread.Sleep(300);
+                // That bridge brings no samples here: none is counted until one comes.
+                Assert.Equal(0, (int)Field("SampleCount1"));
+                Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
+                Assert.Equal(TemplateViewClass.STATE.STOP, View.m_state);
+            }
+            finally
+            {
+                BridgeMEFHandler.Instance.SelectBridge("UART Bridge");
+            }
+        }
+
+        [Fact]
+        public void ChannelCalibrationOfAnotherViewReportsItsResult()
+        {
+            Open();
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            TemplateViewClass other = Ui(() => new TemplateViewClass());
+            typeof(TemplateViewClass).GetField("m_rc", flags).SetValue(other, RegisterClass.Instance);
+            typeof(TemplateViewClass).GetField("m_AllowCalibration", flags).SetValue(other, true);
+            m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Failure;
+            MethodInfo click = typeof(TemplateViewClass).GetMethod("toolStripChannelConfig_Click", flags);
+            s_owner.BeginInvoke((Action)(() => click.Invoke(other, new object[] { null, EventArgs.Empty })));
+            ClickDialogButton("OK");
+            Ui(() => other.Dispose());
+            Assert.Equal(UDPTransferClass.OffsetCalibStatus.Success, m_udp.offsetcalibStatus);
         }
 
         [Fact]

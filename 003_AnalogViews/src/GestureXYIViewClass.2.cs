@@ -382,7 +382,7 @@ namespace Analog.Views
                         slotmodechanged = uarttransferclass.current_mode;
                         Manage_Groupbox();
                         channel_checkBox();
-                        cmb_ChannelSelect.SelectedIndex = 0;
+                        this.Invoke((MethodInvoker)delegate { cmb_ChannelSelect.SelectedIndex = 0; });
                     }
                     double b_x1val = 0, b_x2val = 0;
                     double b_y1val = 0, b_y2val = 0;
@@ -394,6 +394,7 @@ namespace Analog.Views
                     uint gestval_3 = 0, gestval_2 = 0;
                     uint gestval_17 = 0, gestval_16 = 0;
                     uint gestval_15 = 0, gestval_14 = 0;
+                    bool averaged = false;
 
                     refresh_val = Convert.ToDouble(mtbCalibrationTarget.Text);
                     refresh_val = Convert.ToDouble(mtbCalibrationTarget_B.Text);
@@ -451,6 +452,7 @@ namespace Analog.Views
                                 listX2.RemoveAt(0);
                                 listY1.RemoveAt(0);
                                 listY2.RemoveAt(0);
+                                averaged = true;
                             }
                         }
                     }
@@ -466,7 +468,7 @@ namespace Analog.Views
 
 
                     //Specify the number of samples to average
-                    if(listX1.Count== SAMPLE_AVERAGE- 1||data.Length==8||data.Length==1||data.Length==2|| string.Equals(m_CurrentTabName, "Time View"))
+                    if(averaged||data.Length==8||data.Length==1||data.Length==2|| string.Equals(m_CurrentTabName, "Time View"))
                     {
                         try
                         {
@@ -632,7 +634,13 @@ namespace Analog.Views
                                     rawdata = rawdata + Environment.NewLine;
                                     File.AppendAllText(currentRawfilePath, rawdata);
                                 }
-                                catch { } // Maintain band Rate
+                                catch (Exception e)
+                                {
+                                    // Maintain band Rate: the data thread does not wait. A failed write ends the
+                                    // recording, and the user is told once.
+                                    collectRawData = false;
+                                    BeginInvoke((MethodInvoker)delegate { cbSaveRawData.Checked = false; ExceptionPrint.PrintError(GetType().Name, "Save Raw Data", e.Message, true); });
+                                }
                             }
                             
                         }
@@ -709,7 +717,13 @@ namespace Analog.Views
                                     File.AppendAllText(currentRawfilePath, rawdata);
 
                                 }
-                                catch { } // Maintain band Rate
+                                catch (Exception e)
+                                {
+                                    // Maintain band Rate: the data thread does not wait. A failed write ends the
+                                    // recording, and the user is told once.
+                                    collectRawData = false;
+                                    BeginInvoke((MethodInvoker)delegate { cbSaveRawData.Checked = false; ExceptionPrint.PrintError(GetType().Name, "Save Raw Data", e.Message, true); });
+                                }
                             }
                         }
                     }

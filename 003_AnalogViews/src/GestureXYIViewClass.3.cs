@@ -180,6 +180,13 @@ namespace Analog.Views
             // file's line count minus those lines. For example, a 1,000-line file with 40 lines
             // above the header gives totalLines 960. The reader stays open at the point where
             // reading stopped, so playback carries on from after the first data row was looked at.
+            // A reader left from an earlier file is closed first, and so is the reader of a file
+            // without the header.
+            if (rawdataFile != null)
+            {
+                rawdataFile.Close();
+            }
+            invalidlines = 0;
             rawdataFile = new System.IO.StreamReader(playFileLocation);
 
             string line = null;
@@ -227,9 +234,6 @@ namespace Analog.Views
                             else break;
                         }
                     }
-                    // invalidlines is reset here so the next file starts counting from zero. On
-                    // the false path below it is not reset, so header-less files add their line
-                    // counts to the next check.
                     totalLines = lineCount - invalidlines;
                     Console.WriteLine("Lines Count: " + totalLines);
                     invalidlines = 0;
@@ -242,6 +246,7 @@ namespace Analog.Views
             }
             // Reached when no header line exists, including for an empty file. The caller shows
             // the invalid-file message in that case.
+            rawdataFile.Close();
             return false;
         }
 
@@ -550,11 +555,12 @@ namespace Analog.Views
 
                     filePlayCheck = checkFileValidity();
 
-                    // On an invalid file the checkbox stays checked, while filePlayCheck is false
+                    // On an invalid file the checkbox is cleared, and filePlayCheck stays false
                     // so no playback happens.
                     if (filePlayCheck == false)
                     {
                         MessageBox.Show("Invalid Rawdata file. Please use the file that is saved using 'Save Raw Data to file' Option.");
+                        cbPlayFile.Checked = false;
                         return;
                     }
                 }

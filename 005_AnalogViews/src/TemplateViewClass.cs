@@ -145,7 +145,7 @@ namespace Analog.Views
         /// <summary>
         /// Lag, in samples, between the two intensities subtracted for dI/dt in calculateSD.
         /// </summary>
-        private int DiDtMVal = 0;//only for chip id 20
+        private int DiDtMVal = 1;//only for chip id 20
 
         //UARTBridge Related Variables------------
 
@@ -975,12 +975,13 @@ namespace Analog.Views
                             DataAvailableASIC0 =  DriverClass_22.ReadDriverDataQueueA(
                                     (ADUX1022DriverClass.AppOpModes)DriverModeA,
                                     ref  adataA, uarttransferclass.samplesize);
-
-                            if (!DataAvailableASIC0)
-                            {
-                                Thread.Sleep(new TimeSpan(0, 0, 0, 0, 1));
-                                continue;
-                            }
+                        }
+                        // Only the UART bridge delivers samples here; with no sample the worker
+                        // waits a millisecond and looks again.
+                        if (!DataAvailableASIC0)
+                        {
+                            Thread.Sleep(new TimeSpan(0, 0, 0, 0, 1));
+                            continue;
                         }
 
                         // In PAUSE the sample is still taken from the driver queue but is neither
@@ -996,8 +997,8 @@ namespace Analog.Views
 
                             // SampleCount feeds the fast rate and SampleCount1 the slow rate. The
                             // power thread zeroes each one after it uses it.
-                            SampleCount++;
-                            SampleCount1++;
+                            Interlocked.Increment(ref SampleCount);
+                            Interlocked.Increment(ref SampleCount1);
 
                             int SampleSize = m_opt.sdSnrSamplesCount;
 
@@ -1946,7 +1947,7 @@ namespace Analog.Views
                             }
                         }
 
-
+                        CalibrationSuccess1 = DriverClass.ADUX1020_AFE_Calibration(m_CalibrationTarget, ssTemplateViewText, CurrentView, cbCalcDIThreshold.Checked);
 
                         if (CalibrationSuccess1)
                         {
@@ -2459,6 +2460,7 @@ namespace Analog.Views
                 if (stopwatch.ElapsedMilliseconds > 1000)
                 {
                     RefreshPowerConsumption(mode);
+                    UART_RefreshPowerConsumption(mode);
                     stopwatch.Reset();
                     stopwatch.Restart();
                 }
@@ -2467,18 +2469,16 @@ namespace Analog.Views
                 {
                     // The rate is samples per second over the measured time. Example: 1200 samples
                     // in 5010 ms give 239.5, shown as 239.
-                    SetDataRate((SampleCount1 * 1000.0) / stopWatchSlowRate.ElapsedMilliseconds, false);
+                    SetDataRate((Interlocked.Exchange(ref SampleCount1, 0) * 1000.0) / stopWatchSlowRate.ElapsedMilliseconds, false);
 
-                    SampleCount1 = 0;
                     stopWatchSlowRate.Reset();
                     stopWatchSlowRate.Restart();
                 }
 
                 if (stopWatchFastRate.ElapsedMilliseconds > FAST_DATARATE_INTERVAL)
                 {
-                    SetDataRate((SampleCount * 1000.0) / stopWatchFastRate.ElapsedMilliseconds, true);
+                    SetDataRate((Interlocked.Exchange(ref SampleCount, 0) * 1000.0) / stopWatchFastRate.ElapsedMilliseconds, true);
 
-                    SampleCount = 0;
                     stopWatchFastRate.Reset();
                     stopWatchFastRate.Restart();
 
