@@ -146,6 +146,50 @@ namespace Tests
         }
 
         [Fact]
+        public void RegisterReplySplitAcrossTwoReadsIsReadWhole()
+        {
+            m_board.Restart("--split-regs");
+            try
+            {
+                Assert.True(ConnectBridge(UARTTransferClass.ConnectionType.AUTO_CONNECT));
+                for (int i = 0; i < 2; i++)   // the first read of a process takes the start-up path
+                {
+                    byte[] data = new byte[2];
+                    Assert.True(m_uart.ReadRegister(new byte[] { 0x08 }, 2, ref data));
+                    Assert.Equal(new byte[] { 0x00, 0x16 }, data);
+                }
+            }
+            finally
+            {
+                m_board.Restart();
+            }
+        }
+
+        [Fact]
+        public void FirmwareStatusWithoutReplyLeavesTheDetails_AndCommandsOnAClosedPortFail()
+        {
+            m_uart.current_mode = "Slot A 16-Bits";
+            Assert.False(m_uart.SendCommand(UARTTransferClass.UARTCommands.PLAY, 0));
+            Assert.False(m_uart.SendCommand(UARTTransferClass.UARTCommands.RESUME, 0));
+            Assert.False(m_uart.Play_clicked);
+
+            m_board.Restart("--mute", "i0");
+            try
+            {
+                m_uart.serialPort.PortName = BoardFixture.Port;
+                m_uart.serialPort.Open();
+                string device = "-", platform = "-", version = "-";
+                m_uart.M3_FirmwareStatus(ref device, ref platform, ref version);
+                Assert.Equal(new[] { "-", "-", "-" }, new[] { device, platform, version });
+            }
+            finally
+            {
+                m_uart.serialPort.Close();
+                m_board.Restart();
+            }
+        }
+
+        [Fact]
         public void DisconnectSendsQuitAndClosesPort()
         {
             Assert.True(ConnectBridge(UARTTransferClass.ConnectionType.AUTO_CONNECT));

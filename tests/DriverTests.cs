@@ -112,6 +112,31 @@ namespace Tests
         }
 
         [Fact]
+        public void StreamGoesOnAfterAWriteAndAReadTheBoardDoesNotAnswer()
+        {
+            Connect("--mute", "w", "--mute", "'r 1d'");
+            m_uart.current_mode = "Slot A 16-Bits";
+            m_drv22.Driver_ModeSelection((ADUX1022DriverClass.AppOpModes)7, 0, 0);
+            try
+            {
+                NextSample(4);
+                m_rc.SetSetReadBack = false;   // a read-back would resume the stream itself
+                m_rc.I2CSetRegisterValue(m_rc.AddresstoRegName(0x1C), 0x1234);   // no PASS
+                m_drv22.DriverDataQueueA = new ConcurrentQueue<UInt32>();
+                NextSample(4);
+                m_rc.I2CGetRegisterValue(m_rc.AddresstoRegName(0x1D));           // no :REGS
+                m_drv22.DriverDataQueueA = new ConcurrentQueue<UInt32>();
+                NextSample(4);
+            }
+            finally
+            {
+                m_rc.SetSetReadBack = true;
+                m_drv22.StopDriverThread();
+            }
+            Assert.Contains("> p0 < OK", m_board.Log());
+        }
+
+        [Fact]
         public void ClockCalibrationTrimsOscillators()
         {
             Assert.Equal(ADUX1020DriverClass.ASICREVISION.ADUX1020_REV0, Connect("--chipid", "03FC"));

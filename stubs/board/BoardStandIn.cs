@@ -4,7 +4,10 @@
 // end of a socat pty pair (see start.sh). Every reply is computed from its own state: a 16-bit
 // register file loaded from the tool's register map XML, the selected slot mode, the streaming
 // flags and time. Commands end in LF (":@quit" in CR LF); replies end in CR LF, one write each.
-// Usage: mono BoardStandIn.exe [--map <register map xml>] [--chipid <hex>] <serial device>
+// Usage: mono BoardStandIn.exe [--map <register map xml>] [--chipid <hex>] [--mute <command>]...
+//        [--split-regs] <serial device>
+// --mute: commands (a name such as "w", or a whole line such as "r 1d") it runs but does not answer;
+// --split-regs: each register read reply (":REGS ...") is written in two parts, 50 ms apart.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -50,6 +53,8 @@ namespace BoardStandIn
         bool m_started, m_paused;
         int m_slotCode = 1;
         uint m_sampleCount;
+        public readonly List<string> Mute = new List<string>();
+        public bool SplitRegs;
 
         public Board(string mapFile, ushort chipid)
         {
@@ -332,6 +337,14 @@ namespace BoardStandIn
                     {
                         string reply = Execute(cmd);
                         Console.WriteLine("> {0} < {1}", cmd, reply.Replace("\r\n", " | ").Trim(' ', '|'));
+                        if (Mute.Contains(cmd) || Mute.Contains(cmd.Split(' ')[0]))
+                            reply = "";
+                        if (SplitRegs && reply.StartsWith(":REGS"))
+                        {
+                            Send(reply.Substring(0, 3));
+                            Thread.Sleep(50);
+                            reply = reply.Substring(3);
+                        }
                         if (reply.Length > 0)
                             Send(reply);
                     }
@@ -344,22 +357,31 @@ namespace BoardStandIn
             string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_ADUX1020Tool/ADPD103_R0.xml");
             ushort chipid = 0x0016;
             string port = null;
+            List<string> mute = new List<string>();
+            bool split = false;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--map" && i + 1 < args.Length)
                     map = args[++i];
                 else if (args[i] == "--chipid" && i + 1 < args.Length)
                     chipid = (ushort)ParseNumber(args[++i].StartsWith("0x") ? args[i] : "0x" + args[i]);
+                else if (args[i] == "--mute" && i + 1 < args.Length)
+                    mute.Add(args[++i]);
+                else if (args[i] == "--split-regs")
+                    split = true;
                 else
                     port = args[i];
             }
             if (port == null)
             {
-                Console.Error.WriteLine("usage: BoardStandIn.exe [--map <xml>] [--chipid <hex>] <serial device>");
+                Console.Error.WriteLine("usage: BoardStandIn.exe [--map <xml>] [--chipid <hex>] [--mute <command>]... [--split-regs] <serial device>");
                 return 2;
             }
             Console.Out.Flush();
-            new Board(map, chipid).Serve(port);
+            Board board = new Board(map, chipid);
+            board.Mute.AddRange(mute);
+            board.SplitRegs = split;
+            board.Serve(port);
             return 0;
         }
     }

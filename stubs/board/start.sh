@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the board stand-in (BoardStandIn.cs) behind a socat pty pair whose program end is
 # /dev/ttyUSB<N>, where SerialPort.GetPortNames() lists it like a USB serial adapter.
-# Usage: stubs/board/start.sh [-n N] [--map <xml>] [--chipid <hex>]   (N defaults to 0; run as root)
+# Usage: stubs/board/start.sh [-n N] [--map <xml>] [--chipid <hex>] [--mute <command>]... [--split-regs]
+#   (N defaults to 0; run as root; the options are BoardStandIn.cs's)
 # Stop with stubs/board/stop.sh [-n N]. Programs that open the port need
 #   LD_PRELOAD=<this folder>/bin/libptyioctl.so MONO_IOMAP=all   (the lib is built here if needed).
 set -eu

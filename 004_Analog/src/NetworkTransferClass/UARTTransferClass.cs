@@ -100,8 +100,7 @@ namespace Analog.NetworkTransferClass
                 Thread.Sleep(200);
                 do
                 {
-                    // Polls at most 501 times with no sleep between reads, so the real time bound
-                    // depends on how fast ReadExisting returns.
+                    // Polls at most 501 times, about 2 ms apart.
                     readTimeoutCount++;
                     resetInputLineData = serialPort.ReadExisting();
                     if(readTimeoutCount > 500)
@@ -109,6 +108,7 @@ namespace Analog.NetworkTransferClass
                         Console.WriteLine("SoftReset command readtimeout");
                         break;
                     }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains(":Operation soft reset"));
             }          
@@ -149,6 +149,7 @@ namespace Analog.NetworkTransferClass
                     Console.WriteLine(" SA command readtimeout");
                     break;
                 }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains("OK"));
                 Console.WriteLine("command status" + resetInputLineData);
@@ -179,6 +180,7 @@ namespace Analog.NetworkTransferClass
                     Console.WriteLine("SB command readtimeout");
                     break;
                 }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains("OK"));
                 Console.WriteLine("command status" + resetInputLineData);
@@ -209,6 +211,7 @@ namespace Analog.NetworkTransferClass
                     Console.WriteLine("SAB command readtimeout");
                     break;
                 }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains("OK"));
                 Console.WriteLine("command status" + resetInputLineData);
@@ -216,7 +219,7 @@ namespace Analog.NetworkTransferClass
         }
         /// <summary>
         /// Reads one 16-bit register. Only regaddr[0] is used, sent in hex, for example 0x0A
-        /// becomes "r a". The width argument is ignored. Returns true even on timeout, and then
+        /// becomes "r a". The width argument is ignored. Returns false on timeout, and then
         /// regdata[0] and regdata[1] are zeroed.
         /// </summary>
         public bool ReadRegister(byte[] regaddr, int width, ref byte[] regdata)
@@ -242,7 +245,7 @@ namespace Analog.NetworkTransferClass
                     {
                         regdata[0] = 0x00;
                         regdata[1] = 0x00;
-                        return true;
+                        return false;
                     }
                 }
                 while (!inputLineData.Contains(":REGS"));
@@ -277,11 +280,11 @@ namespace Analog.NetworkTransferClass
 
                 serialPort.Write(readRegister_cmd);
                 Thread.Sleep(20);
-                // Each ReadExisting replaces the previous text. The ":REGS" marker must arrive
-                // within a single read to be seen.
+                // Each ReadExisting adds to the text, so a reply split across reads is seen
+                // whole; the wait ends once the ":REGS" line has its end.
                 do
                 {
-                        inputLineData = serialPort.ReadExisting();
+                        inputLineData += serialPort.ReadExisting();
                         readReg_TimeoutCount++;
                         if (readReg_TimeoutCount > 200)
                         {
@@ -289,11 +292,15 @@ namespace Analog.NetworkTransferClass
                             regdata[1] = 0x00;
                             Disable_DriverDataRead = false;
                             Console.WriteLine("Reg Read Timeout");
-                            return true;
+                            if (Play_clicked)
+                            {
+                                serialPort.Write("p0\n");
+                            }
+                            return false;
                         }
                     Thread.Sleep(2);
                 }
-                while (!inputLineData.Contains(":REGS"));
+                while (!inputLineData.Contains(":REGS") || inputLineData.IndexOf('\n', inputLineData.IndexOf(":REGS")) < 0);
                 Disable_DriverDataRead = false;
             }
             if (Play_clicked)
@@ -331,7 +338,8 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public void load_register()
         {
-            // Each call adds another subscription of the same handler.
+            // The handler is hooked once, however often this is called.
+            serialPort.DataReceived -= new SerialDataReceivedEventHandler(port_DataReceived_1);
             serialPort.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived_1);            
             if (serialPort.IsOpen)
             {
@@ -394,17 +402,22 @@ namespace Analog.NetworkTransferClass
                 serialPort.Write(writeRegister_cmd);
                 Thread.Sleep(20);
                 // The wait is bounded by 20 tries of about 2 ms plus read time. On timeout it
-                // returns true, and Disable_DriverDataRead stays true and streaming is not
-                // resumed.
+                // gives the port back to the reader, resumes streaming and returns false.
+                inputLineData = "";
                 do
                 {
                     Thread.Sleep(2);
                     readTimeoutCount++;
                     if (readTimeoutCount > 20)
                     {
-                        return true;
+                        Disable_DriverDataRead = false;
+                        if (Play_clicked)
+                        {
+                            serialPort.Write("p0\n");
+                        }
+                        return false;
                     }
-                    inputLineData = serialPort.ReadExisting();
+                    inputLineData += serialPort.ReadExisting();
                 }
                 while (!inputLineData.Contains("PASS"));
                 // Lets ReadEventData consume samples again.
@@ -464,7 +477,7 @@ namespace Analog.NetworkTransferClass
         }
         /// <summary>
         /// Dispatches streaming control commands. The opmode argument is unused. Any exception is
-        /// swallowed, and result is already true by then.
+        /// swallowed, and the command then returns false.
         /// </summary>
         public bool SendCommand(UARTCommands command,byte  opmode)
         {
@@ -494,6 +507,7 @@ namespace Analog.NetworkTransferClass
                                 Console.WriteLine("s1 command readtimeout");
                                 break;
                             }
+                            Thread.Sleep(2);
                         }
                         while (!resetInputLineData.Contains("OK"));
                         break;
@@ -559,6 +573,7 @@ namespace Analog.NetworkTransferClass
                                 Console.WriteLine("p0 command readtimeout");
                                 break;
                             }
+                            Thread.Sleep(2);
                         }
                         while (!resetInputLineData.Contains("OK"));
                         // Re-enables sample parsing after the stream restarts.
@@ -578,6 +593,7 @@ namespace Analog.NetworkTransferClass
             }
             catch
             {
+                result = false;
             }
             return result;
         }
@@ -720,6 +736,7 @@ namespace Analog.NetworkTransferClass
                     Console.WriteLine("C1 command readtimeout");
                     return false;
                 }
+                Thread.Sleep(2);
             }
             while (!resetInputLineData.Contains("CALC PASS"));
             Console.WriteLine("command status" + resetInputLineData);
@@ -752,6 +769,7 @@ namespace Analog.NetworkTransferClass
                     Console.WriteLine("C2 command readtimeout");
                     return false;
                 }
+                Thread.Sleep(2);
             }
             while (!resetInputLineData.Contains("CALC PASS"));
             Console.WriteLine("command status" + resetInputLineData);
@@ -759,7 +777,8 @@ namespace Analog.NetworkTransferClass
         }
         /// <summary>
         /// Requests firmware info "i0". The reply is split on CR, and lines 1 to 3 are read as
-        /// "&lt;label&gt; &lt;value&gt;" for platform, device and version, in that order.
+        /// "&lt;label&gt; &lt;value&gt;" for platform, device and version, in that order. Without
+        /// those lines (no reply in time) the three are left as they were.
         /// </summary>
         public void M3_FirmwareStatus(ref string Device, ref string Platform, ref string FirmwareVersion)
         {
@@ -778,11 +797,16 @@ namespace Analog.NetworkTransferClass
                         Console.WriteLine("i0 command readtimeout");
                         break;
                     }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains("OK"));
                 Console.WriteLine("command status" + resetInputLineData);
                 //Split
                 string[] run_test = resetInputLineData.Split('\r');
+                if (run_test.Length < 4)
+                {
+                    return;
+                }
                 string[] platform = run_test[1].Split(' ');
                 Platform = platform[1];
                 string[] device = run_test[2].Split(' ');
@@ -820,6 +844,7 @@ namespace Analog.NetworkTransferClass
                     return status;
                     
                 }
+                Thread.Sleep(2);
                 // Failure text is checked before the loop tests "PASS", so a failure reply is
                 // reported as a failure.
                 if (resetInputLineData.Contains("RED LED Calibration failed"))
@@ -860,6 +885,7 @@ namespace Analog.NetworkTransferClass
                         Console.WriteLine("cmd = " + cmd + " command readtimeout");
                         break;
                     }
+                    Thread.Sleep(2);
                 }
                 while (!resetInputLineData.Contains("OK"));
             }
