@@ -174,6 +174,7 @@ namespace Tests
             m_udp.Shutdown();
             m_udp.PlayDelValue = null;
             m_udp.StopDelValue = null;
+            m_udp.LoadConfigDelValue = null;
             m_udp.isconnected = false;
             m_udp.CurrentViewName = "No View";
             m_client.Close();
@@ -214,6 +215,12 @@ namespace Tests
 
             m_udp.isconnected = false;
             Assert.Equal(new byte[] { 0x80, 0xF0, 0x00 }, Send(0x00, 0x01, 0x1B));
+
+            // The config file list when the tool's SampleCfgs folder is not there: none, and the server serves on.
+            Assert.False(System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + @"\SampleCfgs\"));
+            m_udp.LoadConfigDelValue = name => true;
+            Assert.Equal(new byte[] { 0x97, 0xE0, 0x00 }, Send(0x0D, 0x00));
+            Assert.Equal(new byte[] { 0xFF, 0x00, 0x00 }, Send(0x7F, 0x00));
         }
     }
 }

@@ -257,7 +257,7 @@ namespace Analog.NetworkDataTransfer
             UDPPackets = new byte[(UDP_PACKETS_MAX_CNT * UDP_SAMPLE_DATA_SIZE) + UDP_PACKET_HEADER_SIZE];
             PacketNumber = 0;
 
-            UDPClientEnabled = true;
+            UDPClientEnabled = result;
             return result;
         }
 
@@ -722,7 +722,7 @@ namespace Analog.NetworkDataTransfer
                                             if (LoadConfig != null)
                                             {
                                                 string startPath = Path.GetDirectoryName(Application.ExecutablePath) + @"\SampleCfgs\"; 
-                                                CfgFiles = Directory.GetFiles(startPath, "*.dcfg").Select(path => Path.GetFileName(path)).ToArray();
+                                                CfgFiles = Directory.Exists(startPath) ? Directory.GetFiles(startPath, "*.dcfg").Select(path => Path.GetFileName(path)).ToArray() : new string[0];
 
                                        cfgfilenames = String.Join("\r\n", CfgFiles);
                                        if (cfgfilenames != "")
@@ -1047,7 +1047,13 @@ namespace Analog.NetworkDataTransfer
                                                     statusThread = new Thread(m_threadDelegate);
                                                     statusThread.Start();
                                                     ClockCalibrate(null, new EventArgs());
-                                                    statusThread.Abort();
+                                                    // The status thread sends the reply once the calibration ends: let it finish first.
+                                                    if (!statusThread.Join(1000))
+                                                        statusThread.Abort();
+                                                }
+                                                else
+                                                {
+                                                    GiveClockCalibStatus(ref currentClient, ref currentClientIP);
                                                 }
                                             }
                                         }
