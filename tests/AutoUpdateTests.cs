@@ -138,6 +138,32 @@ namespace Tests
             Assert.EndsWith("[Update]", shown);
         }
 
+        [Fact]
+        public void WorkerAbortedAfterItsWorkEnded_LeavesItsThreadAlone()
+        {
+            Worker worker = new Worker();
+            bool laterWorkDone = false;
+            Thread t = new Thread(() =>
+            {
+                worker.Work();
+                Thread.Sleep(500);   // other work on the same thread
+                laterWorkDone = true;
+            });
+            t.Start();
+            Thread.Sleep(200);
+            worker.Abort();
+            t.Join();
+            Assert.True(laterWorkDone);
+        }
+
+        class Worker : AbortableBackgroundWorker
+        {
+            public void Work()
+            {
+                OnDoWork(new System.ComponentModel.DoWorkEventArgs(null));
+            }
+        }
+
         public void Dispose()
         {
             StopServer();

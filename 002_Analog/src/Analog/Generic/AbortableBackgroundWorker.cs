@@ -12,6 +12,8 @@ namespace Analog.Generic
             try
             {
                 base.OnDoWork(e);
+                // The pool thread goes on to other work: Abort must no longer reach it.
+                lock (this) workerThread = null;
             }
             catch (ThreadAbortException)
             {
@@ -22,10 +24,13 @@ namespace Analog.Generic
 
         public void Abort()
         {
-            if (workerThread != null)
+            lock (this)
             {
-                workerThread.Abort();
-                workerThread = null;
+                if (workerThread != null)
+                {
+                    workerThread.Abort();
+                    workerThread = null;
+                }
             }
         }
     }

@@ -215,11 +215,24 @@ namespace Analog.Generic
                     ftpStream = ftpResponse.GetResponseStream();
                     try
                     {
-                        deserialized = (AutoUpdateDef)serializer.Deserialize(ftpStream);
+                        // Version.crp is encrypted, as on the other servers: saved, decrypted, then read.
+                        using (FileStream crp = new FileStream(TempPath + remoteXMLFile, FileMode.Create))
+                        {
+                            ftpStream.CopyTo(crp);
+                        }
+                        DecryptFile(TempPath + remoteXMLFile, TempPath + LocalXMLFile, Password);
+                        file = new FileStream(TempPath + LocalXMLFile, FileMode.Open);
+                        deserialized = (AutoUpdateDef)serializer.Deserialize(file);
+                        is_downloaded = true;
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex);
+                    }
+                    finally
+                    {
+                        ftpStream.Close();
+                        ftpResponse.Close();
                     }
                 }
 
@@ -384,6 +397,7 @@ namespace Analog.Generic
                      updatestatus.okButton.Visible = false;
                      updatestatus.BtnUpdate.Click += EmailOkClick;
                      updatestatus.BtnCancel.Click += new System.EventHandler(Event_Cancel);
+                     updatestatus.Show();
                      if (Properties.Settings.Default.Alert == true)
                      {
                          Properties.Settings.Default.Alert = false;
@@ -643,6 +657,7 @@ namespace Analog.Generic
                             bytesRead = ftpStream.Read(byteBuffer, 0, bufferSize);
 
                         }
+                        is_Exedownloaded = !e.Cancel;
                     }
                     catch (Exception ex)
                     {

@@ -119,19 +119,19 @@ namespace Analog.Generic
             // the stored values stay as they are.
             if (!this.isBoardConnected)
             {
-                // Convert.ToInt32 throws on an empty or partly filled mask. Ports parsed before
-                // the failing field keep their new values, and the return leaves the dialog open
-                // with sound and address unchanged.
+                // Convert.ToUInt16 throws on an empty or partly filled mask and on a port above
+                // 65535. Ports parsed before the failing field keep their new values, and the
+                // return leaves the dialog open with sound and address unchanged.
                 try
                 {
-                    this.PortRawData = Convert.ToInt32(this.mtbRawDataPort.Text);
-                    this.PortGestureData = Convert.ToInt32(this.mtbGestureDataPort.Text);
-                    this.PortCommand = Convert.ToInt32(this.mtbCmdPort.Text);
-                    this.PortResponse = Convert.ToInt32(this.mtbRespPort.Text);
+                    this.PortRawData = Convert.ToUInt16(this.mtbRawDataPort.Text);
+                    this.PortGestureData = Convert.ToUInt16(this.mtbGestureDataPort.Text);
+                    this.PortCommand = Convert.ToUInt16(this.mtbCmdPort.Text);
+                    this.PortResponse = Convert.ToUInt16(this.mtbRespPort.Text);
                 }
                 catch
                 {
-                    MessageBox.Show("Port number(s) should not be empty");
+                    MessageBox.Show("Port number(s) should not be empty or above 65535");
                     return;
                 }
             }
