@@ -9,6 +9,10 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
+// Console.In is one for the whole test process, and the Graph View's streaming test sets it as these
+// tests do (and binds 50007): test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>
