@@ -5,8 +5,6 @@
 # under Mono their forms belong to the first UI thread of a process, and Exit closes every form in it.
 set -u
 cd "$(dirname "$0")"
-# One virtual display for all test processes: a display started afresh for each process was now and then not there to open.
-[ -n "${TEST_SH_XVFB:-}" ] || TEST_SH_XVFB=1 exec xvfb-run -a "$0" "$@"
 export MONO_IOMAP=all
 dotnet build ADUX1020Tool.slnx -nologo -v q || exit 1
 # The board stand-in's serial port is a pty: Mono opens it only with this ioctl shim preloaded.
@@ -16,7 +14,9 @@ passed=0; failed=0; ok=1
 run() {
   local log line p f rc
   log=$(mktemp)
-  timeout 300 dotnet test tests/Tests.csproj --no-build -nologo --filter "$1" 2>&1 | tee "$log"; rc=${PIPESTATUS[0]}
+  # -noreset: Xvfb resets when its last client leaves, and drops a connection made meanwhile: Mono's System.Drawing
+  # opens and closes a display at start-up, and Windows Forms opens its own right after.
+  xvfb-run -a -s -noreset timeout 300 dotnet test tests/Tests.csproj --no-build -nologo --filter "$1" 2>&1 | tee "$log"; rc=${PIPESTATUS[0]}
   [ "$rc" = 0 ] || ok=0
   line=$(grep -E "(Passed|Failed)!? +- +Failed: " "$log" | tail -1)
   f=$(echo "$line" | sed -nE 's/.*Failed: +([0-9]+).*/\1/p'); p=$(echo "$line" | sed -nE 's/.*Passed: +([0-9]+).*/\1/p')
