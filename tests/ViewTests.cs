@@ -207,7 +207,8 @@ namespace Tests
             Open();
             s_owner.BeginInvoke((Action)(() => ((CheckBox)Field("cbSaveRawData")).Checked = true));
             ClickDialogButton("Save");
-            string file = Ui(() => (string)Field("currentRawfilePath"));
+            string file = null;
+            WaitFor(() => (file = Ui(() => (string)Field("currentRawfilePath"))) != null);   // set once ShowDialog has returned
             try
             {
                 Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
