@@ -636,10 +636,7 @@ namespace Analog.Views
                                 }
                                 catch (Exception e)
                                 {
-                                    // Maintain band Rate: the data thread does not wait. A failed write ends the
-                                    // recording, and the user is told once.
-                                    collectRawData = false;
-                                    BeginInvoke((MethodInvoker)delegate { cbSaveRawData.Checked = false; ExceptionPrint.PrintError(GetType().Name, "Save Raw Data", e.Message, true); });
+                                    EndRawDataSave(e); // Maintain band Rate
                                 }
                             }
                             
@@ -719,10 +716,7 @@ namespace Analog.Views
                                 }
                                 catch (Exception e)
                                 {
-                                    // Maintain band Rate: the data thread does not wait. A failed write ends the
-                                    // recording, and the user is told once.
-                                    collectRawData = false;
-                                    BeginInvoke((MethodInvoker)delegate { cbSaveRawData.Checked = false; ExceptionPrint.PrintError(GetType().Name, "Save Raw Data", e.Message, true); });
+                                    EndRawDataSave(e); // Maintain band Rate
                                 }
                             }
                         }
@@ -740,6 +734,15 @@ namespace Analog.Views
                 return true;
             }
             
+        }
+        /// <summary>
+        /// A failed raw-data write ends the recording, and the user is told once. The data thread
+        /// does not wait for the message.
+        /// </summary>
+        private void EndRawDataSave(Exception e)
+        {
+            collectRawData = false;
+            BeginInvoke((MethodInvoker)delegate { cbSaveRawData.Checked = false; ExceptionPrint.PrintError(GetType().Name, "Save Raw Data", e.Message, true); });
         }
         /// <summary>
         /// Writes the header row that matches the current mode. string.Format ignores the extra
