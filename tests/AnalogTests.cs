@@ -65,7 +65,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// RegisterClass with the tool's register map (001_ADUX1020Tool/ADPD103_R0.xml) and the
+    /// RegisterClass with the tool's register map (ADUX1020Tool/ADPD103_R0.xml) and the
     /// memory bridge. Register state is global, so these share the collection of the other tests
     /// that connect a bridge.
     /// </summary>

@@ -48,11 +48,11 @@ namespace Tests
         static string SampleCfg(string name)
         {
             DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "001_ADUX1020Tool/SampleCfgs", name)))
+            while (!File.Exists(Path.Combine(dir.FullName, "ADUX1020Tool/SampleCfgs", name)))
             {
                 dir = dir.Parent;
             }
-            return Path.Combine(dir.FullName, "001_ADUX1020Tool/SampleCfgs", name);
+            return Path.Combine(dir.FullName, "ADUX1020Tool/SampleCfgs", name);
         }
 
         /// <summary>Register lines "NAME 0xVVVV" of a .dcfg file or header.</summary>

@@ -1,6 +1,6 @@
 // Stands in for the evaluation board's UART firmware (the board that carries the ADPD103 /
 // ADUX1020 sensor and talks to the tool over a USB serial line). It serves the board's side of
-// the text protocol that 004_Analog/src/NetworkTransferClass/UARTTransferClass.cs speaks, on one
+// the text protocol that Analog/src/Analog/NetworkTransferClass/UARTTransferClass.cs speaks, on one
 // end of a socat pty pair (see start.sh). Every reply is computed from its own state: a 16-bit
 // register file loaded from the tool's register map XML, the selected slot mode, the streaming
 // flags and time. Commands end in LF (":@quit" in CR LF); replies end in CR LF, one write each.
@@ -354,7 +354,7 @@ namespace BoardStandIn
 
         public static int Main(string[] args)
         {
-            string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_ADUX1020Tool/ADPD103_R0.xml");
+            string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../ADUX1020Tool/ADPD103_R0.xml");
             ushort chipid = 0x0016;
             string port = null;
             List<string> mute = new List<string>();

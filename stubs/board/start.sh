@@ -12,7 +12,7 @@ if [ "${1:-}" = "-n" ]; then n="$2"; shift 2; fi
 state="/tmp/boardstandin-ttyUSB$n"
 lib="$here/bin/libptyioctl.so"
 exe="$here/bin/Debug/net48/BoardStandIn.exe"
-map="$here/../../001_ADUX1020Tool/ADPD103_R0.xml"
+map="$here/../../ADUX1020Tool/ADPD103_R0.xml"
 
 mkdir -p "$here/bin"
 if [ ! -f "$lib" ] || [ "$here/ptyioctl.c" -nt "$lib" ]; then
