@@ -190,7 +190,7 @@ namespace Analog.ASICBridge.UartDebug
         }
 
 
-        private bool OpenDevice(long id1)
+        private bool OpenDevice(long uid)
         {
             // All bridge instances share the single UARTTransferClass instance.
             uarttransferclass = UARTTransferClass.Instance;
