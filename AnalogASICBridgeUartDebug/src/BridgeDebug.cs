@@ -194,9 +194,9 @@ namespace Analog.ASICBridge.UartDebug
         {
             // All bridge instances share the single UARTTransferClass instance.
             uarttransferclass = UARTTransferClass.Instance;
-            Connect mf = new Connect();
+            Connect connectForm = new Connect();
             
-            if (!mf.is_uartconnected)
+            if (!connectForm.is_uartconnected)
             {
                 System.Windows.Forms.MessageBox.Show("No UART port(s) found\nCheck the port connection");
                 // When no UART port is found, the shared connection type falls back to NONE for
@@ -208,20 +208,20 @@ namespace Analog.ASICBridge.UartDebug
                 if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.AUTO_CONNECT)
                 {
 
-                    mf.Connect_UartCOMPort();
+                    connectForm.Connect_UartCOMPort();
 
                 }
                 else if (uarttransferclass.m_ConnectType == UARTTransferClass.ConnectionType.SELECT_PORT)
                 {
 
                     // The dialog is modal and blocks until the user closes it.
-                    mf.ShowDialog();
+                    connectForm.ShowDialog();
                 }
             }
-            mf.Dispose();
+            connectForm.Dispose();
             // Success depends only on the form's connection flag after the port attempt or the
             // dialog, not on which branch ran.
-            if (mf.is_uartconnected)
+            if (connectForm.is_uartconnected)
             {
                 return true;
             }
@@ -234,9 +234,9 @@ namespace Analog.ASICBridge.UartDebug
         public void Autoconnect_uart()
         {
             uarttransferclass = UARTTransferClass.Instance;
-            Connect mf = new Connect();
-            mf.ShowDialog();
-            mf.Dispose();
+            Connect connectForm = new Connect();
+            connectForm.ShowDialog();
+            connectForm.Dispose();
 
         }
 
