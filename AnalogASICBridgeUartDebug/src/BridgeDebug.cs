@@ -181,8 +181,7 @@ namespace Analog.ASICBridge.UartDebug
 
         public ushort GPIOReadReg(int device)
         {
-            ushort readValue = 0;
-            return readValue;
+            return 0;
         }
 
         public void GPIOWriteReg(int device, ushort value)
