@@ -113,12 +113,12 @@ namespace Analog.ASICBridge.UartDebug
                 }
                 else
                 {
-                    ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Operation Failed"), false);
+                    ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Operation Failed", false);
                 }
             }
             catch
             {
-                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Operation Failed"), false);
+                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Operation Failed", false);
             }
             finally
             {
@@ -169,7 +169,7 @@ namespace Analog.ASICBridge.UartDebug
             }
             catch
             {
-                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, String.Format("Operation Failed"), false);
+                ExceptionPrint.PrintError(this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Operation Failed", false);
                 // The caller learns of the failure from the exception, as the interface has no result.
                 throw;
             }
