@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The two UDP console programs (007 UDPControl, 008 UDPTransferTool) against a peer on 127.0.0.1.
+    /// The two UDP console programs (UDPControl, 008 UDPTransferTool) against a peer on 127.0.0.1.
     /// Their ports (50001, 50002, 50007) are fixed: every test that binds one of them belongs to this collection.
     /// </summary>
     [Collection("UDP ports")]
@@ -114,7 +114,7 @@ namespace Tests
             return "F0" + "1A000000" + string.Concat(samples.Select(s => s.ToString("X8")));
         }
 
-        /// <summary>Plays the tool's UDP server (004 UDPTransferClass): replies to port 50002 of the sender.</summary>
+        /// <summary>Plays the tool's UDP server (the Analog library's UDPTransferClass): replies to port 50002 of the sender.</summary>
         static void AnswerAsTool(UdpClient peer, List<string> sent)
         {
             bool connected = false;
