@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The two UDP console programs (UDPControl, 008 UDPTransferTool) against a peer on 127.0.0.1.
+    /// The two UDP console programs (UDPControl, UDPTransferTool) against a peer on 127.0.0.1.
     /// Their ports (50001, 50002, 50007) are fixed: every test that binds one of them belongs to this collection.
     /// </summary>
     [Collection("UDP ports")]
