@@ -167,7 +167,7 @@ namespace UDPTransferTool
                 }
 
                 // The start time is appended to the name. For example, "run1" started at 14:05:09
-                // becomes the file "run1 02 05 09 PM", with no extension.
+                // becomes the file "run1 14 05 09 PM" (HH is the 24-hour clock), with no extension.
                 string name = filename + " " + DateTime.Now.ToString("HH mm ss tt");
                 StreamWriter writer = new StreamWriter(path + "\\" + name);
                 
