@@ -23,7 +23,7 @@ namespace UDPTransferTool
         string packetsize = null;
         string path = null;
         string filename = null;
-        private int val;
+        private int bytesAvailable;
         private string clientIPString;
 
         private int[] samples=null;
@@ -195,10 +195,10 @@ namespace UDPTransferTool
 
                     // Polls instead of blocking, so the ESCAPE key is still checked between
                     // packets.
-                    val = RawDataClientIsAvailable();
+                    bytesAvailable = RawDataClientIsAvailable();
                     // Available is greater than zero only when a datagram is queued, so the
                     // Receive call inside ReceiveRawData returns without waiting.
-                    if (val > 0)
+                    if (bytesAvailable > 0)
                     {
                         ReceiveRawData();
                         // A packet that did not decode is neither counted nor written.
