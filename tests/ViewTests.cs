@@ -273,7 +273,7 @@ namespace Tests
                 Ui(() => m_udp.PlayDelValue(null, EventArgs.Empty));
                 Thread.Sleep(300);
                 // That bridge brings no samples here: none is counted until one comes.
-                Assert.Equal(0, (int)Field("SampleCount1"));
+                Assert.Equal(0, (int)Field("SlowRateSampleCount"));
                 Ui(() => m_udp.StopDelValue(null, EventArgs.Empty));
                 Assert.Equal(TemplateViewClass.STATE.STOP, View.m_state);
             }

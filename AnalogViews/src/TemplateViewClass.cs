@@ -157,8 +157,8 @@ namespace Analog.Views
         private bool m_datahandleronly;
         protected bool m_Pause;
         private string currentview;
-        protected int SampleCount;
-        protected int SampleCount1;
+        protected int FastRateSampleCount;
+        protected int SlowRateSampleCount;
         private Stopwatch stopwatch;
         private Stopwatch stopWatchSlowRate;
         private Stopwatch stopWatchFastRate;
@@ -995,10 +995,10 @@ namespace Analog.Views
                                 DataHandlerA(adataA);
                             }
 
-                            // SampleCount feeds the fast rate and SampleCount1 the slow rate. The
-                            // power thread zeroes each one after it uses it.
-                            Interlocked.Increment(ref SampleCount);
-                            Interlocked.Increment(ref SampleCount1);
+                            // Both rate counters count this sample. The power thread zeroes each one
+                            // after it uses it.
+                            Interlocked.Increment(ref FastRateSampleCount);
+                            Interlocked.Increment(ref SlowRateSampleCount);
 
                             int SampleSize = m_opt.sdSnrSamplesCount;
 
@@ -1342,8 +1342,8 @@ namespace Analog.Views
 
                 DriverModeAB = 0;
 
-                SampleCount = 0;
-                SampleCount1 = 0;
+                FastRateSampleCount = 0;
+                SlowRateSampleCount = 0;
 
                 // 100000 is the starting minimum, so any lower sample replaces it. A channel whose
                 // samples all exceed 100000 keeps 100000 as its minimum in the SNR baseline.
@@ -1503,8 +1503,8 @@ namespace Analog.Views
         protected void StopWatch_Start()
         {
 
-            SampleCount = 0;
-            SampleCount1 = 0;
+            FastRateSampleCount = 0;
+            SlowRateSampleCount = 0;
             minRaw[0] = 100000;
             minRaw[1] = 100000;
             minRaw[2] = 100000;
@@ -2469,7 +2469,7 @@ namespace Analog.Views
                 {
                     // The rate is samples per second over the measured time. Example: 1200 samples
                     // in 5010 ms give 239.5, shown as 239.
-                    SetDataRate((Interlocked.Exchange(ref SampleCount1, 0) * 1000.0) / stopWatchSlowRate.ElapsedMilliseconds, false);
+                    SetDataRate((Interlocked.Exchange(ref SlowRateSampleCount, 0) * 1000.0) / stopWatchSlowRate.ElapsedMilliseconds, false);
 
                     stopWatchSlowRate.Reset();
                     stopWatchSlowRate.Restart();
@@ -2477,7 +2477,7 @@ namespace Analog.Views
 
                 if (stopWatchFastRate.ElapsedMilliseconds > FAST_DATARATE_INTERVAL)
                 {
-                    SetDataRate((Interlocked.Exchange(ref SampleCount, 0) * 1000.0) / stopWatchFastRate.ElapsedMilliseconds, true);
+                    SetDataRate((Interlocked.Exchange(ref FastRateSampleCount, 0) * 1000.0) / stopWatchFastRate.ElapsedMilliseconds, true);
 
                     stopWatchFastRate.Reset();
                     stopWatchFastRate.Restart();
@@ -2619,8 +2619,8 @@ namespace Analog.Views
             SetDataRate(0, true);
             SetDataRate(0, false);
 
-            SampleCount = 0;
-            SampleCount1 = 0;
+            FastRateSampleCount = 0;
+            SlowRateSampleCount = 0;
 
             stopwatch.Reset();
             stopwatch.Restart();
