@@ -258,7 +258,7 @@ namespace Tests
             finally
             {
                 UARTTransferClass.Instance.current_mode = "Slot A 16-Bits";
-                WaitFor(() => Ui(() => (string)Field("slotmodechanged")) == "Slot A 16-Bits");
+                WaitFor(() => Ui(() => (string)Field("lastSlotMode")) == "Slot A 16-Bits");
                 Ui(() => { m_udp.StopDelValue(null, EventArgs.Empty); channel.SelectedIndexChanged -= changed; });
             }
         }

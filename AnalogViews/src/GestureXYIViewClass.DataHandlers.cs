@@ -373,13 +373,13 @@ namespace Analog.Views
                               
                 if (cbX1X2Y1Y2.Checked && data != null)
                 {
-                    if (slotmodechanged != uarttransferclass.current_mode)
+                    if (lastSlotMode != uarttransferclass.current_mode)
                     {
                         // Blocks the data thread for half a second after a mode change, so packets
                         // still arriving in the previous layout are skipped before the group boxes
                         // and channel checkboxes are reset.
                         System.Threading.Thread.Sleep(500);//sometimes received packets from previous mode after change, added the minwait
-                        slotmodechanged = uarttransferclass.current_mode;
+                        lastSlotMode = uarttransferclass.current_mode;
                         Manage_Groupbox();
                         channel_checkBox();
                         this.Invoke((MethodInvoker)delegate { cmb_ChannelSelect.SelectedIndex = 0; });

@@ -260,7 +260,7 @@ namespace Analog.Views
         /// <summary>
         /// Initial slot mode text. It must match an entry elsewhere to be selected.
         /// </summary>
-        private string slotmodechanged = "Slot A 16-Bits";
+        private string lastSlotMode = "Slot A 16-Bits";
         bool savedata_initial = true;
         private Stopwatch m_sw = new Stopwatch();
 
