@@ -32,7 +32,7 @@ namespace Analog.Views
 
         delegate void UpdateGraphViewX1X2Y1Y2_Callback(uint dataX1, uint dataX2, uint dataY1, uint dataY2);
         delegate void UpdateGraphViewX1X2Y1Y2_X3X4Y3Y4_Callback(uint dataX1, uint dataX2, uint dataY1, uint dataY2, uint dataX3, uint dataX4, uint dataY3, uint dataY4);
-        delegate void UpdateGraphViewX1X2Y1Y2_X2X3Y3Y4_X5X6Y5Y6_Callback(int dataX1, int dataX2, int dataY1, int dataY2, int dataX3, int dataX4, int dataY3, int dataY4, int dataX5, int dataX6, int dataY5, int dataY6 );
+        delegate void UpdateGraphViewX1X2Y1Y2_X3X4Y3Y4_X5X6Y5Y6_Callback(int dataX1, int dataX2, int dataY1, int dataY2, int dataX3, int dataX4, int dataY3, int dataY4, int dataX5, int dataX6, int dataY5, int dataY6 );
         private delegate void channel_checkBox_Callback();
         private delegate void ChangeFFTCmbSampleSelectCallback(int CurrMode);
 

@@ -73,7 +73,7 @@ namespace Analog.Views
         private LineItem SumLine_B;
         private LineItem FFT_Line;
         private ClosingView m_closingDelegate;
-        private ViewsMEFHandler m_views;
+        private ViewsMEFHandler m_viewHandler;
         private bool m_finalDestroy;
         private int timeX1X2Y1Y2;
         private string SelectedFFTScaleType;
@@ -366,11 +366,11 @@ namespace Analog.Views
         {
             get
             {
-                return m_views;
+                return m_viewHandler;
             }
             set
             {
-                m_views = value;
+                m_viewHandler = value;
             }
         }
 
