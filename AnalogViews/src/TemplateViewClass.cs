@@ -1929,7 +1929,7 @@ namespace Analog.Views
                         ssTemplateView.Refresh();
                         Cursor.Current = Cursors.WaitCursor;
 
-                        bool CalibrationSuccess1 = false;
+                        bool AFECalibrationSuccess = false;
                         SystemSounds.Beep.Play();
                         string CalibrationSuccessMessage = string.Empty;
 
@@ -1947,9 +1947,9 @@ namespace Analog.Views
                             }
                         }
 
-                        CalibrationSuccess1 = DriverClass.ADUX1020_AFE_Calibration(m_CalibrationTarget, ssTemplateViewText, CurrentView, cbCalcDIThreshold.Checked);
+                        AFECalibrationSuccess = DriverClass.ADUX1020_AFE_Calibration(m_CalibrationTarget, ssTemplateViewText, CurrentView, cbCalcDIThreshold.Checked);
 
-                        if (CalibrationSuccess1)
+                        if (AFECalibrationSuccess)
                         {
                             CalibrationSuccessMessage = " Device Channel auto calibration completed successfully ";
                             ssTemplateViewText.Text = CalibrationSuccessMessage;
@@ -2047,7 +2047,7 @@ namespace Analog.Views
         /// </summary>
         private void RefreshPowerConsumption(ADUX1020DriverClass.AppOpModes mode)
         {
-            double temp = 0;
+            double totalPower = 0;
             try
             {
                 var mode22 = (ADUX1022DriverClass.AppOpModes)mode;
@@ -2059,12 +2059,12 @@ namespace Analog.Views
                 {
                     if (DriverClass.chipid == 1020)
                     {
-                        isMeasurementSuccess = DriverClass.PowerMeasurement(ref temp, mode, ref powerLED, ref powerASIC);
+                        isMeasurementSuccess = DriverClass.PowerMeasurement(ref totalPower, mode, ref powerLED, ref powerASIC);
                     }
                     else if ((DriverClass.chipid & 0xFF) == 22)
                     {
                         currentview = GetCurrentViewName();
-                        isMeasurementSuccess = DriverClass_22.PowerMeasurement(ref temp, mode22, ref powerLED, ref powerASIC, currentview);
+                        isMeasurementSuccess = DriverClass_22.PowerMeasurement(ref totalPower, mode22, ref powerLED, ref powerASIC, currentview);
                     }
                     if (isMeasurementSuccess)
                     {
@@ -2083,7 +2083,7 @@ namespace Analog.Views
 
         private void UART_RefreshPowerConsumption(ADUX1020DriverClass.AppOpModes mode)
         {
-            double temp = 0;
+            double totalPower = 0;
             try
             {
                 var mode22 = (ADUX1022DriverClass.AppOpModes)mode;
@@ -2095,12 +2095,12 @@ namespace Analog.Views
                 {
                     if (DriverClass.chipid == 1020)
                     {
-                        isMeasurementSuccess = DriverClass.PowerMeasurement(ref temp, mode, ref powerLED, ref powerASIC);
+                        isMeasurementSuccess = DriverClass.PowerMeasurement(ref totalPower, mode, ref powerLED, ref powerASIC);
                     }
                     else if ((DriverClass.chipid & 0xFF) == 22)
                     {
                         currentview = GetCurrentViewName();
-                        isMeasurementSuccess = DriverClass_22.PowerMeasurement(ref temp, mode22, ref powerLED, ref powerASIC, currentview);
+                        isMeasurementSuccess = DriverClass_22.PowerMeasurement(ref totalPower, mode22, ref powerLED, ref powerASIC, currentview);
                     }
                     if (isMeasurementSuccess)
                     {
