@@ -352,19 +352,17 @@ namespace Analog.Views
         protected override bool DataHandlerA(uint[] data)
         {
            
-            uint[] packetdata = null;
             byte[] buffer = null;
-            packetdata = data;
             // Each word is laid out as four bytes in machine byte order. On Windows this is
             // little-endian. The result is the payload forwarded over UDP.
             int packetlength = data.Length * 4;
             buffer = new byte[packetlength];
 
-            for (int cnt = 0; cnt < packetdata.Length; cnt++)
+            for (int cnt = 0; cnt < data.Length; cnt++)
             {
                 // Copies the bytes of each word into consecutive four-byte slots. For example,
                 // word 2 lands at offsets 8 to 11.
-                Array.Copy(BitConverter.GetBytes(packetdata[cnt]), 0, buffer, cnt * 4, 4);
+                Array.Copy(BitConverter.GetBytes(data[cnt]), 0, buffer, cnt * 4, 4);
             }
             // The UART bridge sends one 32-bit word per channel. Other bridges send byte-sized
             // words that are paired into 16-bit samples below.
