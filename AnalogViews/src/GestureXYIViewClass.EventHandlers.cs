@@ -804,7 +804,7 @@ namespace Analog.Views
             SAMPLECOUNT = (int)num_FFTSamples.Value;
             positiveFreq = new double[SAMPLECOUNT];
             //intializing the window array
-            wnd_data = DotNETRoutines.Signal.GetWindowArray((SAMPLECOUNT), WndType);
+            wnd_data = DotNETRoutines.Signal.GetWindowArray(SAMPLECOUNT, WndType);
 
             //Initialize the FFT List Clear
             FFT_List.Clear();
@@ -839,9 +839,9 @@ namespace Analog.Views
         {
             // Max is capped at uint.MaxValue, 4294967295, the largest unsigned 32-bit sample
             // value.
-            if (NUDMaxVal.Value > 4294967295)
+            if (NUDMaxVal.Value > uint.MaxValue)
             {
-                NUDMaxVal.Value = 4294967295;
+                NUDMaxVal.Value = uint.MaxValue;
             }
             else if (NUDMaxVal.Value <= NUDMinVal.Value)
             {

@@ -411,9 +411,8 @@ namespace Analog.Views
             this.numSamplesCount.Value = m_opt.sdSnrSamplesCount;
 
             // A null register class makes creation fail, leaves the view marked as not created,
-            // and skips everything below, including thread start. The cast to object forces a
-            // reference comparison even if RegisterClass overloads ==.
-            if ((object)rc == null)
+            // and skips everything below, including thread start.
+            if (rc == null)
             {
                 m_GraphViewCreated = false;
                 return false;

@@ -1847,7 +1847,7 @@ namespace Analog.Views
 
                 if (GetCurrentViewName() == "Graph View")
                 {
-                    CalibrationSuccess = uarttransferclass.ChannelCalibration((mtbCalibrationTarget.Text));
+                    CalibrationSuccess = uarttransferclass.ChannelCalibration(mtbCalibrationTarget.Text);
                     if (CalibrationSuccess)
                     {
                         m_udp.offsetcalibStatus = UDPTransferClass.OffsetCalibStatus.Success;
