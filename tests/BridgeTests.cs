@@ -35,7 +35,7 @@ namespace Tests
             m_uart.is_UartFormClosed = false;
         }
 
-        /// <summary>The tool's own connect call (MainWindows.3: address 47, delay 400, its UID).</summary>
+        /// <summary>The tool's own connect call (MainWindows.Connection: address 47, delay 400, its UID).</summary>
         bool ConnectBridge(UARTTransferClass.ConnectionType type)
         {
             m_uart.m_ConnectType = type;

@@ -38,7 +38,7 @@ namespace Tests
             Directory.Delete(m_tmp, true);
         }
 
-        /// <summary>The tool's own connect call (MainWindows.3), with the port found automatically.</summary>
+        /// <summary>The tool's own connect call (MainWindows.Connection), with the port found automatically.</summary>
         void Connect()
         {
             m_uart.m_ConnectType = UARTTransferClass.ConnectionType.AUTO_CONNECT;
