@@ -694,7 +694,7 @@ namespace ADUX1020_Tool
             if ( m_rc != null && m_currentRegName != null)
             {
                 //Try if I2 Set register works. 
-                if ((m_rc).I2CSetRegisterValue(m_currentRegName, val) == true)
+                if (m_rc.I2CSetRegisterValue(m_currentRegName, val) == true)
                 {
                     //Read the update value
                     int regVal = m_rc.I2CGetRegisterValue(m_currentRegName,false);

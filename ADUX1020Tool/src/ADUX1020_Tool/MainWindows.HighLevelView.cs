@@ -295,8 +295,8 @@ namespace ADUX1020_Tool
                             // Bits 0-7 hold the offset (0-255) and bits 8-12 hold the width
                             // (0-31). Setting the NumericUpDown Value throws
                             // ArgumentOutOfRangeException if its range is narrower than these.
-                            Pulse_OffsetA = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 7);
-                            Pulse_WidthA = m_bvc.getBitValues(Convert.ToInt32(Led), 8, 12);
+                            Pulse_OffsetA = m_bvc.getBitValues(Led, 0, 7);
+                            Pulse_WidthA = m_bvc.getBitValues(Led, 8, 12);
                             // Writing Value may raise the control's ValueChanged handlers. The
                             // cached fields are assigned first, so the Write_ methods see no
                             // change and skip their write.
@@ -316,8 +316,8 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            Pulse_OffsetB = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 7);
-                            Pulse_WidthB = m_bvc.getBitValues(Convert.ToInt32(Led), 8, 12);
+                            Pulse_OffsetB = m_bvc.getBitValues(Led, 0, 7);
+                            Pulse_WidthB = m_bvc.getBitValues(Led, 8, 12);
                             num_pulseOffsetB.Value = Pulse_OffsetB;
                             num_PulsewidthB.Value = Pulse_WidthB;
                             return;
@@ -336,11 +336,11 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-4 give 0-31 fine steps of 31.25 each. For example, a field of
                             // 4 shows 125 and a field of 31 shows 968.75.
-                            AFE_FineOffsetA = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 4) * (decimal)31.25;
+                            AFE_FineOffsetA = m_bvc.getBitValues(Led, 0, 4) * (decimal)31.25;
                             // Bits 5-10 hold the coarse offset (0-63) and bits 11-15 hold the
                             // width (0-31).
-                            AFE_OffsetA = m_bvc.getBitValues(Convert.ToInt32(Led), 5, 10);
-                            AFE_WidthA = m_bvc.getBitValues(Convert.ToInt32(Led), 11, 15);
+                            AFE_OffsetA = m_bvc.getBitValues(Led, 5, 10);
+                            AFE_WidthA = m_bvc.getBitValues(Led, 11, 15);
                             num_AFEfineOffsetA.Value = AFE_FineOffsetA;
                             num_AFEoffsetA.Value = AFE_OffsetA;
                             numAFEwidth_A.Value = AFE_WidthA;
@@ -358,9 +358,9 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            AFE_FineOffsetB = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 4) * (decimal)31.25;
-                            AFE_OffsetB = m_bvc.getBitValues(Convert.ToInt32(Led), 5, 10);
-                            AFE_WidthB = m_bvc.getBitValues(Convert.ToInt32(Led), 11, 15);
+                            AFE_FineOffsetB = m_bvc.getBitValues(Led, 0, 4) * (decimal)31.25;
+                            AFE_OffsetB = m_bvc.getBitValues(Led, 5, 10);
+                            AFE_WidthB = m_bvc.getBitValues(Led, 11, 15);
                             num_AFEfineOffsetB.Value = AFE_FineOffsetB;
                             num_AFEoffsetB.Value = AFE_OffsetB;
                             num_AFEwidthB.Value = AFE_WidthB;
@@ -380,7 +380,7 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-1 select the slot A photodiode and bits 2-3 select slot B. A
                             // two-bit field is always 0-3, so one of the branches always applies.
-                            ledSelect = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 1);
+                            ledSelect = m_bvc.getBitValues(Led, 0, 1);
                             if (ledSelect == 0)
                                 cmb_LedSelect_A.SelectedIndex = 0;
                             else if (ledSelect == 1)
@@ -390,7 +390,7 @@ namespace ADUX1020_Tool
                             else if (ledSelect == 3)
                                 cmb_LedSelect_A.SelectedIndex = 3;
 
-                            ledSelect = m_bvc.getBitValues(Convert.ToInt32(Led), 2, 3);
+                            ledSelect = m_bvc.getBitValues(Led, 2, 3);
                             if (ledSelect == 0)
                                 cmb_LedSelect_B.SelectedIndex = 0;
                             else if (ledSelect == 1)
@@ -417,7 +417,7 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Only the upper byte, bits 8-15, holds the period. The lower byte is
                             // not shown in any control.
-                            Pulse_PeriodA = m_bvc.getBitValues(Convert.ToInt32(Led), 8, 15);
+                            Pulse_PeriodA = m_bvc.getBitValues(Led, 8, 15);
                             num_pulseA.Value = Pulse_PeriodA;
                             return;
                         }
@@ -433,7 +433,7 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            Pulse_PeriodB = m_bvc.getBitValues(Convert.ToInt32(Led), 8, 15);
+                            Pulse_PeriodB = m_bvc.getBitValues(Led, 8, 15);
                             num_pulseB.Value = Pulse_PeriodB;
                             return;
                         }
@@ -451,7 +451,7 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-1 give a gain index of 0-3, which maps one-to-one onto the
                             // combo items.
-                            tiaGain = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 1);
+                            tiaGain = m_bvc.getBitValues(Led, 0, 1);
                             if (tiaGain == 0)
                                 cmb_TIAgain_A.SelectedIndex = 0;
                             else if (tiaGain == 1)
@@ -475,7 +475,7 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            tiaGain = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 1);
+                            tiaGain = m_bvc.getBitValues(Led, 0, 1);
                             if (tiaGain == 0)
                                 cmb_TIAgain_B.SelectedIndex = 0;
                             else if (tiaGain == 1)
@@ -503,10 +503,10 @@ namespace ADUX1020_Tool
                             // Bit 13 is the scale flag and bits 0-3 are the coarse code (0-15).
                             // LEDCurrentValues_1 must have 16 entries, or an index error is
                             // thrown.
-                            ledScale = m_bvc.getBitValues(Convert.ToInt32(Led), 13, 13);
+                            ledScale = m_bvc.getBitValues(Led, 13, 13);
                             // The local named Led3Drv holds the LED1 coarse code here. It is
                             // reused as scratch storage.
-                            Led3Drv = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 3);
+                            Led3Drv = m_bvc.getBitValues(Led, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor1.SelectedIndex = 1;
                             else if (ledScale == 0)
@@ -533,8 +533,8 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Same layout as LED1_DRV: bit 13 is the scale flag and bits 0-3 index
                             // LEDCurrentValues_2.
-                            ledScale = m_bvc.getBitValues(Convert.ToInt32(Led), 13, 13);
-                            Led2Drv = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 3);
+                            ledScale = m_bvc.getBitValues(Led, 13, 13);
+                            Led2Drv = m_bvc.getBitValues(Led, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor2.SelectedIndex = 1;
                             else if (ledScale == 0)
@@ -558,8 +558,8 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Same layout as LED1_DRV: bit 13 is the scale flag and bits 0-3 index
                             // LEDCurrentValues_3.
-                            ledScale = m_bvc.getBitValues(Convert.ToInt32(Led), 13, 13);
-                            Led3Drv = m_bvc.getBitValues(Convert.ToInt32(Led), 0, 3);
+                            ledScale = m_bvc.getBitValues(Led, 13, 13);
+                            Led3Drv = m_bvc.getBitValues(Led, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor3.SelectedIndex = 1;
                             else if (ledScale == 0)
@@ -583,12 +583,12 @@ namespace ADUX1020_Tool
                                 Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bit 8 is the slot A LED state and bit 9 is the slot B LED state.
                             // Each maps straight to combo index 0 or 1.
-                            ledStatusA = m_bvc.getBitValues(Convert.ToInt32(Led), 8, 8);
+                            ledStatusA = m_bvc.getBitValues(Led, 8, 8);
                             if (ledStatusA == 0)
                                 cmb_ledstatus_A.SelectedIndex = 0;
                             else if (ledStatusA == 1)
                                 cmb_ledstatus_A.SelectedIndex = 1;
-                            ledStatusB = m_bvc.getBitValues(Convert.ToInt32(Led), 9, 9);
+                            ledStatusB = m_bvc.getBitValues(Led, 9, 9);
                             if (ledStatusB == 0)
                                 cmb_ledstatus_B.SelectedIndex = 0;
                             else if (ledStatusB == 1)

@@ -196,7 +196,7 @@ namespace ADUX1020_Tool
                 // Same scaling as slot A: a value of 0.5 becomes 16 steps, which are written to
                 // bits 0 to 4 of AFE_CTRL_B.
                 int con = (int)(num_AFEfineOffsetB.Value / (decimal)(0.03125));
-                AFE_FineOffsetB = (int)con;
+                AFE_FineOffsetB = con;
 
                 Res = (ushort)m_bvc.setBitValues(Res, con, 0, 4);
                 if (Res < MAX_VAL)

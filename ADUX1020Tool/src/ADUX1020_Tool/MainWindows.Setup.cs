@@ -906,7 +906,7 @@ namespace ADUX1020_Tool
                     if (m_regEditViewOpen)
                     {
                         // Change just width back.
-                        this.Size = new Size(this.Width - (int)deltaRegEditWidth, this.Height);
+                        this.Size = new Size(this.Width - deltaRegEditWidth, this.Height);
                         m_regEditViewOpen = false;
                     }
 

@@ -256,7 +256,7 @@ namespace ADUX1020_Tool
                 // The divisor is SAMPLING_FREQ times 4, in integer arithmetic. For example, a
                 // register value of 8 gives 32000 / 32 = 1000. A register value of 0 throws
                 // DivideByZeroException, which the catch turns into a shown rate of 0.
-                num_sampc = (int)(32000 / (cal_ModeValue * 4));
+                num_sampc = 32000 / (cal_ModeValue * 4);
                 // Value, not Text, on the NumericUpDowns: Mono's control does not always take a
                 // Text set by code into Value.
                 num_sampfrequency.Value = num_sampc;
