@@ -11,9 +11,9 @@ namespace ADUX1020_Tool
         {
             // Parsed register words are held in int. Bit fields are pulled out through
             // m_bvc.getBitValues(value, low, high), with both bit positions inclusive.
-            int regValue = 0, Led3Drv = 0, Led2Drv = 0, Led = 0, freq = 0, j = 0, opmode = 0, calibrate = 0;
+            int regValue = 0, ledCoarse = 0, freq = 0, j = 0, opmode = 0, calibrate = 0;
             bool opmode_avail = false, calibrate_avail = false;
-            int opmodeVal = 0, calibrateVal = 0, offsetADCVal = 0, ccVal = 0;
+            int opmodeVal = 0, digint_enable_S0 = 0, digint_enable_S1 = 0, decimation = 0;
             int ledSelect = 0, tiaGain = 0, ledScale = 0, ledStatusA = 0, ledStatusB = 0;
             int coarse = 0, fine = 0, scale = 0;
             float LED = 0, fineEdit_LED = 0, scal = 0;
@@ -62,17 +62,17 @@ namespace ADUX1020_Tool
                         // OP_MODE_CFG bits 0-11 pick the base slot mode. CALIBRATE bit 12 and bit
                         // 13 pick the variant of that mode.
                         opmodeVal = m_bvc.getBitValues(opmode, 0, 11);
-                        calibrateVal = m_bvc.getBitValues(calibrate, 12, 12);
-                        offsetADCVal = m_bvc.getBitValues(calibrate, 13, 13);
+                        digint_enable_S0 = m_bvc.getBitValues(calibrate, 12, 12);
+                        digint_enable_S1 = m_bvc.getBitValues(calibrate, 13, 13);
                         // Each combo index is fixed to one opmode/bit pairing, so reordering the
                         // cmb_slotmode items breaks this mapping. An opmode not listed here leaves
                         // the previous selection in place.
                         switch (opmodeVal)
                         {
-                            // Modes with only a calibrate variant check bit 12. Modes with only an
-                            // offset variant check bit 13.
+                            // Slot A modes check bit 12 (slot A digital integration). Slot B modes
+                            // check bit 13.
                             case 0x0011:
-                                switch (calibrateVal)
+                                switch (digint_enable_S0)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 0;
@@ -83,7 +83,7 @@ namespace ADUX1020_Tool
                                 }
                                 break;
                             case 0x0120:
-                                switch (offsetADCVal)
+                                switch (digint_enable_S1)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 1;
@@ -96,11 +96,11 @@ namespace ADUX1020_Tool
                             // Combined modes need bits 12 and 13 to agree. Mixed bits show the
                             // error box and keep the old selection.
                             case 0x0131:
-                                if (calibrateVal == 0 & offsetADCVal == 0)
+                                if (digint_enable_S0 == 0 & digint_enable_S1 == 0)
                                 {
                                     cmb_slotmode.SelectedIndex = 2;
                                 }
-                                else if (calibrateVal == 1 & offsetADCVal == 1)
+                                else if (digint_enable_S0 == 1 & digint_enable_S1 == 1)
                                 {
                                     cmb_slotmode.SelectedIndex = 23;
                                 }
@@ -119,7 +119,7 @@ namespace ADUX1020_Tool
                                 cmb_slotmode.SelectedIndex = 5;
                                 break;
                             case 0x0005:
-                                switch (calibrateVal)
+                                switch (digint_enable_S0)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 6;
@@ -130,7 +130,7 @@ namespace ADUX1020_Tool
                                 }
                                 break;
                             case 0x0060:
-                                switch (offsetADCVal)
+                                switch (digint_enable_S1)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 7;
@@ -143,11 +143,11 @@ namespace ADUX1020_Tool
                             // Same agreement rule as the combined mode above. Indices 8 and 14 are
                             // the plain and the bits-set variants.
                             case 0x0065:
-                                if (calibrateVal == 0 & offsetADCVal == 0)
+                                if (digint_enable_S0 == 0 & digint_enable_S1 == 0)
                                 {
                                     cmb_slotmode.SelectedIndex = 8;
                                 }
-                                else if (calibrateVal == 1 & offsetADCVal == 1)
+                                else if (digint_enable_S0 == 1 & digint_enable_S1 == 1)
                                 {
                                     cmb_slotmode.SelectedIndex = 14;
                                 }
@@ -157,7 +157,7 @@ namespace ADUX1020_Tool
                                 }
                                 break;
                             case 0x0009:
-                                switch (calibrateVal)
+                                switch (digint_enable_S0)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 9;
@@ -168,7 +168,7 @@ namespace ADUX1020_Tool
                                 }
                                 break;
                             case 0x00A0:
-                                switch (offsetADCVal)
+                                switch (digint_enable_S1)
                                 {
                                     case 0:
                                         cmb_slotmode.SelectedIndex = 10;
@@ -181,11 +181,11 @@ namespace ADUX1020_Tool
                             // Same agreement rule. Indices 11 and 17 are the plain and the
                             // bits-set variants.
                             case 0x00A9:
-                                if (calibrateVal == 0 & offsetADCVal == 0)
+                                if (digint_enable_S0 == 0 & digint_enable_S1 == 0)
                                 {
                                     cmb_slotmode.SelectedIndex = 11;
                                 }
-                                else if (calibrateVal == 1 & offsetADCVal == 1)
+                                else if (digint_enable_S0 == 1 & digint_enable_S1 == 1)
                                 {
                                     cmb_slotmode.SelectedIndex = 17;
                                 }
@@ -261,10 +261,10 @@ namespace ADUX1020_Tool
                             else
                                 regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 4-6 give a 0-7 index into decimationRate.
-                            ccVal = m_bvc.getBitValues(regValue, 4, 6);
+                            decimation = m_bvc.getBitValues(regValue, 4, 6);
                             // An index past the table is clamped to the last entry, so the combo
                             // never goes out of range. dec_rate still keeps the raw field value.
-                            if (ccVal >= decimationRate.Length)
+                            if (decimation >= decimationRate.Length)
                             {
                                 // SelectedItem is set first, then SelectedIndex, so the index is
                                 // what finally holds when items repeat.
@@ -273,10 +273,10 @@ namespace ADUX1020_Tool
                             }
                             else
                             {
-                                cmb_decrate.SelectedItem = decimationRate[ccVal];
-                                cmb_decrate.SelectedIndex = ccVal;
+                                cmb_decrate.SelectedItem = decimationRate[decimation];
+                                cmb_decrate.SelectedIndex = decimation;
                             }
-                            dec_rate = ccVal;
+                            dec_rate = decimation;
                             return;
                         }
                         j++;
@@ -289,14 +289,14 @@ namespace ADUX1020_Tool
                         {
 
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-7 hold the offset (0-255) and bits 8-12 hold the width
                             // (0-31). Setting the NumericUpDown Value throws
                             // ArgumentOutOfRangeException if its range is narrower than these.
-                            Pulse_OffsetA = m_bvc.getBitValues(Led, 0, 7);
-                            Pulse_WidthA = m_bvc.getBitValues(Led, 8, 12);
+                            Pulse_OffsetA = m_bvc.getBitValues(regValue, 0, 7);
+                            Pulse_WidthA = m_bvc.getBitValues(regValue, 8, 12);
                             // Writing Value may raise the control's ValueChanged handlers. The
                             // cached fields are assigned first, so the Write_ methods see no
                             // change and skip their write.
@@ -313,11 +313,11 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            Pulse_OffsetB = m_bvc.getBitValues(Led, 0, 7);
-                            Pulse_WidthB = m_bvc.getBitValues(Led, 8, 12);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                            Pulse_OffsetB = m_bvc.getBitValues(regValue, 0, 7);
+                            Pulse_WidthB = m_bvc.getBitValues(regValue, 8, 12);
                             num_pulseOffsetB.Value = Pulse_OffsetB;
                             num_PulsewidthB.Value = Pulse_WidthB;
                             return;
@@ -331,16 +331,16 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-4 give 0-31 fine steps of 31.25 each. For example, a field of
                             // 4 shows 125 and a field of 31 shows 968.75.
-                            AFE_FineOffsetA = m_bvc.getBitValues(Led, 0, 4) * (decimal)31.25;
+                            AFE_FineOffsetA = m_bvc.getBitValues(regValue, 0, 4) * (decimal)31.25;
                             // Bits 5-10 hold the coarse offset (0-63) and bits 11-15 hold the
                             // width (0-31).
-                            AFE_OffsetA = m_bvc.getBitValues(Led, 5, 10);
-                            AFE_WidthA = m_bvc.getBitValues(Led, 11, 15);
+                            AFE_OffsetA = m_bvc.getBitValues(regValue, 5, 10);
+                            AFE_WidthA = m_bvc.getBitValues(regValue, 11, 15);
                             num_AFEfineOffsetA.Value = AFE_FineOffsetA;
                             num_AFEoffsetA.Value = AFE_OffsetA;
                             numAFEwidth_A.Value = AFE_WidthA;
@@ -355,12 +355,12 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            AFE_FineOffsetB = m_bvc.getBitValues(Led, 0, 4) * (decimal)31.25;
-                            AFE_OffsetB = m_bvc.getBitValues(Led, 5, 10);
-                            AFE_WidthB = m_bvc.getBitValues(Led, 11, 15);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                            AFE_FineOffsetB = m_bvc.getBitValues(regValue, 0, 4) * (decimal)31.25;
+                            AFE_OffsetB = m_bvc.getBitValues(regValue, 5, 10);
+                            AFE_WidthB = m_bvc.getBitValues(regValue, 11, 15);
                             num_AFEfineOffsetB.Value = AFE_FineOffsetB;
                             num_AFEoffsetB.Value = AFE_OffsetB;
                             num_AFEwidthB.Value = AFE_WidthB;
@@ -375,12 +375,12 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-1 select the slot A photodiode and bits 2-3 select slot B. A
                             // two-bit field is always 0-3, so one of the branches always applies.
-                            ledSelect = m_bvc.getBitValues(Led, 0, 1);
+                            ledSelect = m_bvc.getBitValues(regValue, 0, 1);
                             if (ledSelect == 0)
                                 cmb_LedSelect_A.SelectedIndex = 0;
                             else if (ledSelect == 1)
@@ -390,7 +390,7 @@ namespace ADUX1020_Tool
                             else if (ledSelect == 3)
                                 cmb_LedSelect_A.SelectedIndex = 3;
 
-                            ledSelect = m_bvc.getBitValues(Led, 2, 3);
+                            ledSelect = m_bvc.getBitValues(regValue, 2, 3);
                             if (ledSelect == 0)
                                 cmb_LedSelect_B.SelectedIndex = 0;
                             else if (ledSelect == 1)
@@ -412,12 +412,12 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Only the upper byte, bits 8-15, holds the period. The lower byte is
                             // not shown in any control.
-                            Pulse_PeriodA = m_bvc.getBitValues(Led, 8, 15);
+                            Pulse_PeriodA = m_bvc.getBitValues(regValue, 8, 15);
                             num_pulseA.Value = Pulse_PeriodA;
                             return;
                         }
@@ -430,10 +430,10 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            Pulse_PeriodB = m_bvc.getBitValues(Led, 8, 15);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                            Pulse_PeriodB = m_bvc.getBitValues(regValue, 8, 15);
                             num_pulseB.Value = Pulse_PeriodB;
                             return;
                         }
@@ -446,12 +446,12 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bits 0-1 give a gain index of 0-3, which maps one-to-one onto the
                             // combo items.
-                            tiaGain = m_bvc.getBitValues(Led, 0, 1);
+                            tiaGain = m_bvc.getBitValues(regValue, 0, 1);
                             if (tiaGain == 0)
                                 cmb_TIAgain_A.SelectedIndex = 0;
                             else if (tiaGain == 1)
@@ -472,10 +472,10 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
-                            tiaGain = m_bvc.getBitValues(Led, 0, 1);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                            tiaGain = m_bvc.getBitValues(regValue, 0, 1);
                             if (tiaGain == 0)
                                 cmb_TIAgain_B.SelectedIndex = 0;
                             else if (tiaGain == 1)
@@ -497,16 +497,14 @@ namespace ADUX1020_Tool
                         {
 
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bit 13 is the scale flag and bits 0-3 are the coarse code (0-15).
                             // LEDCurrentValues_1 must have 16 entries, or an index error is
                             // thrown.
-                            ledScale = m_bvc.getBitValues(Led, 13, 13);
-                            // The local named Led3Drv holds the LED1 coarse code here. It is
-                            // reused as scratch storage.
-                            Led3Drv = m_bvc.getBitValues(Led, 0, 3);
+                            ledScale = m_bvc.getBitValues(regValue, 13, 13);
+                            ledCoarse = m_bvc.getBitValues(regValue, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor1.SelectedIndex = 1;
                             else if (ledScale == 0)
@@ -514,10 +512,10 @@ namespace ADUX1020_Tool
                             // This case has no return. The loop keeps scanning, and a later
                             // matching row overrides this one. The method then goes on to the LED
                             // current summary.
-                            cmb_ledcoarse1.SelectedItem = LEDCurrentValues_1[Led3Drv];
-                            cmb_ledcoarse1.SelectedIndex = Led3Drv;
+                            cmb_ledcoarse1.SelectedItem = LEDCurrentValues_1[ledCoarse];
+                            cmb_ledcoarse1.SelectedIndex = ledCoarse;
                             LedPercent1_index = cmb_ledscalefactor1.SelectedIndex;
-                            Ledcurrent1_index = Led3Drv;
+                            Ledcurrent1_index = ledCoarse;
                         }
                         j++;
                     }
@@ -528,21 +526,21 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Same layout as LED1_DRV: bit 13 is the scale flag and bits 0-3 index
                             // LEDCurrentValues_2.
-                            ledScale = m_bvc.getBitValues(Led, 13, 13);
-                            Led2Drv = m_bvc.getBitValues(Led, 0, 3);
+                            ledScale = m_bvc.getBitValues(regValue, 13, 13);
+                            ledCoarse = m_bvc.getBitValues(regValue, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor2.SelectedIndex = 1;
                             else if (ledScale == 0)
                                 cmb_ledscalefactor2.SelectedIndex = 0;
-                            cmb_ledcoarse2.SelectedItem = LEDCurrentValues_2[Led2Drv];
-                            cmb_ledcoarse2.SelectedIndex = Led2Drv;
+                            cmb_ledcoarse2.SelectedItem = LEDCurrentValues_2[ledCoarse];
+                            cmb_ledcoarse2.SelectedIndex = ledCoarse;
                             LedPercent2_index = cmb_ledscalefactor2.SelectedIndex;
-                            Ledcurrent2_index = Led2Drv;
+                            Ledcurrent2_index = ledCoarse;
                         }
                         j++;
                     }
@@ -553,21 +551,21 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Same layout as LED1_DRV: bit 13 is the scale flag and bits 0-3 index
                             // LEDCurrentValues_3.
-                            ledScale = m_bvc.getBitValues(Led, 13, 13);
-                            Led3Drv = m_bvc.getBitValues(Led, 0, 3);
+                            ledScale = m_bvc.getBitValues(regValue, 13, 13);
+                            ledCoarse = m_bvc.getBitValues(regValue, 0, 3);
                             if (ledScale == 1)
                                 cmb_ledscalefactor3.SelectedIndex = 1;
                             else if (ledScale == 0)
                                 cmb_ledscalefactor3.SelectedIndex = 0;
-                            cmb_ledcoarse3.SelectedItem = LEDCurrentValues_3[Led3Drv];
-                            cmb_ledcoarse3.SelectedIndex = Led3Drv;
+                            cmb_ledcoarse3.SelectedItem = LEDCurrentValues_3[ledCoarse];
+                            cmb_ledcoarse3.SelectedIndex = ledCoarse;
                             LedPercent3_index = cmb_ledscalefactor3.SelectedIndex;
-                            Ledcurrent3_index = Led3Drv;
+                            Ledcurrent3_index = ledCoarse;
                         }
                         j++;
                     }
@@ -578,17 +576,17 @@ namespace ADUX1020_Tool
                         if (dgRegisters.Rows[j].Cells[0].Value.ToString().Contains(regName))
                         {
                             if (dgRegisters.Rows[j].Cells[1].Value.ToString().Contains("0x"))
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString(), 16);
                             else
-                                Led = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
+                                regValue = Convert.ToInt32(dgRegisters.Rows[j].Cells[1].Value.ToString());
                             // Bit 8 is the slot A LED state and bit 9 is the slot B LED state.
                             // Each maps straight to combo index 0 or 1.
-                            ledStatusA = m_bvc.getBitValues(Led, 8, 8);
+                            ledStatusA = m_bvc.getBitValues(regValue, 8, 8);
                             if (ledStatusA == 0)
                                 cmb_ledstatus_A.SelectedIndex = 0;
                             else if (ledStatusA == 1)
                                 cmb_ledstatus_A.SelectedIndex = 1;
-                            ledStatusB = m_bvc.getBitValues(Led, 9, 9);
+                            ledStatusB = m_bvc.getBitValues(regValue, 9, 9);
                             if (ledStatusB == 0)
                                 cmb_ledstatus_B.SelectedIndex = 0;
                             else if (ledStatusB == 1)
