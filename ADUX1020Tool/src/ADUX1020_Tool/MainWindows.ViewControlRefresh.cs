@@ -245,22 +245,22 @@ namespace ADUX1020_Tool
         /// </summary>
         private void RefreshViewControl()
         {
-            int operation_ModeValue = 0;
-            int cal_ModeValue = 0;
+            int registerValue = 0;
+            int sampFreq_RegisterValue = 0;
 
        
-            int num_sampc = 0;
-            cal_ModeValue = (ushort)m_rc.I2CGetRegisterValue("SAMPLING_FREQ", false);
+            int sampFrequency = 0;
+            sampFreq_RegisterValue = (ushort)m_rc.I2CGetRegisterValue("SAMPLING_FREQ", false);
             try
             {
                 // The divisor is SAMPLING_FREQ times 4, in integer arithmetic. For example, a
                 // register value of 8 gives 32000 / 32 = 1000. A register value of 0 throws
                 // DivideByZeroException, which the catch turns into a shown rate of 0.
-                num_sampc = 32000 / (cal_ModeValue * 4);
+                sampFrequency = 32000 / (sampFreq_RegisterValue * 4);
                 // Value, not Text, on the NumericUpDowns: Mono's control does not always take a
                 // Text set by code into Value.
-                num_sampfrequency.Value = num_sampc;
-                Samp_Frequency = num_sampc;
+                num_sampfrequency.Value = sampFrequency;
+                Samp_Frequency = sampFrequency;
             }
             catch (Exception)
             {
@@ -269,8 +269,8 @@ namespace ADUX1020_Tool
             }
 
             //-------------------------int
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("INT_AVG_MODE", false);
-            dec_rate = m_bvc.getBitValues(operation_ModeValue, 4, 6);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("INT_AVG_MODE", false);
+            dec_rate = m_bvc.getBitValues(registerValue, 4, 6);
             // The decimation field is 3 bits wide (0..7). Any value past the end of decimationRate
             // is clamped to the last entry so the index cannot run off the array.
             if (dec_rate >= decimationRate.Length)
@@ -301,28 +301,28 @@ namespace ADUX1020_Tool
          
 
           //------------slot-A----Pulse  
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_A", false);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_A", false);
             // PULSE_OFFSET_A holds the pulse offset in bits 0..7 and the pulse width in bits
             // 8..12. The upper three bits are ignored.
-            Pulse_OffsetA = m_bvc.getBitValues(operation_ModeValue, 0, 7);
-            Pulse_WidthA = m_bvc.getBitValues(operation_ModeValue, 8, 12);
+            Pulse_OffsetA = m_bvc.getBitValues(registerValue, 0, 7);
+            Pulse_WidthA = m_bvc.getBitValues(registerValue, 8, 12);
             num_pulseOffsetA.Value = Pulse_OffsetA;
             numpulsewidth_A.Value = Pulse_WidthA;
 
             //------------slot-B----Pulse
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_B", false);
-            Pulse_OffsetB = m_bvc.getBitValues(operation_ModeValue, 0, 7);
-            Pulse_WidthB = m_bvc.getBitValues(operation_ModeValue, 8, 12);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_B", false);
+            Pulse_OffsetB = m_bvc.getBitValues(registerValue, 0, 7);
+            Pulse_WidthB = m_bvc.getBitValues(registerValue, 8, 12);
             num_pulseOffsetB.Value = Pulse_OffsetB;
             num_PulsewidthB.Value = Pulse_WidthB;
 
             //------------slot-A----AFE
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
             // AFE_CTRL_A packs three fields: fine offset in bits 0..4, offset in bits 5..10 and
             // width in bits 11..15.
-            int Fineoffset_A = m_bvc.getBitValues(operation_ModeValue, 0  , 4);
-            AFE_OffsetA = m_bvc.getBitValues(operation_ModeValue, 5, 10);
-            AFE_WidthA = m_bvc.getBitValues(operation_ModeValue, 11, 15);
+            int Fineoffset_A = m_bvc.getBitValues(registerValue, 0  , 4);
+            AFE_OffsetA = m_bvc.getBitValues(registerValue, 5, 10);
+            AFE_WidthA = m_bvc.getBitValues(registerValue, 11, 15);
             // Each fine-offset step is worth 31.25. For example, a field value of 3 displays as
             // 93.75.
             num_AFEfineOffsetA.Value = (decimal)(Fineoffset_A * 31.25);
@@ -333,10 +333,10 @@ namespace ADUX1020_Tool
             AFE_FineOffsetA = (int)(Fineoffset_A*31.25);
 
             //------------slot-B----AFE
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
-            int Fineoffset_B = m_bvc.getBitValues(operation_ModeValue, 0, 4);
-            AFE_OffsetB = m_bvc.getBitValues(operation_ModeValue, 5, 10);
-            AFE_WidthB = m_bvc.getBitValues(operation_ModeValue, 11, 15);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
+            int Fineoffset_B = m_bvc.getBitValues(registerValue, 0, 4);
+            AFE_OffsetB = m_bvc.getBitValues(registerValue, 5, 10);
+            AFE_WidthB = m_bvc.getBitValues(registerValue, 11, 15);
             num_AFEfineOffsetB.Value = (decimal)(Fineoffset_B * 31.25);
             num_AFEoffsetB.Value = AFE_OffsetB;
             num_AFEwidthB.Value = AFE_WidthB;
@@ -345,72 +345,72 @@ namespace ADUX1020_Tool
             AFE_FineOffsetB = (decimal)(Fineoffset_B*31.25);
 
             //--------------Led Select
-            int Led_SelectA = 0;
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
+            int ledSelect = 0;
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
 
             //----Led Select_A
-            Led_SelectA = m_bvc.getBitValues(operation_ModeValue, 0, 1);
+            ledSelect = m_bvc.getBitValues(registerValue, 0, 1);
             // Bits 0..1 give values 0..3 only, so one of these branches always runs and the combo
             // index equals the field value.
-            if (Led_SelectA == 0)
+            if (ledSelect == 0)
             {
                 cmb_LedSelect_A.SelectedIndex = 0;
                 Led_selectA = 0;
             }
-            else if (Led_SelectA == 1)
+            else if (ledSelect == 1)
             {
                 cmb_LedSelect_A.SelectedIndex = 1;
                 Led_selectA = 1;
             }
-            else if (Led_SelectA == 2)
+            else if (ledSelect == 2)
             {
                 cmb_LedSelect_A.SelectedIndex = 2;
                 Led_selectA = 2;
             }
-            else if (Led_SelectA == 3)
+            else if (ledSelect == 3)
             {
                 cmb_LedSelect_A.SelectedIndex = 3;
                 Led_selectA = 3;
             }
             //-----Led select_B
-            Led_SelectA = m_bvc.getBitValues(operation_ModeValue, 2, 3);
-            if (Led_SelectA == 0)
+            ledSelect = m_bvc.getBitValues(registerValue, 2, 3);
+            if (ledSelect == 0)
             {
                 cmb_LedSelect_B.SelectedIndex = 0;
                 Led_selectB = 0;
             }
-            else if (Led_SelectA == 1)
+            else if (ledSelect == 1)
             {
                 cmb_LedSelect_B.SelectedIndex = 1;
                 Led_selectB = 1;
             }
-            else if (Led_SelectA == 2)
+            else if (ledSelect == 2)
             {
                 cmb_LedSelect_B.SelectedIndex = 2;
                 Led_selectB = 2;
             }
-            else if (Led_SelectA == 3)
+            else if (ledSelect == 3)
             {
                 cmb_LedSelect_B.SelectedIndex = 3;
                 Led_selectB = 3;
             }
 
             //-----Slot A Pulse Period
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_A", false);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_A", false);
             // Only the high byte of the pulse period register, bits 8..15, is read.
-            Pulse_PeriodA = m_bvc.getBitValues(operation_ModeValue, 8, 15);
+            Pulse_PeriodA = m_bvc.getBitValues(registerValue, 8, 15);
             num_pulseA.Value = Pulse_PeriodA;
 
             //-----Slot B Pulse Period
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_B", false);
-            Pulse_PeriodB = m_bvc.getBitValues(operation_ModeValue, 8, 15);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_PERIOD_B", false);
+            Pulse_PeriodB = m_bvc.getBitValues(registerValue, 8, 15);
             num_pulseB.Value = Pulse_PeriodB;
 
             //-----Slot A TIA Gain
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_A", false);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_A", false);
             // The TIA gain field is 2 bits wide, and its value is used directly as the combo
             // index.
-            TIA_selectedGain_A = m_bvc.getBitValues(operation_ModeValue, 0, 1);
+            TIA_selectedGain_A = m_bvc.getBitValues(registerValue, 0, 1);
             if (TIA_selectedGain_A == 0)
             {
                 cmb_TIAgain_A.SelectedIndex = 0;
@@ -429,8 +429,8 @@ namespace ADUX1020_Tool
              }
 
             //-----Slot B TIA Gain
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_B", false);
-            TIA_selectedGain_B = m_bvc.getBitValues(operation_ModeValue, 0, 1);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_B", false);
+            TIA_selectedGain_B = m_bvc.getBitValues(registerValue, 0, 1);
             if (TIA_selectedGain_B == 0)
             {
                 cmb_TIAgain_B.SelectedIndex = 0;
@@ -467,13 +467,13 @@ namespace ADUX1020_Tool
 
 
                               
-            operation_ModeValue = (ushort)m_rc.I2CGetRegisterValue("LED_DISABLE", false);
+            registerValue = (ushort)m_rc.I2CGetRegisterValue("LED_DISABLE", false);
 
             //-------Led Controlls Update----- LED1
             int Led_controllvalue = 0;
             // In LED_DISABLE, bit 8 is the LED1 flag and bit 9 is the LED2 flag. LED3 has no
             // status combo here.
-            Led_controllvalue = m_bvc.getBitValues(operation_ModeValue, 8, 8);
+            Led_controllvalue = m_bvc.getBitValues(registerValue, 8, 8);
             if (Led_controllvalue == 0)
             {
                 cmb_ledstatus_A.SelectedIndex = 0;
@@ -486,7 +486,7 @@ namespace ADUX1020_Tool
               }
 
             //--------------LED2
-            Led_controllvalue = m_bvc.getBitValues(operation_ModeValue, 9, 9);
+            Led_controllvalue = m_bvc.getBitValues(registerValue, 9, 9);
             if (Led_controllvalue == 0)
             {
                 cmb_ledstatus_B.SelectedIndex = 0;
@@ -501,40 +501,40 @@ namespace ADUX1020_Tool
 
             // The coarse and scale fields come from LEDn_DRV, but the fine fields for all three
             // LEDs come from the shared LED_TRIM register.
-            int ILED_Status = m_rc.I2CGetRegisterFieldValue("LED1_DRV", "ILED1_COARSE", false);
-            int ILED_Faine = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED1_FINE", false);
+            int ILED_CoarseCode = m_rc.I2CGetRegisterFieldValue("LED1_DRV", "ILED1_COARSE", false);
+            int ILED_FineCode = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED1_FINE", false);
             int Iled_scalefactor = m_rc.I2CGetRegisterFieldValue("LED1_DRV", "ILED1_SCALE", false);
             // The displayed current is (28 + 15.46*coarse) * (0.71 + 0.024*fine) * (0.4 +
             // 0.6*scale). For example, coarse 0, fine 0 and scale 1 give 28 * 0.71 * 1.0 = 19.88.
-            float ILED_Value1 = 28 + (float)15.46 * ILED_Status;
-            float ILED_fine1 = (float)0.71 + (float)0.024 * ILED_Faine;
+            float ILED_Value1 = 28 + (float)15.46 * ILED_CoarseCode;
+            float ILED_fine1 = (float)0.71 + (float)0.024 * ILED_FineCode;
             float ILED_Scale = (float)0.4 + (float)0.6 * Iled_scalefactor;
             // Assigning a TrackBar value outside its Minimum..Maximum range throws
             // ArgumentOutOfRangeException, so the range of the fine field must fit the trackbar's
             // range.
-            trb_led1.Value = ILED_Faine;
-            Track_Led1 = ILED_Faine;
+            trb_led1.Value = ILED_FineCode;
+            Track_Led1 = ILED_FineCode;
             tb_final_led1.Text = ((ILED_Value1 * ILED_fine1) * ILED_Scale).ToString();
 
-            int ILED_Status2 = m_rc.I2CGetRegisterFieldValue("LED2_DRV", "ILED2_COARSE", false);
-            int ILED_Faine2 = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED2_FINE", false);
+            int ILED_CoarseCode2 = m_rc.I2CGetRegisterFieldValue("LED2_DRV", "ILED2_COARSE", false);
+            int ILED_FineCode2 = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED2_FINE", false);
             int Iled_scalefactor2 = m_rc.I2CGetRegisterFieldValue("LED2_DRV", "ILED2_SCALE", false);
-            float ILED_Value2 = 28 + (float)15.46 * ILED_Status2;
-            float ILED_fine2 = (float)0.71 + (float)0.024 * ILED_Faine2;
+            float ILED_Value2 = 28 + (float)15.46 * ILED_CoarseCode2;
+            float ILED_fine2 = (float)0.71 + (float)0.024 * ILED_FineCode2;
             float ILED_Scale2 = (float)0.4 + (float)0.6 * Iled_scalefactor2;
-            trb_led2.Value = ILED_Faine2;
-            Track_Led2 = ILED_Faine2;
+            trb_led2.Value = ILED_FineCode2;
+            Track_Led2 = ILED_FineCode2;
             tb_final_led2.Text = ((ILED_Value2 * ILED_fine2) * ILED_Scale2).ToString();
 
 
-            int ILED_Status3 = m_rc.I2CGetRegisterFieldValue("LED3_DRV", "ILED3_COARSE", false);
-            int ILED_Faine3 = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED3_FINE", false);
+            int ILED_CoarseCode3 = m_rc.I2CGetRegisterFieldValue("LED3_DRV", "ILED3_COARSE", false);
+            int ILED_FineCode3 = m_rc.I2CGetRegisterFieldValue("LED_TRIM", "ILED3_FINE", false);
             int Iled_scalefactor3 = m_rc.I2CGetRegisterFieldValue("LED3_DRV", "ILED3_SCALE", false);
-            float ILED_Value3 = 28 + (float)15.46 * ILED_Status3;
-            float ILED_fine3 = (float)0.71 + (float)0.024 * ILED_Faine3;
+            float ILED_Value3 = 28 + (float)15.46 * ILED_CoarseCode3;
+            float ILED_fine3 = (float)0.71 + (float)0.024 * ILED_FineCode3;
             float ILED_Scale3 = (float)0.4 + (float)0.6 * Iled_scalefactor3;
-            trb_led3.Value = ILED_Faine3;
-            Track_Led3 = ILED_Faine3;
+            trb_led3.Value = ILED_FineCode3;
+            Track_Led3 = ILED_FineCode3;
             tb_final_led3.Text = ((ILED_Value3 * ILED_fine3) * ILED_Scale3).ToString();
 
 
@@ -547,9 +547,9 @@ namespace ADUX1020_Tool
         {
            // Bit 13 of the drive register is the scale flag and bits 0..3 are the coarse setting
            // (0..15).
-           int ledSel = (ushort)m_rc.I2CGetRegisterValue(ledCurrent, false);
-           int ScaleFactor = m_bvc.getBitValues(ledSel, 13, 13);
-           int IledValue = m_bvc.getBitValues(ledSel, 0, 3);
+           int ledDrvValue = (ushort)m_rc.I2CGetRegisterValue(ledCurrent, false);
+           int ScaleFactor = m_bvc.getBitValues(ledDrvValue, 13, 13);
+           int IledValue = m_bvc.getBitValues(ledDrvValue, 0, 3);
 
               if (ledCurrent == "LED1_DRV")
                 {
