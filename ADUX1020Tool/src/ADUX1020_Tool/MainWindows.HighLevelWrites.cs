@@ -18,20 +18,20 @@ namespace ADUX1020_Tool
 		/// </summary>
 		private void Write_PulseOffsetB()
         {
-            int Res = 0;
+            int regValue = 0;
             if (Pulse_OffsetB!= (int)num_pulseOffsetB.Value)
             {               
-                Res = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_B", false);
+                regValue = (ushort)m_rc.I2CGetRegisterValue("PULSE_OFFSET_B", false);
 
-                int con = (int)num_pulseOffsetB.Value;
+                int val = (int)num_pulseOffsetB.Value;
                 // The cache is updated before the write. If the MAX_VAL check below fails, the
                 // cache and the device no longer agree.
-                Pulse_OffsetB = con;
+                Pulse_OffsetB = val;
 
-                Res = (ushort)m_bvc.setBitValues(Res, con, 0, 7);
-                if (Res < MAX_VAL)
+                regValue = (ushort)m_bvc.setBitValues(regValue, val, 0, 7);
+                if (regValue < MAX_VAL)
                 {
-                    m_rc.I2CSetRegisterValue("PULSE_OFFSET_B", Res);
+                    m_rc.I2CSetRegisterValue("PULSE_OFFSET_B", regValue);
 
                     SelectedFieldViewUpdate("PULSE_OFFSET_B");
                 }
@@ -65,16 +65,16 @@ namespace ADUX1020_Tool
         /// </summary>
         private void Write_AFE_OffsetA()
         {
-            int Res = 0;
+            int regValue = 0;
             if (AFE_OffsetA != (int)num_AFEoffsetA.Value)
             {
-                Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
-                int con = (int)num_AFEoffsetA.Value;
-                AFE_OffsetA = con;
-                Res = (ushort)m_bvc.setBitValues(Res, con, 5, 10);
-                if (Res < MAX_VAL)
+                regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
+                int val = (int)num_AFEoffsetA.Value;
+                AFE_OffsetA = val;
+                regValue = (ushort)m_bvc.setBitValues(regValue, val, 5, 10);
+                if (regValue < MAX_VAL)
                 {
-                    m_rc.I2CSetRegisterValue("AFE_CTRL_A", Res);
+                    m_rc.I2CSetRegisterValue("AFE_CTRL_A", regValue);
 
                     SelectedFieldViewUpdate("AFE_CTRL_A");
                 }
@@ -103,16 +103,16 @@ namespace ADUX1020_Tool
         /// </summary>
         private void Write_AFE_OffsetB()
         {
-            int Res = 0;
+            int regValue = 0;
             if (AFE_OffsetB != (int)num_AFEoffsetB.Value)
             {
-                Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
-                int con = (int)num_AFEoffsetB.Value;
-                AFE_OffsetB = con;
-                Res = (ushort)m_bvc.setBitValues(Res, con, 5, 10);
-                if (Res < MAX_VAL)
+                regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
+                int val = (int)num_AFEoffsetB.Value;
+                AFE_OffsetB = val;
+                regValue = (ushort)m_bvc.setBitValues(regValue, val, 5, 10);
+                if (regValue < MAX_VAL)
                 {
-                    m_rc.I2CSetRegisterValue("AFE_CTRL_B", Res);
+                    m_rc.I2CSetRegisterValue("AFE_CTRL_B", regValue);
 
                     SelectedFieldViewUpdate("AFE_CTRL_B");
                 }
@@ -142,22 +142,22 @@ namespace ADUX1020_Tool
         /// </summary>
         private void Write_AFE_FineOffsetA()
         {
-            int Res = 0;
+            int regValue = 0;
 
             if (AFE_FineOffsetA != (int)(num_AFEfineOffsetA.Value / (decimal)(0.03125)))
             {
-                Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
+                regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_A", false);
 
                 // The control holds the fine offset in steps of 0.03125, so dividing by it gives
                 // the step count, e.g. 0.25 becomes 8. The cast truncates any remainder, and the
                 // count goes into bits 0 to 4 of AFE_CTRL_A.
-                int con = (int)(num_AFEfineOffsetA.Value / (decimal)(0.03125));
-                AFE_FineOffsetA = con;
+                int val = (int)(num_AFEfineOffsetA.Value / (decimal)(0.03125));
+                AFE_FineOffsetA = val;
 
-                Res = (ushort)m_bvc.setBitValues(Res, con, 0, 4);
-                if (Res < MAX_VAL)
+                regValue = (ushort)m_bvc.setBitValues(regValue, val, 0, 4);
+                if (regValue < MAX_VAL)
                 {
-                    m_rc.I2CSetRegisterValue("AFE_CTRL_A", Res);
+                    m_rc.I2CSetRegisterValue("AFE_CTRL_A", regValue);
 
                     SelectedFieldViewUpdate("AFE_CTRL_A");
                 }
@@ -186,22 +186,22 @@ namespace ADUX1020_Tool
         /// </summary>
         private void Write_AFE_FineOffsetB()
         {
-            int Res = 0;
+            int regValue = 0;
             // The cached step count is compared with the control value divided into steps.
             if (AFE_FineOffsetB != (int)(num_AFEfineOffsetB.Value / (decimal)(0.03125)))
             {
-                Res = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
+                regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_CTRL_B", false);
 
 
                 // Same scaling as slot A: a value of 0.5 becomes 16 steps, which are written to
                 // bits 0 to 4 of AFE_CTRL_B.
-                int con = (int)(num_AFEfineOffsetB.Value / (decimal)(0.03125));
-                AFE_FineOffsetB = con;
+                int val = (int)(num_AFEfineOffsetB.Value / (decimal)(0.03125));
+                AFE_FineOffsetB = val;
 
-                Res = (ushort)m_bvc.setBitValues(Res, con, 0, 4);
-                if (Res < MAX_VAL)
+                regValue = (ushort)m_bvc.setBitValues(regValue, val, 0, 4);
+                if (regValue < MAX_VAL)
                 {
-                    m_rc.I2CSetRegisterValue("AFE_CTRL_B", Res);
+                    m_rc.I2CSetRegisterValue("AFE_CTRL_B", regValue);
 
                     SelectedFieldViewUpdate("AFE_CTRL_B");
                 }
@@ -226,21 +226,21 @@ namespace ADUX1020_Tool
 
         private void Write_Sampling_Frequency()
         {
-            int Res = 0;
+            int regValue = 0;
             try
             {
                 Samp_Frequency = (int)num_sampfrequency.Value;
                 // Integer division of a 32000 base by four times the rate, e.g. 100 gives 32000 /
                 // 400 = 80, and 30 gives 266 after truncation. A rate of 0 throws
                 // DivideByZeroException, which the catch turns into a register value of 0.
-                Res = 32000 / (Samp_Frequency * 4);
+                regValue = 32000 / (Samp_Frequency * 4);
             }
             catch (Exception)
             {
-                Res = 0;
+                regValue = 0;
             }
 
-            m_rc.I2CSetRegisterValue("SAMPLING_FREQ", Res);
+            m_rc.I2CSetRegisterValue("SAMPLING_FREQ", regValue);
 
             SelectedFieldViewUpdate("SAMPLING_FREQ");
             // After the new rate is written, the UART read/write delay is set to 20.
@@ -287,13 +287,13 @@ namespace ADUX1020_Tool
         /// </summary>
         private void LEDselectA()
         {
-            int Res = 0;
-            Res = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
+            int regValue = 0;
+            regValue = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
             if (cmb_LedSelect_A.SelectedIndex == 1)
             {
                 Led_selectA = 1;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectA, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectA, 0, 1);
 
             }
 
@@ -301,7 +301,7 @@ namespace ADUX1020_Tool
             {
                 Led_selectA = 2;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectA, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectA, 0, 1);
 
             }
 
@@ -309,19 +309,19 @@ namespace ADUX1020_Tool
             {
                 Led_selectA = 3;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectA, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectA, 0, 1);
             }
             else if (cmb_LedSelect_A.SelectedIndex == 0)
             {
                 Led_selectA = 0;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectA, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectA, 0, 1);
             }
             // With no item selected (index -1), the register is written back with the value it
             // already held.
-            if (Res < MAX_VAL)
+            if (regValue < MAX_VAL)
             {
-                m_rc.I2CSetRegisterValue("PD_SELECT", Res);
+                m_rc.I2CSetRegisterValue("PD_SELECT", regValue);
 
                 SelectedFieldViewUpdate("PD_SELECT");
             }   
@@ -358,39 +358,39 @@ namespace ADUX1020_Tool
         /// </summary>
         private void LEDselectB()
         {
-            int Res = 0;
-            Res = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
+            int regValue = 0;
+            regValue = (ushort)m_rc.I2CGetRegisterValue("PD_SELECT", false);
             if (cmb_LedSelect_B.SelectedIndex == 1)
             {
                 Led_selectB = 1;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectB, 2, 3);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectB, 2, 3);
 
             }
             else if (cmb_LedSelect_B.SelectedIndex == 2)
             {
                 Led_selectB = 2;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectB, 2, 3);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectB, 2, 3);
 
             }
             else if (cmb_LedSelect_B.SelectedIndex == 3)
             {
                 Led_selectB = 3;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectB, 2, 3);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectB, 2, 3);
 
             }
             else if (cmb_LedSelect_B.SelectedIndex == 0)
             {
                 Led_selectB = 0;
 
-                Res = (ushort)m_bvc.setBitValues(Res, Led_selectB, 2, 3);
+                regValue = (ushort)m_bvc.setBitValues(regValue, Led_selectB, 2, 3);
 
             }
-            if (Res < MAX_VAL)
+            if (regValue < MAX_VAL)
             {
-                m_rc.I2CSetRegisterValue("PD_SELECT", Res);
+                m_rc.I2CSetRegisterValue("PD_SELECT", regValue);
                 SelectedFieldViewUpdate("PD_SELECT");
             }
         }
@@ -511,31 +511,31 @@ namespace ADUX1020_Tool
         /// </summary>
         private void TIAgainA()
         {
-            int Res = 0;
-            Res = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_A", false);
+            int regValue = 0;
+            regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_A", false);
             if (cmb_TIAgain_A.SelectedIndex == 0)
             {
                 TIA_selectedGain_A = 0;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_A, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_A, 0, 1);
             }
             else if (cmb_TIAgain_A.SelectedIndex == 1)
             {
                 TIA_selectedGain_A = 1;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_A, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_A, 0, 1);
             }
             else if (cmb_TIAgain_A.SelectedIndex == 2)
             {
                 TIA_selectedGain_A = 2;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_A, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_A, 0, 1);
             }
             else if (cmb_TIAgain_A.SelectedIndex == 3)
             {
                 TIA_selectedGain_A = 3;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_A, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_A, 0, 1);
             }
-            if (Res < MAX_VAL)
+            if (regValue < MAX_VAL)
             {
-                m_rc.I2CSetRegisterValue("AFE_TRIM_A", Res);
+                m_rc.I2CSetRegisterValue("AFE_TRIM_A", regValue);
 
                 SelectedFieldViewUpdate("AFE_TRIM_A");
             }
@@ -571,31 +571,31 @@ namespace ADUX1020_Tool
         /// </summary>
         private void TIAgainB()
         {
-            int Res = 0;
-            Res = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_B", false);
+            int regValue = 0;
+            regValue = (ushort)m_rc.I2CGetRegisterValue("AFE_TRIM_B", false);
             if (cmb_TIAgain_B.SelectedIndex == 0)
             {
                 TIA_selectedGain_B = 0;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_B, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_B, 0, 1);
             }
             else if (cmb_TIAgain_B.SelectedIndex == 1)
             {
                 TIA_selectedGain_B = 1;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_B, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_B, 0, 1);
             }
             else if (cmb_TIAgain_B.SelectedIndex == 2)
             {
                 TIA_selectedGain_B = 2;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_B, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_B, 0, 1);
             }
             else if (cmb_TIAgain_B.SelectedIndex == 3)
             {
                 TIA_selectedGain_B = 3;
-                Res = (ushort)m_bvc.setBitValues(Res, TIA_selectedGain_B, 0, 1);
+                regValue = (ushort)m_bvc.setBitValues(regValue, TIA_selectedGain_B, 0, 1);
             }
-            if (Res < MAX_VAL)
+            if (regValue < MAX_VAL)
             {
-                m_rc.I2CSetRegisterValue("AFE_TRIM_B", Res);
+                m_rc.I2CSetRegisterValue("AFE_TRIM_B", regValue);
 
                 SelectedFieldViewUpdate("AFE_TRIM_B");
             }
@@ -650,27 +650,26 @@ namespace ADUX1020_Tool
 
         public void LED_Current(string mode, string LED, int currentindex)
         {
-            int Res = 0;
-            int MAX_VS =65536;
+            int regValue = 0;
             String reg = "";
             int LED_CRT = 0;
 
             LED_CRT = currentindex;
             reg = LED;
-            Res = (ushort)m_rc.I2CGetRegisterValue(reg, false);
+            regValue = (ushort)m_rc.I2CGetRegisterValue(reg, false);
             // The coarse index from the combo box is written straight into bits 0 to 3 of the
             // drive register, so the combo items must follow the field's encoding order.
-            Res = (ushort)m_bvc.setBitValues(Res, LED_CRT, 0, 3);
+            regValue = (ushort)m_bvc.setBitValues(regValue, LED_CRT, 0, 3);
              
                 // Bit 13 is applied to the same word before the write, so the coarse setting and
                 // the scale setting reach the device in one register write.
-                Res = LEDpercent(Res , LED);           
+                regValue = LEDpercent(regValue , LED);           
 
-            // Res has already passed through a ushort cast, so it is always below 65536 and this
+            // regValue has already passed through a ushort cast, so it is always below 65536 and this
             // write always happens.
-            if (Res < MAX_VS)
+            if (regValue < MAX_VAL)
             {
-                m_rc.I2CSetRegisterValue(reg, Res);
+                m_rc.I2CSetRegisterValue(reg, regValue);
 
                 SelectedFieldViewUpdate(reg);
             }
@@ -833,19 +832,19 @@ namespace ADUX1020_Tool
         /// </summary>
         private void Write_DecRate()
         {
-            int con = Convert.ToInt32(cmb_decrate.SelectedIndex);
+            int val = cmb_decrate.SelectedIndex;
             value = (ushort)m_rc.I2CGetRegisterValue("INT_AVG_MODE", false);
             // The same decimation index is written into both bits 4 to 6 and bits 8 to 10 of
             // INT_AVG_MODE, so the two fields always hold equal values.
-            value = (ushort)m_bvc.setBitValues(value, (int)con, 4, 6);
-            value = (ushort)m_bvc.setBitValues(value, (int)con, 8, 10);
+            value = (ushort)m_bvc.setBitValues(value, val, 4, 6);
+            value = (ushort)m_bvc.setBitValues(value, val, 8, 10);
             if (value < MAX_VAL)
             {
                 m_rc.I2CSetRegisterValue("INT_AVG_MODE", value);
 
                 SelectedFieldViewUpdate("INT_AVG_MODE");
             }
-            dec_rate = con;
+            dec_rate = val;
             // The 20 ms read/write delay is set after the averaging change is written, the same as
             // after a sampling frequency write.
             uarttransferclass.RdWrDelayTime = 20;
@@ -960,11 +959,11 @@ namespace ADUX1020_Tool
             if (cmb_decrate.Text != "") 
             {
                 int samplingfrequency = (int)num_sampfrequency.Value;
-                int decimationRate = Convert.ToInt32(cmb_decrate.Text);
+                int decimation = Convert.ToInt32(cmb_decrate.Text);
                 // Integer division, so a rate of 100 with decimation 4 gives 100 / 8 = 12. It is
                 // skipped when no decimation text is selected. The decimation text must parse as
                 // an integer, or Convert.ToInt32 throws.
-                m_adux1022drv.SAMP_FREQUENCY= (samplingfrequency/(decimationRate*2));
+                m_adux1022drv.SAMP_FREQUENCY= (samplingfrequency/(decimation*2));
                 
             }
         }
@@ -1026,16 +1025,16 @@ namespace ADUX1020_Tool
         /// match is a substring test that stops at the first hit, so a name contained in another
         /// register's name can stop at the wrong row.
         /// </summary>
-        private void SelectedFieldViewUpdate(String RegName)
+        private void SelectedFieldViewUpdate(String regName)
         {
             for (int i = 0; i < dgRegisters.RowCount; i++)
             {
                 // Every row's first cell must hold a value, or ToString throws.
-                if (dgRegisters.Rows[i].Cells[0].Value.ToString().Contains(RegName))
+                if (dgRegisters.Rows[i].Cells[0].Value.ToString().Contains(regName))
                 {
                     if (dgRegisters.Rows[i].Selected == true)
                     {
-                        m_rc.UpdateFieldView(RegName);
+                        m_rc.UpdateFieldView(regName);
                     }
                     break;
                 }
