@@ -144,8 +144,7 @@ namespace ADUX1020_Tool
             m_connectedBridgeName = conn_name;
             //Run clock calibration on connect
             
-                bool retVal = uarttransferclass.ClockCalibration();
-                if (retVal)
+                if (uarttransferclass.ClockCalibration())
                 {
                     // The register list is synced only when calibration succeeds. A failure leaves
                     // the old values in the list.
@@ -602,45 +601,45 @@ namespace ADUX1020_Tool
             }
             else
             {
-                var tmp = e.FormattedValue.ToString();
+                var enteredText = e.FormattedValue.ToString();
 
                 //2) if not empty, then validate the number and reject if it does not fit in 16 bits
-                int val1;
+                int parsedValue;
                 
                 // The old text is kept so a rejected edit can put the cell back.
                 string oldvalue = dgRegisters.Rows[e.RowIndex].Cells[1].Value.ToString();
                 
-                if (tmp.StartsWith("0x"))
+                if (enteredText.StartsWith("0x"))
                 {
 
 
                     // The hex digits after "0x" are parsed. For example, "0x1A2B" gives 6699 and
                     // is accepted, while "0x10000" sets bits above 16 and is rejected.
-                    if (!Int32.TryParse(tmp.Substring(2), NumberStyles.HexNumber, null, out val1))
+                    if (!Int32.TryParse(enteredText.Substring(2), NumberStyles.HexNumber, null, out parsedValue))
                     {
                         e.Cancel = true;
                         MessageBox.Show("Invalid Register Value");
                         dgRegisters.Rows[e.RowIndex].Cells[1].Value = oldvalue;
                     }
-                    else if ((val1 & 0xFFFF0000) != 0)
+                    else if ((parsedValue & 0xFFFF0000) != 0)
                     {
                         e.Cancel = true;
                         MessageBox.Show("Invalid Register Value");
                         dgRegisters.Rows[e.RowIndex].Cells[1].Value = oldvalue;
                     }
                     else
-                        editValue = tmp;
+                        editValue = enteredText;
                 }
 
 
-                else if (!Int32.TryParse(tmp, NumberStyles.Integer, null, out val1))
+                else if (!Int32.TryParse(enteredText, NumberStyles.Integer, null, out parsedValue))
                 {
                     e.Cancel = true;
                     MessageBox.Show("Invalid Register Value");
                     dgRegisters.Rows[e.RowIndex].Cells[1].Value = oldvalue;
                    
                 }
-                else if ((val1 & 0xFFFF0000) != 0)
+                else if ((parsedValue & 0xFFFF0000) != 0)
                 {
                     e.Cancel = true;
                     MessageBox.Show("Invalid Register Value");
@@ -648,7 +647,7 @@ namespace ADUX1020_Tool
                    
                 }
                 else
-                    editValue = tmp;
+                    editValue = enteredText;
             }
         }
 
@@ -672,18 +671,18 @@ namespace ADUX1020_Tool
             }
 
             //Parse the edit value as hex (0x prefix) or decimal.
-            string str2 = editValue;
+            string enteredText = editValue;
             int val;
             // The same parsing as validation is used, so a value that passed there parses here.
-            if (str2.StartsWith("0x"))
+            if (enteredText.StartsWith("0x"))
             {
-                if (!Int32.TryParse(str2.Substring(2), NumberStyles.HexNumber, null, out val))
+                if (!Int32.TryParse(enteredText.Substring(2), NumberStyles.HexNumber, null, out val))
                 {
                     return;
                 }
 
             }
-            else if (!Int32.TryParse(str2, NumberStyles.Integer, null, out val))
+            else if (!Int32.TryParse(enteredText, NumberStyles.Integer, null, out val))
             {
                 return;
             }
@@ -976,23 +975,23 @@ namespace ADUX1020_Tool
             //Register names carry the address in brackets, e.g. "(0A)"
             if (tb_RegAddress.Text.Length < 2)
             {
-                UserRegValue = "(0" + tb_RegAddress.Text.ToUpper() + ")";
+                UserRegAddress = "(0" + tb_RegAddress.Text.ToUpper() + ")";
             }
             else
             {
-                UserRegValue = "(" + tb_RegAddress.Text.ToUpper() + ")";
+                UserRegAddress = "(" + tb_RegAddress.Text.ToUpper() + ")";
             }
 
             for (int i = 0; i < regCount; i++)
             {
                 RegName = m_rc.m_regBindingListAll[i].Name;
-                if (RegName.Contains(UserRegValue))
+                if (RegName.Contains(UserRegAddress))
                 {
                     // Names are expected to be "NAME (XX)". The part before the first space is the
                     // register name passed to the read call.
-                    RegAddress = RegName.Split(new char[] { ' ' });
-                    Console.WriteLine("Address = " + RegAddress[1] + " RegName = " + RegAddress[0]);
-                    value = (ushort)m_rc.I2CGetRegisterValue(RegAddress[0], false);
+                    RegNameParts = RegName.Split(new char[] { ' ' });
+                    Console.WriteLine("Address = " + RegNameParts[1] + " RegName = " + RegNameParts[0]);
+                    value = (ushort)m_rc.I2CGetRegisterValue(RegNameParts[0], false);
                     tb_RegValue.Text = Convert.ToString(value, 16).ToUpper().PadLeft(4, '0');
                     found = true;
                 }
@@ -1022,11 +1021,11 @@ namespace ADUX1020_Tool
 
             if (tb_RegAddress.Text.Length < 2)
             {
-                UserRegValue = "(0" + tb_RegAddress.Text.ToUpper() + ")";
+                UserRegAddress = "(0" + tb_RegAddress.Text.ToUpper() + ")";
             }
             else
             {
-                UserRegValue = "(" + tb_RegAddress.Text.ToUpper() + ")";
+                UserRegAddress = "(" + tb_RegAddress.Text.ToUpper() + ")";
             }
 
             if (tb_RegValue.Text == "")
@@ -1038,10 +1037,10 @@ namespace ADUX1020_Tool
             for (int i = 0; i < m_rc.m_regBindingListAll.Count; i++)
             {
                 RegName = m_rc.m_regBindingListAll[i].Name;
-                if (RegName.Contains(UserRegValue))
+                if (RegName.Contains(UserRegAddress))
                 {
-                    RegAddress = RegName.Split(new char[] { ' ' });
-                    Console.WriteLine("Address = " + RegAddress[1] + " RegName = " + RegAddress[0]);
+                    RegNameParts = RegName.Split(new char[] { ' ' });
+                    Console.WriteLine("Address = " + RegNameParts[1] + " RegName = " + RegNameParts[0]);
                     // The value is parsed as hex without a prefix, so "1F" is 31. Text that is not
                     // hex is refused with a message.
                     try
@@ -1053,13 +1052,13 @@ namespace ADUX1020_Tool
                         MessageBox.Show("Invalid Register Value");
                         return;
                     }
-                    m_rc.I2CSetRegisterValue(RegAddress[0], value);
+                    m_rc.I2CSetRegisterValue(RegNameParts[0], value);
                     found = true;
 
                     //Read back the written value and refresh the views
-                    value = (ushort)m_rc.I2CGetRegisterValue(RegAddress[0], true);
-                    UpdateHighLevelView(RegAddress[0]);
-                    SelectedFieldViewUpdate(RegAddress[0]);
+                    value = (ushort)m_rc.I2CGetRegisterValue(RegNameParts[0], true);
+                    UpdateHighLevelView(RegNameParts[0]);
+                    SelectedFieldViewUpdate(RegNameParts[0]);
                     try
                     {
                         m_rc.m_regBindingListAll[i].Value = "0x" + value.ToString("X4");

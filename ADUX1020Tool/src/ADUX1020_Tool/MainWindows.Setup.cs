@@ -87,8 +87,8 @@ namespace ADUX1020_Tool
         private int[] LEDCurrentValues_3 = { 25, 40, 55, 70, 85, 100, 115, 130, 145, 160, 175, 190, 205, 220, 235, 250 };
         private int[] decimationRate = { 1, 2, 4, 8, 16, 32, 64, 128 };
         private string RegName = "";
-        private string[] RegAddress = new string[2];
-        private string UserRegValue = "";
+        private string[] RegNameParts = new string[2];
+        private string UserRegAddress = "";
 
         #region CONSTRUCTOR /  DESTRUCTOR
         public MainWindows()
