@@ -135,7 +135,7 @@ namespace ADUX1020_Tool
 
         }
 
-        private delegate void UpdateDeviceRegisters1Callback();
+        private delegate void UpdateDeviceRegistersOnUiThreadCallback();
 
         /// <summary>
         /// A variant that marshals itself onto the UI thread. Unlike UpdateDeviceRegisters it
@@ -143,11 +143,11 @@ namespace ADUX1020_Tool
         /// sampling rate and decimation first, and after each LED current write it also calls the
         /// final-current update.
         /// </summary>
-        private void UpdateDeviceRegisters1()
+        private void UpdateDeviceRegistersOnUiThread()
         {
             if (cmb_decrate.InvokeRequired)
             {
-                UpdateDeviceRegisters1Callback d = new UpdateDeviceRegisters1Callback(UpdateDeviceRegisters1);
+                UpdateDeviceRegistersOnUiThreadCallback d = new UpdateDeviceRegistersOnUiThreadCallback(UpdateDeviceRegistersOnUiThread);
                 // Invoke blocks the calling thread until the UI thread has run the writes.
                 this.Invoke(d);
             }

@@ -50,15 +50,15 @@ namespace ADUX1020_Tool
             AppDomain.CurrentDomain.AssemblyLoad += new AssemblyLoadEventHandler(ShowAssemblies);
             MainWindows MainWin = null;
 
-            Thread x = null;
+            Thread splashThread = null;
             
-            x = new Thread(new ThreadStart(SplashScreenClass.ShowForm));
+            splashThread = new Thread(new ThreadStart(SplashScreenClass.ShowForm));
             // As a background thread the splash cannot keep the process alive after Main returns.
-            x.IsBackground = true;
-            x.Priority = ThreadPriority.Normal;
+            splashThread.IsBackground = true;
+            splashThread.Priority = ThreadPriority.Normal;
             // The splash form needs an STA thread for Windows Forms.
-            x.SetApartmentState(ApartmentState.STA);
-            x.Start();
+            splashThread.SetApartmentState(ApartmentState.STA);
+            splashThread.Start();
 
             #endregion   
             bool createNew = false;
@@ -77,7 +77,7 @@ namespace ADUX1020_Tool
                     if (!createNew)
                     {
                         // Thread.Abort stops the splash before the message box shows.
-                        x.Abort();
+                        splashThread.Abort();
                         MessageBox.Show("An instance of ADPD103-Tool is already running.");
                         return;
                     }
@@ -113,7 +113,7 @@ namespace ADUX1020_Tool
                         // returns and the finally block still runs CleanUp.
                         if (MainWin != null && MainWin.Initialized)
                         {
-                            x = null; 
+                            splashThread = null; 
                             Application.Run(MainWin);
                         }
                     }
