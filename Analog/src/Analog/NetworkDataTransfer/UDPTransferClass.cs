@@ -236,17 +236,16 @@ namespace Analog.NetworkDataTransfer
             bool result = true;
             UDP_SAMPLE_DATA_SIZE = datasize;
 
-            string ipaddress = null; 
+            string machinename = null; 
             //Get PC Name
-            GetHostPCName(out ipaddress);
+            GetHostPCName(out machinename);
 
                 try
                 {
                     udpclient = new UdpClient();
 
                     m_rawdataPort = m_option.PortRawData;
-                    IPAddress remoteip = m_option.GetRemoteIP;
-                    udpclient.Connect(remoteip, m_rawdataPort);
+                    udpclient.Connect(m_option.GetRemoteIP, m_rawdataPort);
                 }
                 catch (Exception e)
                 {
@@ -284,11 +283,9 @@ namespace Analog.NetworkDataTransfer
         {
             bool result = true;
 
-            int bytes_from_sender = sendBytes.Length;
-
             if (!UDPClientEnabled)
             {
-                EnableRawDataTransfer(bytes_from_sender);
+                EnableRawDataTransfer(sendBytes.Length);
             }
             if (UDPClientEnabled)
             {
@@ -298,8 +295,7 @@ namespace Analog.NetworkDataTransfer
 
                     if (PacketNumber == 0)
                     {
-                        DateTime systemtimenow = DateTime.Now;
-                        ushort mstime = (ushort)systemtimenow.Millisecond;
+                        ushort mstime = (ushort)DateTime.Now.Millisecond;
                         UDPPacketsBuffIndex = 0;
                         UDPPackets[UDPPacketsBuffIndex++] = 0xF0;   // start byte
                         UDPPackets[UDPPacketsBuffIndex++] = (byte)(UDP_PACKET_HEADER_SIZE - 2 + (UDP_PACKETS_MAX_CNT * UDP_SAMPLE_DATA_SIZE));   // number of bytes
@@ -414,15 +410,14 @@ namespace Analog.NetworkDataTransfer
         public bool EnableGestureDataTransfer()
         {
             bool result = true;
-            string ipaddress = null;
-            GetHostPCName(out ipaddress);
+            string machinename = null;
+            GetHostPCName(out machinename);
             try
             {
                 udpgestureclient = new UdpClient();
 
                 m_gesturedataPort = m_option.PortGestureData;
-                IPAddress remoteip = m_option.GetRemoteIP;
-                udpgestureclient.Connect(remoteip, m_gesturedataPort);
+                udpgestureclient.Connect(m_option.GetRemoteIP, m_gesturedataPort);
             }
             catch (Exception e)
             {
@@ -480,9 +475,7 @@ namespace Analog.NetworkDataTransfer
                     data_report[i + 4] = sendBytesToCR[i];
                 }
 
-                int send_buffer_length = 4 + array_length;
-
-                udpgestureclient.Send(data_report, send_buffer_length);
+                udpgestureclient.Send(data_report, 4 + array_length);
             }
             catch (Exception e)
             {
@@ -495,14 +488,13 @@ namespace Analog.NetworkDataTransfer
         public bool EnableProximityDataTransfer()
         {
             bool result = true;
-            string ipaddress = null;
-            GetHostPCName(out ipaddress);
+            string machinename = null;
+            GetHostPCName(out machinename);
             try
             {
                 udpproximityclient = new UdpClient();
                 m_proxdataPort = m_option.PortProxData;
-                IPAddress remoteip = m_option.GetRemoteIP;
-                udpproximityclient.Connect(remoteip, m_proxdataPort);
+                udpproximityclient.Connect(m_option.GetRemoteIP, m_proxdataPort);
             }
             catch (Exception e)
             {
@@ -552,8 +544,7 @@ namespace Analog.NetworkDataTransfer
                 {
                     data_report[0] = (byte)((value_intensity >> 8) & 0xFF);
                     data_report[1] = (byte)(value_intensity & 0xFF);
-                    int send_buffer_length = 2;
-                    udpproximityclient.Send(data_report, send_buffer_length);
+                    udpproximityclient.Send(data_report, 2);
 
                     if (send_count > 20)
                     {
@@ -653,8 +644,8 @@ namespace Analog.NetworkDataTransfer
             ushort readValue = 0x0000;
             ushort displayIndex = 0x0000;
 
-            UdpClient currentClient = (UdpClient)(((UdpState)(ar.AsyncState)).c);
-            IPEndPoint currentClientIP = (IPEndPoint)(((UdpState)(ar.AsyncState)).e);
+            UdpClient currentClient = ((UdpState)ar.AsyncState).c;
+            IPEndPoint currentClientIP = ((UdpState)ar.AsyncState).e;
             try
             {
                 // Do asynchronous activity
@@ -698,7 +689,7 @@ namespace Analog.NetworkDataTransfer
                     statusByte = (byte)(command & 0x80);
                     subcmd = command;
 
-                    if ((int)statusByte == 0x00)
+                    if (statusByte == 0x00)
                     {
                         
                         if (CurrentViewName == "No View" || CurrentViewName == "EEPROM View")
@@ -1565,14 +1556,14 @@ namespace Analog.NetworkDataTransfer
             {
                 ResultData = new byte[3];
                 ResultData[0] = 0x99;
-                ResultData[1] = (byte)(192);
+                ResultData[1] = (byte)StatusByte.FAIL_NOTCONNECTED;
                 ResultData[2] = 0x00;
             }
             else if(isconnected)
             {
                 ResultData = new byte[3];
                 ResultData[0] = 0x99;
-                ResultData[1] = (byte)(0);
+                ResultData[1] = (byte)StatusByte.PASS;
                 ResultData[2] = 0x00;
             }
             else
