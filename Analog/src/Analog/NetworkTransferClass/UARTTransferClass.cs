@@ -126,7 +126,7 @@ namespace Analog.NetworkTransferClass
             
             if (slot == "Slot A")
             {
-                string resetInputLineData = "";
+                string inputLineData = "";
                 int readTimeoutCount = 0;
                 if (serialPort.IsOpen)
                 {
@@ -140,7 +140,7 @@ namespace Analog.NetworkTransferClass
                     readTimeoutCount++;
                     if (serialPort.IsOpen)
                     {
-                        resetInputLineData = serialPort.ReadExisting();
+                        inputLineData = serialPort.ReadExisting();
                     }
                     else
                         return;
@@ -151,12 +151,12 @@ namespace Analog.NetworkTransferClass
                 }
                     Thread.Sleep(2);
                 }
-                while (!resetInputLineData.Contains("OK"));
-                Console.WriteLine("command status" + resetInputLineData);
+                while (!inputLineData.Contains("OK"));
+                Console.WriteLine("command status" + inputLineData);
             }
             else if (slot=="Slot B")
             {
-                string resetInputLineData = "";
+                string inputLineData = "";
                 int readTimeoutCount = 0;
                 if (serialPort.IsOpen)
                 {
@@ -170,7 +170,7 @@ namespace Analog.NetworkTransferClass
                     readTimeoutCount++;
                     if (serialPort.IsOpen)
                     {
-                        resetInputLineData = serialPort.ReadExisting();
+                        inputLineData = serialPort.ReadExisting();
                     }
                     else
                         return;
@@ -182,12 +182,12 @@ namespace Analog.NetworkTransferClass
                 }
                     Thread.Sleep(2);
                 }
-                while (!resetInputLineData.Contains("OK"));
-                Console.WriteLine("command status" + resetInputLineData);
+                while (!inputLineData.Contains("OK"));
+                Console.WriteLine("command status" + inputLineData);
             }
             else if (slot == "Slot AB")
             {
-                string resetInputLineData = "";
+                string inputLineData = "";
                 int readTimeoutCount = 0;
                 if (serialPort.IsOpen)
                 {
@@ -201,7 +201,7 @@ namespace Analog.NetworkTransferClass
                     readTimeoutCount++;
                     if (serialPort.IsOpen)
                     {
-                        resetInputLineData = serialPort.ReadExisting();
+                        inputLineData = serialPort.ReadExisting();
                     }
                     else
                         return;
@@ -213,8 +213,8 @@ namespace Analog.NetworkTransferClass
                 }
                     Thread.Sleep(2);
                 }
-                while (!resetInputLineData.Contains("OK"));
-                Console.WriteLine("command status" + resetInputLineData);
+                while (!inputLineData.Contains("OK"));
+                Console.WriteLine("command status" + inputLineData);
             }
         }
         /// <summary>
@@ -318,8 +318,7 @@ namespace Analog.NetworkTransferClass
                     if (sub_readLines[k].Contains("REGS"))
                     {
                         string[] RegData = sub_readLines[k].Split(' ');
-                        string dt = RegData[2].Substring(0,2);
-                        regdata[0] = Convert.ToByte(dt.Substring(0, 2), 16);
+                        regdata[0] = Convert.ToByte(RegData[2].Substring(0, 2), 16);
 
                         // Substring(2,3) requires at least 5 characters in the field. Only its
                         // first two digits are used.
@@ -485,7 +484,7 @@ namespace Analog.NetworkTransferClass
             try
             {
                 result = true;
-                string resetInputLineData;
+                string inputLineData;
                 int readTimeoutCount;
                 switch (command)
                 {
@@ -494,14 +493,14 @@ namespace Analog.NetworkTransferClass
                             // because ReadEventData relies on the line layout.
                             SetSlotMode();
                             Play_clicked = true;
-                            resetInputLineData = "";
+                            inputLineData = "";
                             readTimeoutCount = 0;
                             serialPort.Write("s1\n");
                             Thread.Sleep(300);
                         do
                         {
                             readTimeoutCount++;
-                            resetInputLineData = serialPort.ReadExisting();
+                            inputLineData = serialPort.ReadExisting();
                             if (readTimeoutCount > 500)
                             {
                                 Console.WriteLine("s1 command readtimeout");
@@ -509,13 +508,13 @@ namespace Analog.NetworkTransferClass
                             }
                             Thread.Sleep(2);
                         }
-                        while (!resetInputLineData.Contains("OK"));
+                        while (!inputLineData.Contains("OK"));
                         break;
 
                     case UARTCommands.STOP:
                         Play_clicked = false;
                         readTimeoutCount = 0;
-                        resetInputLineData = "";
+                        inputLineData = "";
                        
 
                         if (serialPort.IsOpen)
@@ -525,20 +524,20 @@ namespace Analog.NetworkTransferClass
                             {
                                 serialPort.Write("s0\n");
                                 Thread.Sleep(100);
-                                resetInputLineData = serialPort.ReadExisting();
+                                inputLineData = serialPort.ReadExisting();
                                 Thread.Sleep(100);
                                 if (readTimeoutCount > 500)
                                     break;
                                 readTimeoutCount++;
                                 
-                            } while (!resetInputLineData.Contains("OK"));
+                            } while (!inputLineData.Contains("OK"));
                             is_DriverThreadDisabled = true;
                         }
                         break;
                     case UARTCommands.PAUSE:
                         Play_clicked = false;
                         readTimeoutCount = 0;
-                        resetInputLineData = "";
+                        inputLineData = "";
                         // Pause also stops the reader thread. RESUME clears these flags again.
                         is_DriverThreadDisabled = false;
                         Disable_DriverDataRead = true;
@@ -550,24 +549,24 @@ namespace Analog.NetworkTransferClass
                                 // Each try takes about 1.1 s, so an unresponsive board blocks this
                                 // call for a long time.
                                 Thread.Sleep(1000);
-                                resetInputLineData = serialPort.ReadExisting();
+                                inputLineData = serialPort.ReadExisting();
                                 Thread.Sleep(100);
                                 if (readTimeoutCount > 500)
                                    break;
-                                Console.WriteLine("p status" + resetInputLineData);
+                                Console.WriteLine("p status" + inputLineData);
                                 readTimeoutCount++;
-                            } while (!resetInputLineData.Contains("OK"));
+                            } while (!inputLineData.Contains("OK"));
                         }
                         break;
                     case UARTCommands.RESUME:
-                        resetInputLineData = "";
+                        inputLineData = "";
                         readTimeoutCount = 0;
                         serialPort.Write("p0\n");
                         Thread.Sleep(300);
                         do
                         {
                             readTimeoutCount++;
-                            resetInputLineData = serialPort.ReadExisting();
+                            inputLineData = serialPort.ReadExisting();
                             if (readTimeoutCount > 500)
                             {
                                 Console.WriteLine("p0 command readtimeout");
@@ -575,7 +574,7 @@ namespace Analog.NetworkTransferClass
                             }
                             Thread.Sleep(2);
                         }
-                        while (!resetInputLineData.Contains("OK"));
+                        while (!inputLineData.Contains("OK"));
                         // Re-enables sample parsing after the stream restarts.
                         Disable_DriverDataRead = false;
                         // Set false rather than true, so the next ReadEventData loop runs normally
@@ -634,8 +633,7 @@ namespace Analog.NetworkTransferClass
                         // may carry at most 8 data fields.
                         for (int k = 0; k < subStrings.Length - 2; k++)
                         {
-                            string str1 = subStrings[k + 1];
-                            out_data[k] = Convert.ToUInt32(str1, 16);                          
+                            out_data[k] = Convert.ToUInt32(subStrings[k + 1], 16);
                         }
                     }
                     Data = out_data;
@@ -721,7 +719,7 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public bool ClockCalibration()
         {
-             string resetInputLineData = "";
+             string inputLineData = "";
             int readTimeoutCount = 0;
             if(UART_IsAlive_Thread())
             {
@@ -730,7 +728,7 @@ namespace Analog.NetworkTransferClass
             do
             {
                 readTimeoutCount++;
-                resetInputLineData = serialPort.ReadExisting();
+                inputLineData = serialPort.ReadExisting();
                 if (readTimeoutCount > 500)
                 {
                     Console.WriteLine("C1 command readtimeout");
@@ -738,8 +736,8 @@ namespace Analog.NetworkTransferClass
                 }
                 Thread.Sleep(2);
             }
-            while (!resetInputLineData.Contains("CALC PASS"));
-            Console.WriteLine("command status" + resetInputLineData);
+            while (!inputLineData.Contains("CALC PASS"));
+            Console.WriteLine("command status" + inputLineData);
             return true;
             }
             else
@@ -754,7 +752,7 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public bool ChannelCalibration(string TargetValue)
         {
-            string resetInputLineData = "";
+            string inputLineData = "";
             int readTimeoutCount = 0;
             
             string adc = Convert.ToString(Convert.ToInt32(TargetValue), 16);
@@ -763,7 +761,7 @@ namespace Analog.NetworkTransferClass
             do
             {
                 readTimeoutCount++;
-                resetInputLineData = serialPort.ReadExisting();
+                inputLineData = serialPort.ReadExisting();
                 if (readTimeoutCount > 500)
                 {
                     Console.WriteLine("C2 command readtimeout");
@@ -771,8 +769,8 @@ namespace Analog.NetworkTransferClass
                 }
                 Thread.Sleep(2);
             }
-            while (!resetInputLineData.Contains("CALC PASS"));
-            Console.WriteLine("command status" + resetInputLineData);
+            while (!inputLineData.Contains("CALC PASS"));
+            Console.WriteLine("command status" + inputLineData);
             return true;
         }
         /// <summary>
@@ -782,7 +780,7 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public void M3_FirmwareStatus(ref string Device, ref string Platform, ref string FirmwareVersion)
         {
-            string resetInputLineData = "";
+            string inputLineData = "";
             int readTimeoutCount = 0;
             if (UART_IsAlive_Thread())
             {
@@ -791,7 +789,7 @@ namespace Analog.NetworkTransferClass
                 do
                 {
                     readTimeoutCount++;
-                    resetInputLineData = serialPort.ReadExisting();
+                    inputLineData = serialPort.ReadExisting();
                     if (readTimeoutCount > 500)
                     {
                         Console.WriteLine("i0 command readtimeout");
@@ -799,19 +797,19 @@ namespace Analog.NetworkTransferClass
                     }
                     Thread.Sleep(2);
                 }
-                while (!resetInputLineData.Contains("OK"));
-                Console.WriteLine("command status" + resetInputLineData);
+                while (!inputLineData.Contains("OK"));
+                Console.WriteLine("command status" + inputLineData);
                 //Split
-                string[] run_test = resetInputLineData.Split('\r');
-                if (run_test.Length < 4)
+                string[] replyLines = inputLineData.Split('\r');
+                if (replyLines.Length < 4)
                 {
                     return;
                 }
-                string[] platform = run_test[1].Split(' ');
+                string[] platform = replyLines[1].Split(' ');
                 Platform = platform[1];
-                string[] device = run_test[2].Split(' ');
+                string[] device = replyLines[2].Split(' ');
                 Device = device[1];
-                string[] version = run_test[3].Split(' ');
+                string[] version = replyLines[3].Split(' ');
                 FirmwareVersion = version[1];
 
             }
@@ -827,7 +825,7 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public string LedCalibration()
         {
-            string resetInputLineData = "";
+            string inputLineData = "";
             int readTimeoutCount = 0;
             
             string status="";
@@ -836,7 +834,7 @@ namespace Analog.NetworkTransferClass
             do
             {
                 readTimeoutCount++;
-                resetInputLineData = serialPort.ReadExisting();
+                inputLineData = serialPort.ReadExisting();
                 if (readTimeoutCount > 500)
                 {
                     Console.WriteLine("c3 command readtimeout");
@@ -847,21 +845,21 @@ namespace Analog.NetworkTransferClass
                 Thread.Sleep(2);
                 // Failure text is checked before the loop tests "PASS", so a failure reply is
                 // reported as a failure.
-                if (resetInputLineData.Contains("RED LED Calibration failed"))
+                if (inputLineData.Contains("RED LED Calibration failed"))
                 {
                     status = "RED LED Calibration failed";
                     return status;
                 }
-                if (resetInputLineData.Contains("Led configuration error"))
+                if (inputLineData.Contains("Led configuration error"))
                 {
                     status = "Led configuration error";
                     return status;
                 }
                 
             }
-            while (!resetInputLineData.Contains("PASS"));
+            while (!inputLineData.Contains("PASS"));
             status = "Led Calibration SuccessFul";
-            Console.WriteLine("command status" + resetInputLineData);
+            Console.WriteLine("command status" + inputLineData);
             return status;
         }
         /// <summary>
@@ -870,7 +868,7 @@ namespace Analog.NetworkTransferClass
         /// </summary>
         public void SlotModeSelect(string cmd)
         {
-            string resetInputLineData = "";
+            string inputLineData = "";
             int readTimeoutCount = 0;
             serialPort.Write(cmd + "\n");
              Thread.Sleep(200);
@@ -879,7 +877,7 @@ namespace Analog.NetworkTransferClass
                 do
                 {
                     readTimeoutCount++;
-                    resetInputLineData = serialPort.ReadExisting();
+                    inputLineData = serialPort.ReadExisting();
                     if (readTimeoutCount > 500)
                     {
                         Console.WriteLine("cmd = " + cmd + " command readtimeout");
@@ -887,7 +885,7 @@ namespace Analog.NetworkTransferClass
                     }
                     Thread.Sleep(2);
                 }
-                while (!resetInputLineData.Contains("OK"));
+                while (!inputLineData.Contains("OK"));
             }
             catch (Exception)
             {
