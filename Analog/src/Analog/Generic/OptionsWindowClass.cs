@@ -20,11 +20,11 @@ namespace Analog.Generic
         private const int DEFAULT_CMDPORT = 50001;
         private const int DEFAULT_RSPPORT = 50002;
         private const string ALPHABETS = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
-        private int m_portCommand = 50001;
-        private int m_portResponse = 50002;
-        private int m_portRawData = 50007;
-        private int m_portGestureData = 50009;
-        private int m_portProxData = 50009;
+        private int m_portCommand = DEFAULT_CMDPORT;
+        private int m_portResponse = DEFAULT_RSPPORT;
+        private int m_portRawData = DEFAULT_RAWDATAPORT;
+        private int m_portGestureData = DEFAULT_GESTUREPORT;
+        private int m_portProxData = DEFAULT_PROXPORT;
         /// <summary>
         /// Created when the type is first used. Every caller gets this one form, which is why
         /// closing must hide rather than dispose it.
@@ -152,7 +152,7 @@ namespace Analog.Generic
             // written back into the box.
             try
             {
-                this.remoteIP = IPAddress.Parse(this.tb_IpAddress.Text.ToString());
+                this.remoteIP = IPAddress.Parse(this.tb_IpAddress.Text);
             }
             catch
             {
