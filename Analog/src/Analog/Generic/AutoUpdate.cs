@@ -157,17 +157,12 @@ namespace Analog.Generic
             LocalXMLFile = "Version.xml";
             LocalZipFile = "ADPD103.zip";
 
-            string url = System.Configuration.ConfigurationManager.AppSettings["FTP_URL"];
-  
-            host = url;
+            host = System.Configuration.ConfigurationManager.AppSettings["FTP_URL"];
             user = "YOUR_FTP_USER";
             pass = "YOUR_FTP_PASSWORD";
 
-            string durl = System.Configuration.ConfigurationManager.AppSettings["DROPBOX_XML_URL"];
-            string durl2 = System.Configuration.ConfigurationManager.AppSettings["DROPBOX_ZIP_URL"];
-
-            DropBox_xml = durl;
-            DropBox_zip = durl2;
+            DropBox_xml = System.Configuration.ConfigurationManager.AppSettings["DROPBOX_XML_URL"];
+            DropBox_zip = System.Configuration.ConfigurationManager.AppSettings["DROPBOX_ZIP_URL"];
             Num_DownloadFailed = Properties.Settings.Default.DownloadFailed;
         }
         #endregion
@@ -279,12 +274,12 @@ namespace Analog.Generic
                       try
                       {
                           _Files = GoogleDriveHelper.GetFiles(service, null);
-                          foreach (Google.Apis.Drive.v2.Data.File file1 in _Files)     // Version.crp file has to be uploaded to Google Drive
+                          foreach (Google.Apis.Drive.v2.Data.File driveFile in _Files)     // Version.crp file has to be uploaded to Google Drive
                           {
-                              Console.WriteLine(file1.Title + " " + file1.MimeType);
-                              if (file1.Title == remoteXMLFile)          // Version.crp
+                              Console.WriteLine(driveFile.Title + " " + driveFile.MimeType);
+                              if (driveFile.Title == remoteXMLFile)          // Version.crp
                               {
-                                  is_downloaded = GoogleDriveHelper.downloadFile(service, file1, Path.GetTempPath() + remoteXMLFile);  //Version.crp
+                                  is_downloaded = GoogleDriveHelper.downloadFile(service, driveFile, Path.GetTempPath() + remoteXMLFile);  //Version.crp
                                   
                               }
                               
@@ -601,11 +596,11 @@ namespace Analog.Generic
 
         void EmailOkClick(Object sender, EventArgs e)
         {
-            EmailWindow file = new EmailWindow();
+            EmailWindow emailWindow = new EmailWindow();
 
             updatestatus.DialogResult = DialogResult.OK;   // ends Check for Updates' ShowDialog
             updatestatus.Hide();
-            file.ShowDialog();
+            emailWindow.ShowDialog();
         }
 
         void OK_Click(Object sender, EventArgs e)
